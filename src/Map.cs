@@ -1,0 +1,37 @@
+/// <summary>
+/// ROOM_VARIANT_DEFAULT is -1, outside the 0–3 status range. A default 0 reads as INVITING.
+/// </summary>
+public enum GP_RTM_RoomStatus {
+	ROOM_VARIANT_DEFAULT = -1,
+	ROOM_STATUS_INVITING = 0,
+	ROOM_STATUS_AUTO_MATCHING = 1,
+	ROOM_STATUS_CONNECTING = 2,
+	ROOM_STATUS_ACTIVE = 3
+}
+
+
+public enum GP_RTM_ParticipantStatus {
+
+	STATUS_NOT_INVITED_YET = 0,
+	STATUS_INVITED = 1,
+	STATUS_JOINED = 2,
+	STATUS_DECLINED = 3,
+	STATUS_LEFT = 4,
+	STATUS_FINISHED = 5,
+	STATUS_UNRESPONSIVE = 6
+}
+
+
+public enum GP_QuestSortOrder {
+	SORT_ORDER_RECENTLY_UPDATED_FIRST = 0,
+	SORT_ORDER_ENDING_SOON_FIRST = 1
+}
+
+public enum GP_QuestState {
+	STATE_UPCOMING = 1,
+	STATE_OPEN = 2,
+	STATE_ACCEPTED = 3,
+	STATE_COMPLETED = 4,
+	STATE_EXPIRED = 5,
+	STATE_FAILED = 6
+}
