@@ -113,7 +113,7 @@ public class CommonEtcData {
     _loginFlg = false;
     _interruptMid = 0;
     _handMode = 1;
-    _bgmFlg = true;
-    _seFlg = true;
+    _bgmFlg = false;
+    _seFlg = false;
   }
 }

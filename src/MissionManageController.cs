@@ -33,6 +33,8 @@ public class MissionManageController : CommonController {
 	private CommonCharaFactory ccf;
 	private CommonPopupFactory cpf;
 	private CommonEffectFactory cef;
+	public CommonFactory cf;
+	public MissionCannonModel cModel = new MissionCannonModel();
 	//dao,dto
 	private CharacterGameDataController cgdc;
 
@@ -48,6 +50,7 @@ public class MissionManageController : CommonController {
 	public GameObject charaMedalMeter;
 	public GameObject boostBtn;
 	public GameObject missionUI;
+	public GameObject effectCamera;
 
 	protected override void Awake(){
 		base.Awake();
@@ -57,6 +60,7 @@ public class MissionManageController : CommonController {
 		ccf = GameObject.Find ("CommonCharaFactory").gameObject.GetComponent<CommonCharaFactory> ();
 		cpf = GameObject.Find ("CommonPopupFactory").gameObject.GetComponent<CommonPopupFactory> ();
 		cef = GameObject.Find ("CommonEffectFactory").gameObject.GetComponent<CommonEffectFactory> ();
+		cf = GameObject.Find ("CommonFactory").gameObject.GetComponent<CommonFactory> ();
 		cgdc = GameObject.Find ("CharacterGameDataController").gameObject.GetComponent<CharacterGameDataController> ();
 	}
 	

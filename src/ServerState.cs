@@ -1,0 +1,8 @@
+/// <summary>
+/// サーバとの通信状態
+/// </summary>
+public enum ServerState {
+	Wait,
+	Success,
+	Error
+}
