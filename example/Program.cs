@@ -66,16 +66,20 @@ public static class Program
 		}
 	}
 
+	// As Transform.Find: a child of a prefab whose content isn't here is made up blank.
 	static GameObject Must(string path)
 	{
-		GameObject go = GameObject.Find(path);
-		if (go == null) throw new ArgumentException("no active object " + path);
+		string[] parts = path.Split('/', 2);
+		GameObject go = GameObject.Find(parts[0]);
+		if (go != null && parts.Length > 1) go = go.transform.FindChild(parts[1])?.gameObject;
+		if (go == null || !go.activeInHierarchy) throw new ArgumentException("no active object " + path);
 		return go;
 	}
 
 	static object Arg(string s)
 	{
 		if (int.TryParse(s, out int i)) return i;
+		if (bool.TryParse(s, out bool b)) return b;
 		if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
 		return s;
 	}

@@ -60,7 +60,6 @@ public class SceneManageController : MonoBehaviour {
 			scene = csf.CreateMypageScene();
 			Place(scene, fixCamera);
 			AddController<MypageManageController>(scene);
-			AddController<ShopManageController>(scene);
 		} else if (sceneNo == Define.SCENE_NO_MISSION) {
 			scene = csf.CreateMissionScene();
 			Place(scene, fixCamera);

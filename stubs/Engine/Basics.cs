@@ -136,6 +136,7 @@ namespace UnityEngine
 	public sealed class WWW
 	{
 		static readonly HttpClient http = new HttpClient();
+		internal static int pending;
 		readonly Task<string> task;
 		string failure;
 
@@ -147,6 +148,7 @@ namespace UnityEngine
 
 		async Task<string> Fetch(string url, WWWForm form)
 		{
+			System.Threading.Interlocked.Increment(ref pending);
 			try
 			{
 				HttpResponseMessage r = form == null ? await http.GetAsync(url) : await http.PostAsync(url, new FormUrlEncodedContent(form.fields));
@@ -155,6 +157,7 @@ namespace UnityEngine
 				return body;
 			}
 			catch (Exception e) { failure = e.Message; return string.Empty; }
+			finally { System.Threading.Interlocked.Decrement(ref pending); }
 		}
 
 		public bool isDone { get { return task.IsCompleted; } }

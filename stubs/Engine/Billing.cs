@@ -33,7 +33,15 @@ namespace UnionAssets.FLE
 public class SA_Singleton<T> where T : new()
 {
 	static T _instance;
-	public static T instance { get { if (_instance == null) _instance = new T(); return _instance; } }
+	static int generation = -1;
+	public static T instance
+	{
+		get
+		{
+			if (_instance == null || generation != UnityEngine.EngineHost.generation) { _instance = new T(); generation = UnityEngine.EngineHost.generation; }
+			return _instance;
+		}
+	}
 }
 
 public class AndroidNativeSettings

@@ -44,15 +44,23 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs frames of a fixed length for the given number of seconds, in real time
-		/// (a server's reply needs the time to arrive).</summary>
+		/// <summary>Frames take their real time; when false, only while a server's reply is awaited.</summary>
+		public static bool realTime = true;
+		/// <summary>Counts Reset calls, so that plug-in singletons start anew with the game.</summary>
+		public static int generation { get; private set; }
+
+		/// <summary>Runs frames of a fixed length for the given number of seconds.</summary>
 		public static void Run(float seconds, float frame = 1f / 30f)
 		{
 			for (float t = 0; t < seconds - 1e-4f; t += frame)
 			{
 				Step(frame);
-				System.Threading.Thread.Sleep((int)(frame * 1000));
+				if (realTime || WWW.pending > 0) System.Threading.Thread.Sleep((int)(frame * 1000));
 			}
+			// Without real time, a reply still on its way is awaited (5 s at most) and taken in.
+			if (realTime || WWW.pending == 0) return;
+			for (int waited = 0; WWW.pending > 0 && waited < 5000; waited += 10) System.Threading.Thread.Sleep(10);
+			Step(frame);
 		}
 
 		/// <summary>Removes every object and pending call, for a new start.</summary>
@@ -61,6 +69,7 @@ namespace UnityEngine
 			foreach (GameObject g in roots.ToList()) Kill(g);
 			roots.Clear(); behaviours.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear();
 			Time.time = 0;
+			generation++;
 		}
 
 		static IEnumerable<MonoBehaviour> Live()
