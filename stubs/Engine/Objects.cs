@@ -65,11 +65,17 @@ namespace UnityEngine
 		public void SetActive(bool value) { active = value; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type)
+		public Component AddComponent(Type type) { return AddComponent(type, null); }
+
+		// Instantiate copies the serialized fields (public or [SerializeField]) before Awake.
+		Component AddComponent(Type type, Component original)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			components.Add(c);
+			if (original != null)
+				foreach (FieldInfo f in EngineHost.Fields(type))
+					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) f.SetValue(c, f.GetValue(original));
 			if (c is MonoBehaviour mb) EngineHost.Register(mb);
 			return c;
 		}
@@ -139,10 +145,7 @@ namespace UnityEngine
 			if (parent != null) copy.transform.SetParent(parent, false);
 			foreach (Component c in components)
 			{
-				if (c is Transform || c.destroyed) continue;
-				Component cc = copy.AddComponent(c.GetType());
-				foreach (FieldInfo f in EngineHost.Fields(c.GetType()))
-					if (f.Name != "go" && f.Name != "<name>k__BackingField") f.SetValue(cc, f.GetValue(c));
+				if (!(c is Transform) && !c.destroyed) copy.AddComponent(c.GetType(), c);
 			}
 			foreach (Transform child in transform.children) child.gameObject.Clone(copy.transform);
 			return copy;

@@ -1,0 +1,142 @@
+using UnityEngine;
+using Xunit;
+using static Play;
+
+public class MissionTests
+{
+	public const string UI = "FixCamera/MissionUIScene";
+	public const string Stage = "FixCamera/MissionMainScene/StageContents/MissionStage";
+	public const string Hero = "FixCamera/MissionMainScene/StageContents/CharaView/CharacterSsObj";
+
+	public static MissionManageController Mission => Find("MissionManageController").GetComponent<MissionManageController>();
+	public static MissionCharacterView HeroView => Find(Hero).GetComponent<MissionCharacterView>();
+
+	/// <summary>A new player's mission, past its start animation.</summary>
+	public static void ToMission(int missionId = 1, Action<CharacterGameDataController> setUp = null)
+	{
+		ToMypage(d =>
+		{
+			for (int m = 2; m <= missionId; m++) d.SetUserMissionData(m, new UserMissionData { missionId = m });
+			setUp?.Invoke(d);
+		});
+		Do("send MypageManageController ExecGoToMission " + missionId, "wait 2.2");
+	}
+
+	public static void Launch()
+	{
+		Do("tap " + UI + "/MenuObject/BoostButton", "wait 1");
+	}
+
+	[Fact]
+	public void StartBuildsCourseHeroMenuMetersAndThenTheReticle()
+	{
+		ToMission();
+		Assert.True(Exists(Stage + "/1_1/MissionMedal"));
+		Assert.True(Exists(Hero));
+		Assert.True(Exists(UI + "/MenuObject/BoostButton"));
+		Assert.Equal("mission_chara_icon_01", Sprite(UI + "/CharaStatusMeter/CharaIcon"));
+		Assert.True(Exists("FixCamera/MissionMainScene/BackLayerCamera/Panel/1_2"));
+		Assert.False(Exists(UI + "/MissionStartScene"));
+		Assert.True(Exists("FixCamera/MissionMainScene/StageContents/CharaView/CannonReticle"));
+	}
+
+	[Fact]
+	public void TapLaunchesTheHeroAndBoostSpendsFuel()
+	{
+		ToMission();
+		Launch();
+		Assert.Equal(2, Mission.missionStatus);
+		Assert.True(HeroView.moveFlg);
+		Assert.False(Exists("FixCamera/MissionMainScene/StageContents/CharaView/CannonReticle"));
+		Do("send " + UI + "/MenuObject/BoostButton OnPress true", "wait 0.5", "send " + UI + "/MenuObject/BoostButton OnPress false", "wait 0.1");
+		Assert.True(HeroView.charaFuel < HeroView.charaFuelMax);
+		Assert.Equal(HeroView.charaFuel / HeroView.charaFuelMax, Find(UI + "/CharaStatusMeter/FuelGauge/Slider").GetComponent<UISlider>().value, 2);
+	}
+
+	[Fact]
+	public void EachSetActiveItemWorksOnce()
+	{
+		ToMission(1, d =>
+		{
+			d.SetHasItemData(1, new CommonHasItemData { itemId = 1, itemType = 1, hasCount = 1 });
+			d.SetHasItemData(6, new CommonHasItemData { itemId = 6, itemType = 1, hasCount = 1 });
+			d.SetCharaActiveItem(0, new LoadXmlDataProbe().Item(6));
+			d.SetCharaActiveItem(1, new LoadXmlDataProbe().Item(1));
+		});
+		Launch();
+		Do("tap " + UI + "/MenuObject/ItemButton_01", "tap " + UI + "/MenuObject/ItemButton_02", "wait 0.1");
+		Assert.Equal(5f, HeroView.invicibleTime, 1);
+		Assert.Equal(HeroView.rocketSpeed * 2, HeroView.speed);
+		Assert.Equal("item_icon_used", Sprite(UI + "/MenuObject/ItemButton_01"));
+		Assert.Null(Data.charaSetActItem[0]);
+		Assert.Null(Data.charaSetActItem[1]);
+	}
+
+	[Fact]
+	public void CourseContactsGiveMedalsOpenSegmentsAndSetTheCheckpoint()
+	{
+		ToMission();
+		Launch();
+		HeroView.charaFuel = 0;
+		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "wait 0.1");
+		Assert.Equal("mission_fuelgage_medal", Sprite(UI + "/CharaStatusMeter/MedalObj/Medal_1"));
+		Assert.Equal(HeroView.charaFuelMax * 0.05f, HeroView.charaFuel, 1);
+		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/CheckPoint/CheckPointObject", "wait 1.2");
+		Assert.Equal(2, Mission.orderId);
+		Assert.Equal(2, Mission.cpOrder);
+		Assert.False(Exists(Stage + "/1_1/MissionMedal"));
+	}
+
+	[Fact]
+	public void CrashShowsTheRetryPopupAndRetryRestartsFromTheCheckpoint()
+	{
+		ToMission();
+		Launch();
+		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/CheckPoint/CheckPointObject",
+			"hit " + Hero + " " + Stage + "/1_2/DeathWall_1", "wait 0.7");
+		Assert.Equal("Mission001", Label(UI + "/PopupRetry/Background/MissionTitle"));
+		Assert.Equal("29", Label(UI + "/PopupRetry/Background/EnergyInfo/Label"));
+		Do("send MissionManageController RetryMission 3", "wait 0.1");
+		Assert.Equal(2, Mission.orderId);
+		Assert.Equal(-450f + 1136f, HeroView.transform.localPosition.x);
+		Assert.False(Exists(Stage + "/1_1"));
+		Assert.True(Exists("FixCamera/MissionMainScene/StageContents/CharaView/CannonReticle"));
+	}
+
+	[Fact]
+	public void PauseTogglesSoundAndResumes()
+	{
+		ToMission();
+		Launch();
+		string icons = UI + "/PopupMissionPause/Background/Background2/IconList/";
+		Do("tap " + UI + "/PauseObject/Sprite", "wait 0.3");
+		Assert.False(HeroView.moveFlg);
+		Do("tap " + icons + "Bgm", "tap " + icons + "Sound", "wait 0.2");
+		Assert.True(SoundManager.Instance.volume.bgmMute);
+		Assert.True(Data.etcData.seFlg);
+		Assert.Equal("config_icon_bgm_cut", Sprite(icons + "Bgm"));
+		Do("tap " + icons + "Retire", "wait 0.2");
+		Assert.Equal("Mission001", Label("FixCamera/PopupRetry/Background/MissionTitle"));
+		Do("tap " + icons + "Play", "wait 0.5");
+		Assert.True(HeroView.moveFlg);
+		Assert.False(Exists(UI + "/PopupMissionPause/Background"));
+	}
+
+	[Fact]
+	public void ClearShowsTheResultUnlocksTheNextMissionAndGoesBack()
+	{
+		ToMission();
+		Launch();
+		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "hit " + Hero + " " + Stage + "/1_1/OrderSensor",
+			"hit " + Hero + " " + Stage + "/1_2/MissionPeople/PeopleObject", "wait 4");
+		Assert.True(Find(UI + "/MissionClearScene/BlackLayer/ResultBg/Stamp").activeSelf);
+		Assert.True(Find(UI + "/MissionClearScene/BlackLayer/ResultBg/Stars/Star1").activeSelf);
+		Do("tap " + UI + "/MissionClearScene/GrayLayer", "wait 1.2");
+		Assert.True(Data.GetUserMissionData(1).clearFlg);
+		Assert.Equal(1, Data.GetUserMissionData(1).medalCount);
+		Assert.NotNull(Data.GetUserMissionData(2));
+		Assert.Equal(0, Data.etcData.interruptMid);
+		Assert.Contains("{\"missionId\":2,\"clearFlg\":false", Saved("user_mission_data"));
+		Assert.True(Exists("FixCamera/MypageScene"));
+	}
+}
