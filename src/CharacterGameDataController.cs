@@ -22,7 +22,7 @@ public class CharacterGameDataController : MonoBehaviour {
 	public bool appleFlg;
 	public bool mutekiFlg;
 
-	// エネルギーは1分に1つ回復する
+	// エネルギーは1分に1つ回復する（離れていた間の分も）
 	void Update () {
 		userData.CalculateRocoveryTime();
 	}

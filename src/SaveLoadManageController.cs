@@ -38,8 +38,6 @@ public class SaveLoadManageController : MonoBehaviour {
 		foreach (KeyValuePair<string, int> kvp in JsonMapper.ToObject<Dictionary<string, int>>(PlayerPrefs.GetString("set_pas_item_data"))) {
 			cgdc.charaSetPasItem[int.Parse(kvp.Key)] = loadXmlObj.GetCommonItemInfo(kvp.Value);
 		}
-		// 離れていた間のエネルギー回復
-		cgdc.userData.CalculateRocoveryTime();
 		SoundManager.Instance.volume.bgmMute = cgdc.etcData.bgmFlg;
 		SoundManager.Instance.volume.seMute = cgdc.etcData.seFlg;
 	}

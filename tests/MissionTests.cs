@@ -44,7 +44,11 @@ public class MissionTests
 	public void TapLaunchesTheHeroAndBoostSpendsFuel()
 	{
 		ToMission();
-		Launch();
+		Do("tap " + UI + "/MenuObject/BoostButton");
+		Vector3 hero = Find(Hero).transform.localPosition, reticle = Find("FixCamera/MissionMainScene/StageContents/CharaView/CannonReticle").transform.localPosition;
+		float angle = Mathf.Atan2(reticle.y - hero.y, reticle.x - hero.x) * Mathf.Rad2Deg - 60f;
+		Assert.Equal((angle + 360f) % 360f, Find(Hero).transform.localEulerAngles.z, 1);
+		Do("wait 1");
 		Assert.Equal(2, Mission.missionStatus);
 		Assert.True(HeroView.moveFlg);
 		Assert.False(Exists("FixCamera/MissionMainScene/StageContents/CharaView/CannonReticle"));
@@ -100,6 +104,7 @@ public class MissionTests
 		Assert.Equal(2, Mission.orderId);
 		Assert.Equal(-450f + 1136f, HeroView.transform.localPosition.x);
 		Assert.False(Exists(Stage + "/1_1"));
+		Assert.True(Exists(Stage + "/1_2/CheckPoint"));
 		Assert.True(Exists("FixCamera/MissionMainScene/StageContents/CharaView/CannonReticle"));
 	}
 

@@ -47,6 +47,8 @@ public class MypageTests
 		Assert.Equal("item_icon_1", Sprite(Detail + "/RightDetail/ItemWindow/ActiveIcon/ActiveIcon_1"));
 		Assert.Equal("ロケットちゃん", Label(Detail + "/LeftDetail/CharacterSelectWindow/CharacterTextWindow/TextContents/Name"));
 		Assert.True(Find(Detail + "/RightDetail/StartBtn/NotEnough").activeSelf);
+		Do("send " + Detail + "/RightDetail/ItemWindow/ItemArrowRight OnPress true", "wait 0.2", "send " + Detail + "/RightDetail/ItemWindow/ItemArrowRight OnPress false");
+		Assert.True(Find(Detail + "/RightDetail/ItemWindow/PassiveIcon").transform.localPosition.x < -20f);
 		Assert.Null(Find(Detail + "/RightDetail/StartBtn").GetComponent<MypageGoToMissionBtnView>());
 	}
 

@@ -29,14 +29,18 @@ public class ShopTests
 	[Fact]
 	public void BuyingAnItemSpendsPowerballsAndIsRefusedWhenFullOrTooDear()
 	{
-		OpenShopPage("Item", d => d.userData.powerBall = 100);
+		OpenShopPage("Item", d =>
+		{
+			d.userData.powerBall = 100;
+			d.SetHasItemData(1, new CommonHasItemData { itemId = 1, itemType = 1, hasCount = 1 });
+		});
 		string list = BG + "/ShopContents/ShopItemContents/ActiveList/IconList/";
 		string detail = BG + "/ShopContents/ShopItemContents/ShopConfirmContents/DetailContents/";
 		Do("tap " + list + "ShopItemListObj_1", "wait 0.3", "tap " + detail + "OkBtn", "wait 0.5");
-		Assert.Equal(1, Data.GetHasItemData(1).hasCount);
+		Assert.Equal(2, Data.GetHasItemData(1).hasCount);
 		Assert.Equal(70u, Data.userData.powerBall);
 		Assert.Contains("\"powerBall\":70", Saved("user_data"));
-		Assert.Equal("1", Label(list + "ShopItemListObj_1/TextHasCount"));
+		Assert.Equal("2", Label(list + "ShopItemListObj_1/TextHasCount"));
 
 		Data.GetHasItemData(1).hasCount = 99;
 		Do("tap " + list + "ShopItemListObj_1", "wait 0.3");

@@ -83,6 +83,7 @@ public class TitleTests
 		Data.etcData.interruptMid = 1;
 		Do("tap " + Key, "wait 1");
 		Assert.True(Exists("FixCamera/MissionMainScene"));
+		Assert.False(Exists("FixCamera/BlackOutScreen"));
 	}
 
 	[Fact]
