@@ -109,9 +109,13 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void PauseTogglesSoundAndResumes()
+	public void PauseTogglesSoundResumesAndGoesBackToTheMypage()
 	{
-		ToMission();
+		ToMission(1, d =>
+		{
+			d.SetHasItemData(1, new CommonHasItemData { itemId = 1, itemType = 1, hasCount = 1 });
+			d.SetCharaActiveItem(0, new LoadXmlDataProbe().Item(1));
+		});
 		Launch();
 		string icons = UI + "/PopupMissionPause/Background/Background2/IconList/";
 		Do("tap " + UI + "/PauseObject/Sprite", "wait 0.3");
@@ -125,6 +129,11 @@ public class MissionTests
 		Do("tap " + icons + "Play", "wait 0.5");
 		Assert.True(HeroView.moveFlg);
 		Assert.False(Exists(UI + "/PopupMissionPause/Background"));
+		Assert.Equal(0, Data.GetHasItemData(1).hasCount);
+		Do("send MissionManageController ExecPreBackMypage", "send SceneManageController BlackFadeOut 1", "wait 1.2");
+		Assert.Equal(1, Data.GetHasItemData(1).hasCount);
+		Assert.True(Exists("FixCamera/MypageScene"));
+		Assert.False(Exists("FixCamera/MissionUIScene"));
 	}
 
 	[Fact]
