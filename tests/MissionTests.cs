@@ -27,6 +27,12 @@ public class MissionTests
 		Do("tap " + UI + "/MenuObject/BoostButton", "wait 1");
 	}
 
+	/// <summary>Mission 1: into its second segment and through its checkpoint.</summary>
+	public static void ReachCheckpoint()
+	{
+		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/CheckPoint/CheckPointObject");
+	}
+
 	[Fact]
 	public void StartBuildsCourseHeroMenuMetersAndThenTheReticle()
 	{
@@ -85,7 +91,8 @@ public class MissionTests
 		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "wait 0.1");
 		Assert.Equal("mission_fuelgage_medal", Sprite(UI + "/CharaStatusMeter/MedalObj/Medal_1"));
 		Assert.Equal(HeroView.charaFuelMax * 0.05f, HeroView.charaFuel, 1);
-		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/CheckPoint/CheckPointObject", "wait 1.2");
+		ReachCheckpoint();
+		Do("wait 1.2");
 		Assert.Equal(2, Mission.orderId);
 		Assert.Equal(2, Mission.cpOrder);
 		Assert.False(Exists(Stage + "/1_1/MissionMedal"));
@@ -96,8 +103,8 @@ public class MissionTests
 	{
 		ToMission();
 		Launch();
-		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/CheckPoint/CheckPointObject",
-			"hit " + Hero + " " + Stage + "/1_2/DeathWall_1", "wait 0.7");
+		ReachCheckpoint();
+		Do("hit " + Hero + " " + Stage + "/1_2/DeathWall_1", "wait 0.7");
 		Assert.Equal("Mission001", Label(UI + "/PopupRetry/Background/MissionTitle"));
 		Assert.Equal("29", Label(UI + "/PopupRetry/Background/EnergyInfo/Label"));
 		Do("send MissionManageController RetryMission 3", "wait 0.1");

@@ -29,7 +29,6 @@ public static class Play
 			prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 			Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", prefs);
 		}
-		PlayerPrefs.Reload();
 		output = new StringWriter();
 		Console.SetOut(output);
 		Program.Start();

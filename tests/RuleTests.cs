@@ -92,8 +92,9 @@ public class RuleTests
 	{
 		ToMission();
 		Launch();
-		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "hit " + Hero + " " + Stage + "/1_1/OrderSensor",
-			"hit " + Hero + " " + Stage + "/1_2/CheckPoint/CheckPointObject", "wait 1.1");
+		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject");
+		ReachCheckpoint();
+		Do("wait 1.1");
 		Do("send MissionManageController RetryMission 1", "wait 0.1");
 		Assert.Equal(1, Mission.orderId);
 		Assert.Equal(2, Mission.cpOrder);
@@ -114,7 +115,7 @@ public class RuleTests
 		ToMission();
 		Launch();
 		Assert.Equal(0, Crashes(20, untilOffered: false));
-		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/CheckPoint/CheckPointObject");
+		ReachCheckpoint();
 		Assert.InRange(Crashes(100, untilOffered: false), 3, 40);
 		Assert.Equal(1, Crashes(200, untilOffered: true));
 		Do("tap " + UI + "/PopupRetry/Background/AdsButton", "wait 0.1");

@@ -23,7 +23,6 @@ namespace UnityEngine
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public Vector3(float x, float y) : this(x, y, 0) { }
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
@@ -117,8 +116,8 @@ namespace UnityEngine
 				return values;
 			}
 		}
-		/// <summary>Forgets what was read, so the next call reads the file again.</summary>
-		public static void Reload() { values = null; }
+		/// <summary>Forgets what was read, so the next call reads the file again (a new start).</summary>
+		internal static void Reload() { values = null; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
@@ -193,7 +192,6 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 		public PhysicsMaterial2D sharedMaterial;
 	}
 

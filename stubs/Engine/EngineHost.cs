@@ -63,11 +63,12 @@ namespace UnityEngine
 			Step(frame);
 		}
 
-		/// <summary>Removes every object and pending call, for a new start.</summary>
+		/// <summary>Removes every object and pending call, for a new start (PlayerPrefs are read anew).</summary>
 		public static void Reset()
 		{
 			foreach (GameObject g in roots.ToList()) Kill(g);
 			roots.Clear(); behaviours.Clear(); invokes.Clear(); doomed.Clear(); errors.Clear();
+			PlayerPrefs.Reload();
 			Time.time = 0;
 			generation++;
 		}

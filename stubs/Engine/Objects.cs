@@ -244,8 +244,6 @@ namespace UnityEngine
 			if (p != null) { p.children.Add(this); p.hadChildren.Add(gameObject.name); }
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.Where(c => !c.destroyed).ToList().GetEnumerator(); }
 
 		public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
@@ -257,8 +255,6 @@ namespace UnityEngine
 			position = point + new Vector3(d.x * Mathf.Cos(a) - d.y * Mathf.Sin(a), d.x * Mathf.Sin(a) + d.y * Mathf.Cos(a), d.z);
 			euler.z += angle * axis.z;
 		}
-
-		public Transform Find(string path) { return FindChild(path); }
 
 		public Transform FindChild(string path)
 		{

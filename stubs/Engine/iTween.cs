@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, spring, easeInQuad }
+	public enum EaseType { spring, easeInQuad }
 
 	enum Kind { Move, Scale }
 	Kind kind;
