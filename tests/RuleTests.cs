@@ -74,12 +74,13 @@ public class RuleTests
 		{
 			foreach (int id in new[] { 1, 2, 4, 101, 102 })
 				d.SetHasItemData(id, new CommonHasItemData { itemId = id, itemType = id > 100 ? 2 : 1, hasCount = 1 });
+			d.SetCharaActiveItem(0, new LoadXmlDataProbe().Item(1));
 		});
 		string items = BG + "/ChgItemContents/GrayLayer/";
-		Do("send MypageManageController CreateDetailContents 1", "wait 0.3", "send MypageManageController CreateChgItemContents", "wait 0.3",
-			"tap " + items + "PassiveList/BgWindow/IconList/PassiveItem_101", "tap " + items + "PassiveList/BgWindow/IconList/PassiveItem_102",
-			"tap " + items + "ActiveList/BgWindow/IconList/ActiveItem_1", "tap " + items + "ActiveList/BgWindow/IconList/ActiveItem_2",
-			"tap " + items + "ActiveList/BgWindow/IconList/ActiveItem_4");
+		Do("send MypageManageController CreateDetailContents 1", "wait 0.3", "send MypageManageController CreateChgItemContents", "wait 0.3");
+		Assert.Equal("1", Label(items + "ActiveList/Title/Count"));
+		Do("tap " + items + "PassiveList/BgWindow/IconList/PassiveItem_101", "tap " + items + "PassiveList/BgWindow/IconList/PassiveItem_102",
+			"tap " + items + "ActiveList/BgWindow/IconList/ActiveItem_2", "tap " + items + "ActiveList/BgWindow/IconList/ActiveItem_4");
 		Assert.Equal("同じタイプのアイテムが、既に\n選択されているぞ！", Label(items + "PassiveList/BgWindow/DetailTextWindow/Message"));
 		Assert.Equal("これ以上持ち込めない！\n必要なアイテムを厳選するんだ！", Label(items + "ActiveList/BgWindow/DetailTextWindow/Message"));
 		Do("tap " + items + "PassiveList/SetBtn", "wait 0.4");
