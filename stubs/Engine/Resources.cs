@@ -28,9 +28,8 @@ namespace UnityEngine
 			Object asset;
 			if (type == typeof(TextAsset))
 			{
-				string file = Directory.Exists(Path.GetDirectoryName(Path.Combine(Root, path)))
-					? Directory.GetFiles(Path.GetDirectoryName(Path.Combine(Root, path)), Path.GetFileName(path) + ".*").FirstOrDefault()
-					: null;
+				string dir = Path.GetDirectoryName(Path.Combine(Root, path));
+				string file = Directory.Exists(dir) ? Directory.GetFiles(dir, Path.GetFileName(path) + ".*").FirstOrDefault() : null;
 				if (file == null) return null;
 				asset = new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
 			}
