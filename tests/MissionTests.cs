@@ -12,7 +12,7 @@ public class MissionTests
 	public static MissionCharacterView HeroView => Find(Hero).GetComponent<MissionCharacterView>();
 
 	/// <summary>A new player's mission, past its start animation.</summary>
-	public static void ToMission(int missionId = 1, Action<CharacterGameDataController> setUp = null)
+	internal static void ToMission(int missionId = 1, Action<CharacterGameDataController> setUp = null)
 	{
 		ToMypage(d =>
 		{
@@ -22,13 +22,13 @@ public class MissionTests
 		Do("send MypageManageController ExecGoToMission " + missionId, "wait 2.2");
 	}
 
-	public static void Launch()
+	internal static void Launch()
 	{
 		Do("tap " + UI + "/MenuObject/BoostButton", "wait 1");
 	}
 
 	/// <summary>Mission 1: into its second segment and through its checkpoint.</summary>
-	public static void ReachCheckpoint()
+	internal static void ReachCheckpoint()
 	{
 		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/CheckPoint/CheckPointObject");
 	}
