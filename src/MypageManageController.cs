@@ -84,7 +84,8 @@ public class MypageManageController : CommonController
 			// 動画が再生可能
 			headerContents.transform.FindChild("GetPbFree").gameObject.SetActive(true);
 			// モデルくっつける
-			headerContents.transform.FindChild("GetPbFree").gameObject.AddComponent<MypagePowerBallFreeBtnView>();
+			if(headerContents.transform.FindChild("GetPbFree").gameObject.GetComponent<MypagePowerBallFreeBtnView>() == null)
+				headerContents.transform.FindChild("GetPbFree").gameObject.AddComponent<MypagePowerBallFreeBtnView>();
 			headerContents.transform.FindChild("GetPbFree").gameObject.GetComponent<MypagePowerBallFreeBtnView>().Init();
 		}
 		else
@@ -652,6 +653,7 @@ public class MypageManageController : CommonController
 			// Passive slot keys 0 to 5 are removed. This assumes at most six passive slots.
 			for(int i = 0;i < 6;i++)
 				cgdc.charaSetPasItem.Remove(i);
+			slMng.SaveSetPasItemData();
 
 			// 詳細見たアイテムを全部初期化
 			GameObject pasIcon = detailRight.transform.FindChild("ItemWindow/PassiveIcon").gameObject;

@@ -131,5 +131,6 @@ public class MypagePreRegWhiteBtnView : MonoBehaviour
 	{
 		GameObject input = rootObj.gameObject.transform.FindChild("BackgroundInput/GroupInput/InputBox/Input/Label").gameObject;
 		input.GetComponent<UILabel>().text = string.Empty;
+		input.transform.parent.GetComponent<UIInput>().value = string.Empty;
 	}
 }

@@ -74,6 +74,7 @@ public class MypageTests
 			d.SetHasItemData(101, new CommonHasItemData { itemId = 101, itemType = 2, hasCount = 1 });
 		});
 		Data.SetCharaPassiveItem(0, new LoadXmlDataProbe().Item(101));
+		Do("send SaveLoadManageController SaveSetPasItemData");
 		string chara = BG + "/ChgCharaContents/GrayLayer/";
 		Do("send MypageManageController CreateDetailContents 1", "wait 0.3",
 			"tap " + Detail + "/LeftDetail/CharacterSelectWindow/CharaIcon", "wait 0.6",
@@ -82,6 +83,7 @@ public class MypageTests
 		Assert.Equal(2, Data.GetHasCharaDataActive().heroId);
 		Assert.Contains("{\"heroId\":2,\"active\":true}", Saved("has_chara_data"));
 		Assert.Empty(Data.charaSetPasItem);
+		Assert.Equal("{}", Saved("set_pas_item_data"));
 		Assert.True(Exists(BG + "/PopupChgCharaNotice"));
 	}
 
@@ -133,6 +135,7 @@ public class MypageTests
 			"tap " + BG + "/PopupPreReg/Background/Contents1/Background", "wait 0.6",
 			"type " + pre + "InputBox/Input resq", "tap " + pre + "OkBtn", "wait 0.3");
 		Assert.True(Find(pre + "TextWrong").activeSelf);
+		Do("type " + pre + "InputBox/Input ResQ", "tap " + pre + "InputBox/Button", "tap " + pre + "OkBtn", "wait 0.3");
 		Assert.Null(Data.GetHasCharaData(2));
 		Do("type " + pre + "InputBox/Input ResQ", "tap " + pre + "OkBtn", "wait 0.3");
 		Assert.NotNull(Data.GetHasCharaData(2));
@@ -161,12 +164,16 @@ public class MypageTests
 	public void FreePowerballAdGrantsPowerballsWithAPopup()
 	{
 		ToMypage();
+		string win = BG + "/PopupLoginBonus/Window/";
+		Do("tap " + win + "OkBtn", "wait 1.3", "hit " + win + "Cursor " + win + "ItemRotate/Icon_1", "tap " + win + "OkBtn", "wait 2.5",
+			"tap " + BG + "/PopupLoginBonus/LoginBonusConfirmContents/DetailContents/OkBtn", "wait 1");
+		uint before = Data.userData.powerBall;
 		Assert.True(Find(Header + "/GetPbFree").activeSelf);
 		Do("tap " + Header + "/GetPbFree");
-		Assert.Equal(1u, Data.userData.powerBall);
+		Assert.Equal(before + 1, Data.userData.powerBall);
 		Assert.Equal("パワーボールを1個獲得しました", Label(BG + "/PopupFreePb/DetailContents/TextConfirm"));
 		Assert.False(Exists(Header + "/GetPbFree"));
-		Assert.Contains("\"powerBall\":1", Saved("user_data"));
+		Assert.Contains("\"powerBall\":" + (before + 1), Saved("user_data"));
 	}
 
 	[Fact]
