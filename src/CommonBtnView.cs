@@ -125,9 +125,10 @@ public class CommonBtnView : MonoBehaviour {
 				retryWindow.transform.FindChild("Background/MissionTitle").gameObject.GetComponent<UILabel>().text 
 					= "Mission" + string.Format ("{0:D3}", mmc.missionId);
 			}else if(obNo == 4){
-				// Same hierarchy rule as tagNo 1: the pause popup is rootObj's grandparent.
+				// Same hierarchy rule as tagNo 1: rootObj's grandparent is the pause window; its popup goes with it.
 				GameObject pausePopup = rootObj.transform.parent.gameObject.transform.parent.gameObject;
 				pausePopup.GetComponent<CommonPopupView>().Init(pausePopup.transform.localPosition.x,320f,0.3f,true);
+				Destroy(pausePopup.transform.parent.gameObject,0.3f);
 
 				//ミッション再開
 				MissionManageController mmc = GameObject.Find("MissionManageController").gameObject.GetComponent<MissionManageController>();

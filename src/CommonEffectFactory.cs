@@ -13,6 +13,7 @@ public class CommonEffectFactory : MonoBehaviour {
 		string objStr = "ResultFireWorks";
 		GameObject obj = (GameObject)Instantiate(Resources.Load(prePath + objStr),
 		                                         new Vector3(1.0f,1.0f,1.0f), Quaternion.identity);
+		obj.transform.parent = GameObject.Find("MissionManageController").GetComponent<MissionManageController>().effectCamera.transform;
 		obj.name = objStr;
 		return obj;
 	}
@@ -23,6 +24,7 @@ public class CommonEffectFactory : MonoBehaviour {
 		string objStr = "ResultStar";
 		GameObject obj = (GameObject)Instantiate(Resources.Load(prePath + objStr),
 		                                         new Vector3(1.0f,1.0f,1.0f), Quaternion.identity);
+		obj.transform.parent = GameObject.Find("MissionManageController").GetComponent<MissionManageController>().effectCamera.transform;
 		obj.name = objStr + "_" + starNo;
 		return obj;
 	}

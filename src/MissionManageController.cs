@@ -673,6 +673,7 @@ public class MissionManageController : CommonController {
 		if (null != missionUI.transform.FindChild ("PopupMissionPause")) {
 			Destroy (missionUI.transform.FindChild ("PopupMissionPause").gameObject);	
 		}
+		missionUI.transform.FindChild ("PauseObject/Guard").gameObject.SetActive (false);
 		// The item buttons must be rebuilt before the stage, and the stage before the hero,
 		// because each step below finds objects made by the one before it.
 		InitMissionActiveItem();

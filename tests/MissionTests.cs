@@ -80,6 +80,9 @@ public class MissionTests
 		Assert.Equal("item_icon_used", Sprite(UI + "/MenuObject/ItemButton_01"));
 		Assert.Null(Data.charaSetActItem[0]);
 		Assert.Null(Data.charaSetActItem[1]);
+		Do("send MissionManageController RetryMission 0", "wait 0.1");
+		Launch();
+		Assert.True(HeroView.moveFlg);
 	}
 
 	[Fact]
@@ -135,7 +138,7 @@ public class MissionTests
 		Assert.Equal("Mission001", Label("FixCamera/PopupRetry/Background/MissionTitle"));
 		Do("tap " + icons + "Play", "wait 0.5");
 		Assert.True(HeroView.moveFlg);
-		Assert.False(Exists(UI + "/PopupMissionPause/Background"));
+		Assert.False(Exists(UI + "/PopupMissionPause"));
 		Assert.Equal(0, Data.GetHasItemData(1).hasCount);
 		Do("send MissionManageController ExecPreBackMypage", "send SceneManageController BlackFadeOut 1", "wait 1.2");
 		Assert.Equal(1, Data.GetHasItemData(1).hasCount);
@@ -159,5 +162,6 @@ public class MissionTests
 		Assert.Equal(0, Data.etcData.interruptMid);
 		Assert.Contains("{\"missionId\":2,\"clearFlg\":false", Saved("user_mission_data"));
 		Assert.True(Exists("FixCamera/MypageScene"));
+		Assert.False(Exists("ResultStar_1") || Exists("ResultFireWorks"));
 	}
 }
