@@ -1,7 +1,9 @@
 // The example host: does Unity's part and no more. It adds the start to a new GameObject, runs
 // frames, and reads commands: wait SECONDS | tap PATH | type PATH TEXT | send OBJECT METHOD [ARG]
-// | hit PATH PATH | show [PATH] | quit    (a path with spaces goes in double quotes)
+// | hit PATH PATH | leave PATH PATH | show [PATH] | quit    (a path with spaces goes in double quotes)
+// A contact made by hit lasts (Stay every frame) until leave ends it (Exit).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -9,6 +11,8 @@ using UnityEngine;
 
 public static class Program
 {
+	static readonly List<GameObject[]> contacts = new List<GameObject[]>();
+
 	public static void Main()
 	{
 		Start();
@@ -22,6 +26,8 @@ public static class Program
 
 	public static void Start()
 	{
+		contacts.Clear();
+		EngineHost.physics = Stay;
 		new GameObject("Start").AddComponent<StartManageController>();
 		EngineHost.Run(1f);
 	}
@@ -30,6 +36,7 @@ public static class Program
 	{
 		string[] w = Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
 		if (w.Length == 0) return;
+		EngineHost.StartPending();
 		switch (w[0])
 		{
 			case "wait":
@@ -37,6 +44,7 @@ public static class Program
 				break;
 			case "tap":
 				GameObject target = Must(w[1]);
+				if (Off(target)) { Console.WriteLine("no touch: the collider of " + w[1] + " is disabled"); break; }
 				target.SendMessage("OnPress", true);
 				target.SendMessage("OnPress", false);
 				target.SendMessage("OnClick");
@@ -52,8 +60,17 @@ public static class Program
 				break;
 			case "hit":
 				GameObject a = Must(w[1]), other = Must(w[2]);
-				Contact(a, other);
-				Contact(other, a);
+				if (Off(a) || Off(other)) { Console.WriteLine("no contact: a collider is disabled"); break; }
+				Contact(a, other, "Enter");
+				Contact(other, a, "Enter");
+				contacts.Add(new[] { a, other });
+				EngineHost.Step(1f / 30f);
+				break;
+			case "leave":
+				GameObject[] pair = contacts.First(p => p[0] == Must(w[1]) && p[1] == Must(w[2]));
+				contacts.Remove(pair);
+				Contact(pair[0], pair[1], "Exit");
+				Contact(pair[1], pair[0], "Exit");
 				EngineHost.Step(1f / 30f);
 				break;
 			case "show":
@@ -61,7 +78,7 @@ public static class Program
 				else Show(Must("FixCamera"), 0);
 				break;
 			default:
-				Console.WriteLine("? wait SECONDS | tap PATH | type PATH TEXT | send OBJECT METHOD [ARG] | hit PATH PATH | show [PATH] | quit");
+				Console.WriteLine("? wait SECONDS | tap PATH | type PATH TEXT | send OBJECT METHOD [ARG] | hit PATH PATH | leave PATH PATH | show [PATH] | quit");
 				break;
 		}
 	}
@@ -84,11 +101,29 @@ public static class Program
 		return s;
 	}
 
-	static void Contact(GameObject self, GameObject other)
+	// A disabled collider gets no touch and makes no contact.
+	static bool Off(GameObject go)
+	{
+		Collider2D[] cs = go.GetComponents<Collider2D>();
+		return cs.Length > 0 && cs.All(c => !c.enabled);
+	}
+
+	static void Contact(GameObject self, GameObject other, string phase)
 	{
 		Collider2D col = other.GetComponents<Collider2D>().Length > 0 ? other.GetComponents<Collider2D>()[0] : other.AddComponent<BoxCollider2D>();
-		self.SendMessage("OnTriggerEnter2D", col);
-		self.SendMessage("OnCollisionEnter2D", new Collision2D(other));
+		self.SendMessage("OnTrigger" + phase + "2D", col);
+		self.SendMessage("OnCollision" + phase + "2D", new Collision2D(other));
+	}
+
+	// Each frame a lasting contact gets Stay, until an object of it is gone or off.
+	static void Stay()
+	{
+		contacts.RemoveAll(p => p.Any(g => !g || !g.activeInHierarchy || Off(g)));
+		foreach (GameObject[] p in contacts.ToList())
+		{
+			Contact(p[0], p[1], "Stay");
+			Contact(p[1], p[0], "Stay");
+		}
 	}
 
 	static void Show(GameObject go, int depth)

@@ -31,6 +31,10 @@ public class TitleTests
 		Assert.True(Data.etcData.loginFlg);
 		Assert.False(Data.appleFlg);
 		Assert.Equal(3, Data.pbData.Count);
+		Field<System.Text.Json.Nodes.JsonObject>(Server, "data")["review"] = true;
+		try { Start(fresh: false); }
+		finally { Field<System.Text.Json.Nodes.JsonObject>(Server, "data")["review"] = false; }
+		Assert.True(Data.appleFlg);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for Unity's player loop: the host calls Step once a frame; it runs Awake (at
-// AddComponent), Start, Update, coroutines, Invoke and delayed Destroy over the live objects.
+// AddComponent), Start, the host's physics contacts, Update, coroutines, Invoke and delayed
+// Destroy over the live objects.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -25,8 +26,8 @@ namespace UnityEngine
 		{
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
-			foreach (MonoBehaviour mb in Live())
-				if (!mb.started) { mb.started = true; Run(mb, "Start"); }
+			StartPending();
+			if (physics != null) Guard(physics);
 			foreach (MonoBehaviour mb in Live())
 				if (mb.started) Run(mb, "Update");
 			foreach (MonoBehaviour mb in Live())
@@ -43,6 +44,16 @@ namespace UnityEngine
 				Kill(d.Key);
 			}
 		}
+
+		/// <summary>Runs Start of the live behaviours that have not started yet.</summary>
+		public static void StartPending()
+		{
+			foreach (MonoBehaviour mb in Live())
+				if (!mb.started) { mb.started = true; Run(mb, "Start"); }
+		}
+
+		/// <summary>The host's contacts (Unity's physics step), once a frame between Start and Update.</summary>
+		public static Action physics;
 
 		/// <summary>Frames take their real time; when false, only while a server's reply is awaited.</summary>
 		public static bool realTime = true;

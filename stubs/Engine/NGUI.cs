@@ -1,5 +1,6 @@
-// Stand-in for NGUI: widgets hold their values; tweens run over their duration once enabled and
-// then call onFinished; UIButton.onClick runs on a tap; EventDelegate.Set replaces a list's calls.
+// Stand-in for NGUI: widgets hold their values; tweens run over their duration while enabled (one
+// that the game adds plays at once), then call onFinished and stop, loop, or play back (PingPong);
+// UIButton.onClick runs on a tap; EventDelegate.Set replaces a list's calls.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -96,7 +97,7 @@ public class UISlider : MonoBehaviour
 	public float value;
 }
 
-/// <summary>Runs from the start once enabled; at the end applies "to", calls onFinished and, played once, stops.</summary>
+/// <summary>Runs from the start while enabled; at the end applies "to", calls onFinished and, played once, stops.</summary>
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
@@ -104,22 +105,23 @@ public abstract class UITweener : MonoBehaviour
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	float factor;
-
-	protected UITweener() { enabled = false; }
+	bool back;
 
 	public void ResetToBeginning()
 	{
 		factor = 0f;
+		back = false;
 		Sample(0f);
 	}
 
 	void Update()
 	{
 		factor += duration > 0f ? Time.deltaTime / duration : 1f;
-		if (factor < 1f) { Sample(factor); return; }
-		Sample(1f);
+		if (factor < 1f) { Sample(back ? 1f - factor : factor); return; }
+		Sample(back ? 0f : 1f);
 		if (style == Style.Once) enabled = false;
 		else factor = 0f;
+		if (style == Style.PingPong) back = !back;
 		EventDelegate.Execute(onFinished);
 	}
 

@@ -33,7 +33,13 @@ namespace UnityEngine
 		{
 			GameObject go = original as GameObject;
 			if (go == null) throw new ArgumentException("Instantiate needs a GameObject");
-			GameObject copy = go.Clone(null);
+			Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
+			GameObject copy = go.Clone(null, copies);
+			// As Unity does: a reference to an object inside the copied hierarchy points at its copy; then Awake.
+			foreach (Component c in copies.Values.OfType<Component>())
+				foreach (FieldInfo f in EngineHost.Fields(c.GetType()))
+					if (f.GetValue(c) is Object o && copies.TryGetValue(o, out Object mapped)) f.SetValue(c, mapped);
+			foreach (MonoBehaviour mb in copies.Values.OfType<MonoBehaviour>()) EngineHost.Register(mb);
 			copy.name = go.name + "(Clone)";
 			copy.transform.localPosition = position;
 			return copy;
@@ -46,6 +52,7 @@ namespace UnityEngine
 		internal bool active = true;
 		internal bool placeholder;
 		internal bool outlined;
+		internal bool closed;
 		public Transform transform { get; private set; }
 		public string tag = "Untagged";
 		public int layer;
@@ -65,18 +72,22 @@ namespace UnityEngine
 		public void SetActive(bool value) { active = value; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type) { return AddComponent(type, null); }
+		public Component AddComponent(Type type) { return AddComponent(type, null, true); }
 
-		// Instantiate copies the serialized fields (public or [SerializeField]) before Awake.
-		Component AddComponent(Type type, Component original)
+		// Instantiate copies the serialized fields (public or [SerializeField]) and the enabled state;
+		// an asset's or a copy's behaviours wait for their Awake (register false).
+		internal Component AddComponent(Type type, Component original, bool register)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			components.Add(c);
 			if (original != null)
+			{
 				foreach (FieldInfo f in EngineHost.Fields(type))
 					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) f.SetValue(c, f.GetValue(original));
-			if (c is MonoBehaviour mb) EngineHost.Register(mb);
+				if (c is Behaviour b) b.enabled = ((Behaviour)original).enabled;
+			}
+			if (register && c is MonoBehaviour mb) EngineHost.Register(mb);
 			return c;
 		}
 
@@ -89,7 +100,10 @@ namespace UnityEngine
 			// A prefab's content that isn't here: a stand-in component is made up blank, the game's own never;
 			// an object that a .prefab outline lists has just the components listed.
 			if (found == null && placeholder && !outlined && type.Assembly == typeof(GameObject).Assembly && !type.IsAbstract)
+			{
 				found = AddComponent(type);
+				if (found is UITweener blank) blank.enabled = false;
+			}
 			return found;
 		}
 
@@ -135,19 +149,20 @@ namespace UnityEngine
 			}
 		}
 
-		internal GameObject Clone(Transform parent)
+		internal GameObject Clone(Transform parent, Dictionary<Object, Object> copies)
 		{
 			GameObject copy = new GameObject(name);
-			copy.tag = tag; copy.layer = layer; copy.active = active; copy.placeholder = placeholder; copy.outlined = outlined;
+			copies[this] = copy;
+			copy.tag = tag; copy.layer = layer; copy.active = active; copy.placeholder = placeholder; copy.outlined = outlined; copy.closed = closed;
 			copy.transform.localPosition = transform.localPosition;
 			copy.transform.localScale = transform.localScale;
 			copy.transform.localEulerAngles = transform.localEulerAngles;
 			if (parent != null) copy.transform.SetParent(parent, false);
 			foreach (Component c in components)
 			{
-				if (!(c is Transform) && !c.destroyed) copy.AddComponent(c.GetType(), c);
+				if (!(c is Transform) && !c.destroyed) copies[c] = copy.AddComponent(c.GetType(), c, false);
 			}
-			foreach (Transform child in transform.children) child.gameObject.Clone(copy.transform);
+			foreach (Transform child in transform.children) child.gameObject.Clone(copy.transform, copies);
 			return copy;
 		}
 	}
@@ -239,9 +254,11 @@ namespace UnityEngine
 
 		public void SetParent(Transform p, bool worldPositionStays = true)
 		{
+			Vector3 world = position;
 			if (parentT != null) parentT.children.Remove(this);
 			parentT = p;
 			if (p != null) { p.children.Add(this); p.hadChildren.Add(gameObject.name); }
+			if (worldPositionStays) position = world;
 		}
 
 		public IEnumerator GetEnumerator() { return children.Where(c => !c.destroyed).ToList().GetEnumerator(); }
@@ -264,8 +281,9 @@ namespace UnityEngine
 				Transform next = t.children.FirstOrDefault(c => !c.destroyed && c.gameObject.name == part);
 				if (next == null)
 				{
-					// A placeholder's missing child is made up blank, unless it had one of that name before.
-					if (!t.gameObject.placeholder || t.hadChildren.Contains(part)) return null;
+					// A placeholder's missing child is made up blank, unless it had one of that name before
+					// or its outline lists just the children it has (closed).
+					if (!t.gameObject.placeholder || t.gameObject.closed || t.hadChildren.Contains(part)) return null;
 					GameObject blank = new GameObject(part);
 					blank.placeholder = true;
 					blank.transform.SetParent(t, false);

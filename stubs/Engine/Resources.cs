@@ -1,15 +1,19 @@
 // Stand-in for Unity's Resources: a data file under the game's Resources folder (beside the
 // program) comes back as a TextAsset; a prefab comes back as its .prefab outline where one ships,
 // else as a blank placeholder (the art is missing). An outlined object has only the components
-// its line lists; a child it lacks is made up blank, as under a placeholder.
+// its line lists, and a tween there is off unless its line sets enabled=True; a child it lacks is
+// made up blank, as under a placeholder, unless the line says closed.
 // A .prefab outline is one object a line, indented two spaces a level:
-//   Name ; tag=X ; off ; at=x,y ; +Component ; +Component field=value field=value
+//   Name ; tag=X ; off ; closed ; at=x,y ; +Component ; +Component field=value field="value"
+// A value is a number, a word, x,y,z for a Vector3, or @path for the object at that path under
+// the outline's top object.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -59,6 +63,7 @@ namespace UnityEngine
 
 		static GameObject Outline(string[] lines)
 		{
+			List<Action<GameObject>> references = new List<Action<GameObject>>();
 			List<GameObject> stack = new List<GameObject>();
 			GameObject top = null;
 			foreach (string raw in lines.Where(l => l.Trim().Length > 0))
@@ -70,32 +75,45 @@ namespace UnityEngine
 				foreach (string p in parts.Skip(1))
 				{
 					if (p == "off") go.active = false;
+					else if (p == "closed") go.closed = true;
 					else if (p.StartsWith("tag=")) go.tag = p.Substring(4);
 					else if (p.StartsWith("at="))
 					{
 						float[] xy = p.Substring(3).Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
 						go.transform.localPosition = new Vector3(xy[0], xy[1], 0);
 					}
-					else if (p.StartsWith("+")) AddOutlined(go, p.Substring(1).Split(' ', StringSplitOptions.RemoveEmptyEntries));
+					else if (p.StartsWith("+")) AddOutlined(go, Regex.Matches(p.Substring(1), "(\\S+=)\"([^\"]*)\"|\\S+").Select(m => m.Groups[1].Success ? m.Groups[1].Value + m.Groups[2].Value : m.Value).ToArray(), references);
 				}
 				if (depth == 0) top = go;
 				else go.transform.SetParent(stack[depth - 1].transform, false);
 				if (stack.Count > depth) stack.RemoveRange(depth, stack.Count - depth);
 				stack.Add(go);
 			}
+			foreach (Action<GameObject> resolve in references) resolve(top);
 			return top;
 		}
 
-		static void AddOutlined(GameObject go, string[] words)
+		static void AddOutlined(GameObject go, string[] words, List<Action<GameObject>> references)
 		{
 			Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(words[0]) ?? a.GetType("UnityEngine." + words[0]))
 				.First(t => t != null);
-			Component c = go.GetComponent(type) ?? go.AddComponent(type);
+			Component c = go.GetComponent(type) ?? go.AddComponent(type, null, false);
+			if (c is UITweener tween) tween.enabled = false;
 			foreach (string kv in words.Skip(1))
 			{
-				string[] pair = kv.Split('=');
+				string[] pair = kv.Split('=', 2);
 				FieldInfo f = type.GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, pair[1]) : Convert.ChangeType(pair[1], f.FieldType, CultureInfo.InvariantCulture));
+				if (pair[1].StartsWith("@"))
+				{
+					string path = pair[1].Substring(1);
+					references.Add(top => f.SetValue(c, top.transform.FindExisting(path).gameObject));
+				}
+				else if (f.FieldType == typeof(Vector3))
+				{
+					float[] v = pair[1].Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+					f.SetValue(c, new Vector3(v[0], v[1], v[2]));
+				}
+				else f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, pair[1]) : Convert.ChangeType(pair[1], f.FieldType, CultureInfo.InvariantCulture));
 			}
 		}
 	}

@@ -1,5 +1,6 @@
-// Stand-in for iTween: MoveTo, MoveBy and ScaleTo animate over "time" and then SendMessage the
-// "oncomplete" method to "oncompletetarget" (default: the moved object) with "oncompleteparams".
+// Stand-in for iTween: MoveTo, MoveBy (world units along the object's own axes) and ScaleTo
+// animate over "time" and then SendMessage the "oncomplete" method to "oncompletetarget"
+// (default: the moved object) with "oncompleteparams".
 using System;
 using System.Collections;
 using UnityEngine;
@@ -25,13 +26,18 @@ public class iTween : MonoBehaviour
 		tw.kind = kind;
 		tw.by = by;
 		tw.args = args;
-		tw.local = by || kind == Kind.Scale || True(args, "islocal") || True(args, "isLocal");
+		tw.local = kind == Kind.Scale || !by && (True(args, "islocal") || True(args, "isLocal"));
 		if (args.ContainsKey("time")) tw.time = Convert.ToSingle(args["time"]);
 		tw.start = tw.Current;
 		Vector3 e;
 		e.x = Axis(args, "x", tw.start.x, by);
 		e.y = Axis(args, "y", tw.start.y, by);
 		e.z = Axis(args, "z", tw.start.z, by);
+		if (by)
+		{
+			float a = target.transform.eulerAngles.z * Mathf.Deg2Rad, x = e.x - tw.start.x, y = e.y - tw.start.y;
+			e = tw.start + new Vector3(x * Mathf.Cos(a) - y * Mathf.Sin(a), x * Mathf.Sin(a) + y * Mathf.Cos(a), e.z - tw.start.z);
+		}
 		tw.end = e;
 	}
 

@@ -1,5 +1,6 @@
 // Stand-in for the game's server at Define.BASE_URL: accounts kept in memory, each reply computed
-// from the request. Presents for a new account and the powerball products come from ServerData.json.
+// from the request. Presents for a new account, the powerball products and the review-mode flag
+// come from ServerData.json.
 using System.Net;
 using System.Text;
 using System.Text.Json;
@@ -78,7 +79,7 @@ public class StubServer
 				return new JsonObject
 				{
 					["status"] = "OK", ["pre"] = pre, ["pb"] = data["products"].DeepClone(), ["analyze"] = user.analyzed,
-					["serial"] = user.serial, ["login"] = user.loginBonusDay == DateTime.Today, ["ap"] = false
+					["serial"] = user.serial, ["login"] = user.loginBonusDay == DateTime.Today, ["ap"] = (bool)data["review"]
 				};
 			case "set_analyze":
 				user.analyzed = true;
