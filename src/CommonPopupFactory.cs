@@ -33,6 +33,7 @@ public class CommonPopupFactory : MonoBehaviour {
 		for (int i = 1; i <= 3; i++) {
 			obj.transform.FindChild("Background/Contents" + i + "/Background").gameObject.AddComponent<MypagePreRegWhiteBtnView>();
 		}
+		obj.transform.FindChild("BackgroundInput/GroupInput/CloseBtn").gameObject.AddComponent<MypagePreRegCloseModel>();
 		return obj;
 	}
 

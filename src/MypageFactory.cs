@@ -41,8 +41,6 @@ public class MypageFactory : MonoBehaviour {
 		GameObject obj	= (GameObject)Instantiate(Resources.Load(prePath+objStr),
 		                                         	new Vector3(1.0f,1.0f,1.0f), Quaternion.identity);
 		obj.name 			= objStr;
-		obj.transform.FindChild("GrayLayer/RightDetail/ItemWindow/ItemArrowLeft").gameObject.AddComponent<CommonHoldPressBtn>();
-		obj.transform.FindChild("GrayLayer/RightDetail/ItemWindow/ItemArrowRight").gameObject.AddComponent<CommonHoldPressBtn>();
 		
 		return obj;
 	}
@@ -79,7 +77,6 @@ public class MypageFactory : MonoBehaviour {
 		GameObject obj	= (GameObject)Instantiate(Resources.Load(prePath+objStr),
 		                                         	new Vector3(1.0f,1.0f,1.0f), Quaternion.identity);
 		obj.name 			= objStr;
-		obj.transform.FindChild("ShopManageController").gameObject.AddComponent<ShopManageController>().loading = obj.transform.FindChild("Loading").gameObject;
 		
 		return obj;
 	}

@@ -103,7 +103,8 @@ public class MypagePreRegWhiteBtnView : MonoBehaviour
 			GameObject prroot = rootObj.gameObject.transform.FindChild("BackgroundInput").gameObject;
 			// The OK button gets its handler here, with a 0.15 second flash and the popup
 			// references it needs.
-			prroot.transform.FindChild("GroupInput/OkBtn").gameObject.AddComponent<MypagePreRegInputOkBtnView>();
+			if(prroot.transform.FindChild("GroupInput/OkBtn").gameObject.GetComponent<MypagePreRegInputOkBtnView>() == null)
+				prroot.transform.FindChild("GroupInput/OkBtn").gameObject.AddComponent<MypagePreRegInputOkBtnView>();
 			prroot.transform.FindChild("GroupInput/OkBtn").gameObject.GetComponent<MypagePreRegInputOkBtnView>().dur = 0.15f;
 			prroot.transform.FindChild("GroupInput/OkBtn").gameObject.GetComponent<MypagePreRegInputOkBtnView>().rootObj = rootObj;
 			prroot.transform.FindChild("GroupInput/OkBtn").gameObject.GetComponent<MypagePreRegInputOkBtnView>().inputObj = prroot.transform.FindChild("GroupInput/InputBox").gameObject;

@@ -73,6 +73,8 @@ public class MissionTests
 			d.SetCharaActiveItem(0, new LoadXmlDataProbe().Item(6));
 			d.SetCharaActiveItem(1, new LoadXmlDataProbe().Item(1));
 		});
+		Do("tap " + UI + "/MenuObject/ItemButton_01");
+		Assert.NotNull(Data.charaSetActItem[0]);
 		Launch();
 		Do("tap " + UI + "/MenuObject/ItemButton_01", "tap " + UI + "/MenuObject/ItemButton_02", "wait 0.1");
 		Assert.Equal(5f, HeroView.invicibleTime, 1);
@@ -83,6 +85,22 @@ public class MissionTests
 		Do("send MissionManageController RetryMission 0", "wait 0.1");
 		Launch();
 		Assert.True(HeroView.moveFlg);
+
+		ToMission(1, d =>
+		{
+			d.SetHasItemData(5, new CommonHasItemData { itemId = 5, itemType = 1, hasCount = 1 });
+			d.SetHasItemData(3, new CommonHasItemData { itemId = 3, itemType = 1, hasCount = 1 });
+			d.SetCharaActiveItem(0, new LoadXmlDataProbe().Item(5));
+			d.SetCharaActiveItem(1, new LoadXmlDataProbe().Item(3));
+		});
+		Launch();
+		Do("tap " + UI + "/MenuObject/ItemButton_01", "hit " + Hero + "/5_ItemEffect/5_ItemEffect " + Stage + "/1_1/MissionMedal/MedalObject", "wait 1");
+		Assert.Equal("mission_fuelgage_medal", Sprite(UI + "/CharaStatusMeter/MedalObj/Medal_1"));
+		GameObject hero = Find(Hero);
+		Do("tap " + UI + "/MenuObject/ItemButton_02");
+		for (int frame = 0; Find(Hero) == hero && frame < 90; frame++) Do("wait 0.0333");
+		Do("tap " + UI + "/MenuObject/BoostButton");
+		Assert.NotEqual(hero, Find(Hero));
 	}
 
 	[Fact]
@@ -91,7 +109,7 @@ public class MissionTests
 		ToMission();
 		Launch();
 		HeroView.charaFuel = 0;
-		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "wait 0.1");
+		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "wait 0.1");
 		Assert.Equal("mission_fuelgage_medal", Sprite(UI + "/CharaStatusMeter/MedalObj/Medal_1"));
 		Assert.Equal(HeroView.charaFuelMax * 0.05f, HeroView.charaFuel, 1);
 		ReachCheckpoint();
@@ -99,6 +117,30 @@ public class MissionTests
 		Assert.Equal(2, Mission.orderId);
 		Assert.Equal(2, Mission.cpOrder);
 		Assert.False(Exists(Stage + "/1_1/MissionMedal"));
+
+		ToMission(2);
+		Assert.Null(Find(Stage + "/2_1/Wind_1").transform.FindChild("GimmickWindIcon_1"));
+		Launch();
+		float gravity = Find(Hero).GetComponent<Rigidbody2D>().gravityScale;
+		Do("hit " + Hero + " " + Stage + "/2_1/Wind_1", "wait 1.2");
+		Assert.Equal(gravity * 1.3f, Find(Hero).GetComponent<Rigidbody2D>().gravityScale, 3);
+		Do("leave " + Hero + " " + Stage + "/2_1/Wind_1", "hit " + Hero + " " + Stage + "/2_1/Warp_1", "wait 1.1");
+		Assert.False(Exists(Stage + "/2_1/Wind_1"));
+		Assert.Equal(Find(Stage + "/2_1/Warp_1").transform.position.x, Find(Hero).transform.position.x, 3);
+
+		ToMission(3);
+		Transform wall = Find(Stage + "/3_1/MoveWall_1").transform;
+		Launch();
+		float y = wall.localPosition.y;
+		Do("wait 0.3");
+		Assert.NotEqual(y, wall.localPosition.y);
+		Do("tap " + UI + "/PauseObject/Sprite", "wait 0.2");
+		y = wall.localPosition.y;
+		Do("wait 0.3");
+		Assert.Equal(y, wall.localPosition.y);
+		ToMission(4);
+		Launch();
+		Assert.NotEqual(0f, Find(Stage + "/4_1/RotateWall_1").transform.localEulerAngles.z);
 	}
 
 	[Fact]
@@ -110,6 +152,12 @@ public class MissionTests
 		Do("hit " + Hero + " " + Stage + "/1_2/DeathWall_1", "wait 0.7");
 		Assert.Equal("Mission001", Label(UI + "/PopupRetry/Background/MissionTitle"));
 		Assert.Equal("29", Label(UI + "/PopupRetry/Background/EnergyInfo/Label"));
+		Do("tap " + UI + "/PopupRetry/Background/RetryBtn/Button", "wait 0.3");
+		Assert.Equal(1, Mission.orderId);
+		Assert.False(Exists(UI + "/PopupRetry"));
+		Launch();
+		ReachCheckpoint();
+		Do("hit " + Hero + " " + Stage + "/1_2/DeathWall_1", "wait 0.7");
 		Do("send MissionManageController RetryMission 3", "wait 0.1");
 		Assert.Equal(2, Mission.orderId);
 		Assert.Equal(-450f + 1136f, HeroView.transform.localPosition.x);
@@ -152,12 +200,13 @@ public class MissionTests
 		ToMission();
 		Launch();
 		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "hit " + Hero + " " + Stage + "/1_1/OrderSensor",
-			"hit " + Hero + " " + Stage + "/1_2/MissionPeople/PeopleObject", "wait 4");
+			"hit " + Hero + " " + Stage + "/1_2/MissionMedal/MedalObject", "hit " + Hero + " " + Stage + "/1_2/MissionPeople/PeopleObject", "wait 2.2",
+			"tap " + UI + "/MissionClearScene/BlackLayer/ResultBg/SkipBtn", "wait 0.6");
 		Assert.True(Find(UI + "/MissionClearScene/BlackLayer/ResultBg/Stamp").activeSelf);
-		Assert.True(Find(UI + "/MissionClearScene/BlackLayer/ResultBg/Stars/Star1").activeSelf);
+		Assert.True(Find(UI + "/MissionClearScene/BlackLayer/ResultBg/Stars/Star2").activeSelf);
 		Do("tap " + UI + "/MissionClearScene/GrayLayer", "wait 1.2");
 		Assert.True(Data.GetUserMissionData(1).clearFlg);
-		Assert.Equal(1, Data.GetUserMissionData(1).medalCount);
+		Assert.Equal(2, Data.GetUserMissionData(1).medalCount);
 		Assert.NotNull(Data.GetUserMissionData(2));
 		Assert.Equal(0, Data.etcData.interruptMid);
 		Assert.Contains("{\"missionId\":2,\"clearFlg\":false", Saved("user_mission_data"));

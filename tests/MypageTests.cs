@@ -38,15 +38,22 @@ public class MypageTests
 		ToMypage(d =>
 		{
 			d.SetHasItemData(1, new CommonHasItemData { itemId = 1, itemType = 1, hasCount = 1 });
+			d.SetHasItemData(104, new CommonHasItemData { itemId = 104, itemType = 2, hasCount = 1 });
 			d.userData.energy = 0;
 		});
 		Data.SetCharaActiveItem(0, new LoadXmlDataProbe().Item(1));
+		Data.SetCharaPassiveItem(0, new LoadXmlDataProbe().Item(104));
 		Do("send MypageManageController CreateDetailContents 2", "wait 0.3");
 		Assert.Equal("stage2_stage_0", Sprite(Detail + "/LeftDetail/Thumbnail/ScreenShot/Bg1"));
 		Assert.True(Exists(Detail + "/LeftDetail/Thumbnail/ScreenShot/GimmickIcons/GimmickIcon2"));
 		Assert.Equal("item_icon_1", Sprite(Detail + "/RightDetail/ItemWindow/ActiveIcon/ActiveIcon_1"));
 		Assert.Equal("ロケットちゃん", Label(Detail + "/LeftDetail/CharacterSelectWindow/CharacterTextWindow/TextContents/Name"));
 		Assert.True(Find(Detail + "/RightDetail/StartBtn/NotEnough").activeSelf);
+		string items = Detail + "/RightDetail/ItemWindow/";
+		Do("tap " + items + "ActiveIcon/ActiveIcon_1", "tap " + items + "PassiveIcon/PassiveIcon_1", "wait 0.1");
+		Assert.Equal("燃料1.5倍", Label(items + "ItemText/Scroll View/Text"));
+		Assert.False(Exists(items + "ActiveIcon/ActiveIcon_1/ItemIconCursor"));
+		Assert.True(Exists(items + "PassiveIcon/PassiveIcon_1/ItemIconCursor"));
 		Do("send " + Detail + "/RightDetail/ItemWindow/ItemArrowRight OnPress true", "wait 0.2", "send " + Detail + "/RightDetail/ItemWindow/ItemArrowRight OnPress false");
 		Assert.True(Find(Detail + "/RightDetail/ItemWindow/PassiveIcon").transform.localPosition.x < -20f);
 		Assert.Null(Find(Detail + "/RightDetail/StartBtn").GetComponent<MypageGoToMissionBtnView>());
@@ -116,10 +123,11 @@ public class MypageTests
 		Do("tap FixCamera/TitleScene/KeyVisual", "wait 1.5",
 			"tap " + BG + "/PopupAnalyze/Background/Contents1/Background", "wait 0.6",
 			"tap " + BG + "/PopupAnalyze/BackgroundInput/GroupInput/GroupSex/ButtonWoman",
+			"tap " + BG + "/PopupAnalyze/BackgroundInput/GroupInput/GroupAge/Button3",
 			"tap " + BG + "/PopupAnalyze/BackgroundInput/GroupInput/OkBtn", "wait 0.3");
 		Assert.True(Account.analyzed);
 		Assert.Equal(1, Account.sex);
-		Assert.Equal((int)EnumMyPage.MYPAGE_10TH, Account.age);
+		Assert.Equal(3, Account.age);
 		Assert.Equal(13, Data.hasItemData.Count);
 		Assert.All(Data.hasItemData.Values, i => Assert.Equal(1, i.hasCount));
 		Assert.Contains("\"itemId\":107", Saved("has_item_data"));
@@ -132,7 +140,10 @@ public class MypageTests
 		string pre = BG + "/PopupPreReg/BackgroundInput/GroupInput/";
 		Do("tap FixCamera/TitleScene/KeyVisual", "wait 1.5",
 			"tap " + BG + "/PopupAnalyze/Background/Contents3/Background", "wait 0.6",
-			"tap " + BG + "/PopupPreReg/Background/Contents1/Background", "wait 0.6",
+			"tap " + BG + "/PopupPreReg/Background/Contents1/Background", "wait 0.6", "tap " + pre + "CloseBtn", "wait 0.5");
+		Assert.False(Exists(pre + "OkBtn"));
+		Assert.True(Exists(BG + "/PopupPreReg/Background"));
+		Do("tap " + BG + "/PopupPreReg/Background/Contents1/Background", "wait 0.6",
 			"type " + pre + "InputBox/Input resq", "tap " + pre + "OkBtn", "wait 0.3");
 		Assert.True(Find(pre + "TextWrong").activeSelf);
 		Do("type " + pre + "InputBox/Input ResQ", "tap " + pre + "InputBox/Button", "tap " + pre + "OkBtn", "wait 0.3");
