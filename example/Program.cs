@@ -67,7 +67,8 @@ public static class Program
 				EngineHost.Step(1f / 30f);
 				break;
 			case "leave":
-				GameObject[] pair = contacts.First(p => p[0] == Must(w[1]) && p[1] == Must(w[2]));
+				GameObject from = Must(w[1]), to = Must(w[2]);
+				GameObject[] pair = contacts.First(p => p[0] == from && p[1] == to);
 				contacts.Remove(pair);
 				Contact(pair[0], pair[1], "Exit");
 				Contact(pair[1], pair[0], "Exit");
@@ -110,7 +111,7 @@ public static class Program
 
 	static void Contact(GameObject self, GameObject other, string phase)
 	{
-		Collider2D col = other.GetComponents<Collider2D>().Length > 0 ? other.GetComponents<Collider2D>()[0] : other.AddComponent<BoxCollider2D>();
+		Collider2D col = other.GetComponents<Collider2D>().FirstOrDefault() ?? other.AddComponent<BoxCollider2D>();
 		self.SendMessage("OnTrigger" + phase + "2D", col);
 		self.SendMessage("OnCollision" + phase + "2D", new Collision2D(other));
 	}
