@@ -87,6 +87,17 @@ public class CommonPopupFactory : MonoBehaviour {
 	{
 		GameObject obj = Create("PopupRetry_" + type, "PopupRetry");
 		obj.transform.FindChild("Background/CloseBtn").gameObject.AddComponent<MissionRetryCloseModel>();
+		if (type == 1) {
+			// リタイア：閉じるボタンと同じくポップアップを消し、使わなかったアイテムを戻してマイページへ
+			MissionManageController mmc = GameObject.Find("MissionManageController").GetComponent<MissionManageController>();
+			SceneManageController sceneMng = GameObject.Find("SceneManageController").GetComponent<SceneManageController>();
+			GameObject retire = obj.transform.FindChild("Background/RetireBtn").gameObject;
+			retire.AddComponent<MissionRetryCloseModel>();
+			EventDelegate.Set(retire.GetComponent<UIButton>().onClick, delegate {
+				mmc.ExecPreBackMypage();
+				sceneMng.BlackFadeOut(Define.SCENE_NO_MYPAGE);
+			});
+		}
 		return obj;
 	}
 

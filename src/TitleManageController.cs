@@ -60,6 +60,9 @@ public class TitleManageController : CommonController {
 		SoundManager.Instance.PlayBGM(0);
 
 		GameObject DebugMuteki = rootView.transform.FindChild("DebugMuteki").gameObject;
+		EventDelegate.Set(DebugMuteki.GetComponent<UIButton>().onClick, new EventDelegate.Callback(DebugCharaMuteki));
+		EventDelegate.Set(rootView.transform.FindChild("DebugRecorverEnergy").gameObject.GetComponent<UIButton>().onClick, new EventDelegate.Callback(DebugRecorverEnergy));
+		EventDelegate.Set(rootView.transform.FindChild("DebugPlusPb").gameObject.GetComponent<UIButton>().onClick, new EventDelegate.Callback(DebugPlusPb));
 		if( cgdc.mutekiFlg ) {
 			DebugMuteki.transform.FindChild ("Background").gameObject.GetComponent<UISprite> ().spriteName = "button_on";
 		}

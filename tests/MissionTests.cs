@@ -188,8 +188,9 @@ public class MissionTests
 		Assert.True(HeroView.moveFlg);
 		Assert.False(Exists(UI + "/PopupMissionPause"));
 		Assert.Equal(0, Data.GetHasItemData(1).hasCount);
-		Do("send MissionManageController ExecPreBackMypage", "send SceneManageController BlackFadeOut 1", "wait 1.2");
+		Do("tap FixCamera/PopupRetry/Background/RetireBtn", "wait 1.2");
 		Assert.Equal(1, Data.GetHasItemData(1).hasCount);
+		Assert.False(Exists("FixCamera/PopupRetry"));
 		Assert.True(Exists("FixCamera/MypageScene"));
 		Assert.False(Exists("FixCamera/MissionUIScene"));
 	}

@@ -95,12 +95,12 @@ public class TitleTests
 	{
 		Start();
 		Data.userData.energy = 3;
-		Do("send TitleManageController DebugCharaMuteki", "send TitleManageController DebugRecorverEnergy", "send TitleManageController DebugPlusPb");
+		Do("tap " + Key + "/DebugMuteki", "tap " + Key + "/DebugRecorverEnergy", "tap " + Key + "/DebugPlusPb");
 		Assert.True(Data.mutekiFlg);
 		Assert.Equal("button_on", Sprite(Key + "/DebugMuteki/Background"));
 		Assert.Equal(30u, Data.userData.energy);
 		Assert.Equal(10u, Data.userData.powerBall);
-		Do("send TitleManageController DebugCharaMuteki");
+		Do("tap " + Key + "/DebugMuteki");
 		Assert.False(Data.mutekiFlg);
 	}
 }
