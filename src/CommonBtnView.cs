@@ -187,7 +187,11 @@ public class CommonBtnView : MonoBehaviour {
 			configPopup.transform.FindChild("GrayLayer").gameObject.AddComponent<MypagePopupCloseModel>();
 			configPopup.transform.FindChild("GrayLayer").gameObject.GetComponent<MypagePopupCloseModel>().
 				Init(568f, 200f, 0.3f, 1);
-			gameObject.GetComponent<TweenScale>().ResetToBeginning();
+			if(null != rootObj.GetComponent<TweenScale>()){
+				rootObj.GetComponent<TweenScale>().ResetToBeginning();
+			}else{
+				gameObject.GetComponent<TweenScale>().ResetToBeginning();
+			}
 		}
 	}
 

@@ -204,7 +204,7 @@ public class LoginBonusManageController : CommonController
 			tr.duration += 0.1f;
 			if(3 <= tr.duration) {
 				tr.enabled = false;
-				StopRoullete();
+				AdjustItemIcon();
 				StopCoroutine("CoroutineDecelerateRoullete");
 			}
 		}
@@ -259,7 +259,7 @@ public class LoginBonusManageController : CommonController
 			
 			// The phase runs 0, 0.5, 1, 1.5 and wraps, so each colour lights once every four
 			// ticks; halves add up exactly in float, which keeps the == tests valid.
-			if(1.5f < strTim) {
+			if(1.5f <= strTim) {
 				strTim = 0f;
 			} else {
 				strTim += 0.5f;

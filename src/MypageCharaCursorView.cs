@@ -58,10 +58,9 @@ public class MypageCharaCursorView : MonoBehaviour
 		//スクロール情報取得
 		myscroll = GameObject.Find("CharaScrollView").GetComponent<MypageCharaSelectScrollView>();
 
-		// _coliFlg is false only while the cursor stays in a collider without a fresh Enter. So
-		// the display is refreshed from Stay after an exit, and Enter on its own never refreshes
-		// it.
-		if(!_coliFlg)
+		// _coliFlg is true from Enter until Exit, so the display is refreshed while the cursor
+		// stays in a collider that it has entered.
+		if(_coliFlg)
 		{
 			myscroll.ChangedCursoringChara(_charaId);
 		}

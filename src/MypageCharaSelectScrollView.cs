@@ -90,6 +90,7 @@ public class MypageCharaSelectScrollView : MonoBehaviour
 		// Shows the active character's details. This assumes GetHasCharaDataActive returns a hero
 		// whose id is found in the xml data.
 		CommonHasCharacterData tempHcd = mymc.cgdc.GetHasCharaDataActive();
+		selectCid = tempHcd.heroId;
 
 		GBtn.GetComponent<UISprite>().color = Color.white;
 		GBtn.GetComponent<BoxCollider2D>().enabled = true;
@@ -423,17 +424,16 @@ public class MypageCharaSelectScrollView : MonoBehaviour
 			return;
 		}
 
-		selectCid = cId;
-
 		GameObject objThum = transform.parent.gameObject.transform.parent.gameObject.transform.FindChild("HorizontalLine/CharaThumbnail").gameObject;
 		objThum.GetComponent<UISprite>().spriteName = "charathumbnail_" + string.Format("{0:D2}", cId);
 		// While the thumbnail tween is running, only the sprite changes and the text panel stays
-		// as it is. This is a return, so the details for this cId are skipped until a later
-		// change.
+		// as it is. selectCid is set only after this return, so a later call for the same cId
+		// fills in the details.
 		if(objThum.GetComponent<TweenPosition>().enabled)
 		{
 			return;
 		}
+		selectCid = cId;
 		objThum.GetComponent<TweenPosition>().enabled = true;
 		objThum.GetComponent<TweenPosition>().ResetToBeginning();
 

@@ -105,8 +105,7 @@ void OnClick()
 			if(_itemType == 2)
 			{
 				bool existsSameEffect	= true;
-				// Siblings are scanned for another item with the same effect; only the first match
-				// with a different id decides.
+				// Siblings are scanned for another selected item with the same effect.
 				foreach(Transform t in gameObject.transform.parent.gameObject.transform)
 				{
 					// Every sibling must carry this component, or GetComponent returns null here.
@@ -117,10 +116,8 @@ void OnClick()
 						if(t.gameObject.GetComponent<MypageChgItemIconView>().isSet)
 						{
 							existsSameEffect	= false;
+							break;
 						}
-						// The scan stops at the first same-effect sibling even if it is
-						// unselected, so later matches are not checked.
-						break;
 					}
 				}
 				if(existsSameEffect == false)

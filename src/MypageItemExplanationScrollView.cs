@@ -35,5 +35,6 @@ public class MypageItemExplanationScrollView : MonoBehaviour
 	{
 		info = tmpStr;
 		infoLabel.GetComponent<UILabel>().text = info;
+		textLength = infoLabel.GetComponent<UIWidget>().width;
 	}
 }

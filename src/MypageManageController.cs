@@ -1181,13 +1181,13 @@ public class MypageManageController : CommonController
 		GameObject eneCountObj 	= headerContents.transform.FindChild("EneCountLabel").gameObject;
 		GameObject eneTimeObj 	= headerContents.transform.FindChild("EneTimeLabel").gameObject;
 
-		// StopCoroutine does not end this run when called from inside it. The loop below still
-		// starts and keeps writing the countdown label while energy stays at 30 or above.
+		// StopCoroutine does not end this run when called from inside it, so yield break does.
 		if(cgdc.userData.energy >= 30)
 		{
 			StopCoroutine("DispRecoverEnergyTime");
 			eneTimeObj.GetComponent<UILabel>().text 	= "00:00:000";
 			eneCountObj.GetComponent<UILabel>().text 	= 30.ToString();
+			yield break;
 		}
 
 		// This is the last energy value written to the count label. The loop rewrites the label
@@ -1217,11 +1217,11 @@ public class MypageManageController : CommonController
 				orgEnergy = cgdc.userData.energy;
 				if(cgdc.userData.energy >= 30)
 				{
-					// As at startup, the loop keeps running after this stop call. The next pass
-					// overwrites "00:00:000" with the computed span.
+					// As at startup, yield break ends the run that this stop call does not.
 					StopCoroutine("DispRecoverEnergyTime");
 					eneTimeObj.GetComponent<UILabel>().text 	= "00:00:000";
 					eneCountObj.GetComponent<UILabel>().text 	= 30.ToString();
+					yield break;
 				}
 			}
 		}

@@ -85,8 +85,9 @@ public class MypageTests
 		string chara = BG + "/ChgCharaContents/GrayLayer/";
 		Do("send MypageManageController CreateDetailContents 1", "wait 0.3",
 			"tap " + Detail + "/LeftDetail/CharacterSelectWindow/CharaIcon", "wait 0.6",
-			"hit " + chara + "HorizontalLine/CharaCursor \"" + chara + "VerticalLine/CharaScrollView/WrapContents/CharaWindow_2/Sprite\"",
-			"tap " + chara + "HorizontalLine/SetBtnBg/Sprite", "wait 0.4");
+			"hit " + chara + "HorizontalLine/CharaCursor \"" + chara + "VerticalLine/CharaScrollView/WrapContents/CharaWindow_2/Sprite\"", "wait 1");
+		Assert.Equal("レスQ", Label(chara + "HorizontalLine/CharacterTextWindow/TextContents/Name"));
+		Do("tap " + chara + "HorizontalLine/SetBtnBg/Sprite", "wait 0.4");
 		Assert.Equal(2, Data.GetHasCharaDataActive().heroId);
 		Assert.Contains("{\"heroId\":2,\"active\":true}", Saved("has_chara_data"));
 		Assert.Empty(Data.charaSetPasItem);
@@ -162,7 +163,8 @@ public class MypageTests
 		string win = BG + "/PopupLoginBonus/Window/";
 		Do("tap " + win + "OkBtn", "wait 1.3");
 		Assert.Equal("STOP!", Label(win + "OkBtn/Text"));
-		Do("hit " + win + "Cursor " + win + "ItemRotate/Icon_2", "tap " + win + "OkBtn", "wait 2.5");
+		Do("hit " + win + "Cursor " + win + "ItemRotate/Icon_2", "tap " + win + "OkBtn", "wait 3");
+		Assert.Equal(0f, Find(win + "ItemRotate").transform.localEulerAngles.z % 30f, 2);
 		Assert.Equal(6u, Data.userData.powerBall);
 		Assert.True(Data.etcData.loginFlg);
 		Assert.Contains("\"powerBall\":6", Saved("user_data"));
@@ -176,7 +178,7 @@ public class MypageTests
 	{
 		ToMypage();
 		string win = BG + "/PopupLoginBonus/Window/";
-		Do("tap " + win + "OkBtn", "wait 1.3", "hit " + win + "Cursor " + win + "ItemRotate/Icon_1", "tap " + win + "OkBtn", "wait 2.5",
+		Do("tap " + win + "OkBtn", "wait 1.3", "hit " + win + "Cursor " + win + "ItemRotate/Icon_1", "tap " + win + "OkBtn", "wait 3",
 			"tap " + BG + "/PopupLoginBonus/LoginBonusConfirmContents/DetailContents/OkBtn", "wait 1");
 		uint before = Data.userData.powerBall;
 		Assert.True(Find(Header + "/GetPbFree").activeSelf);
