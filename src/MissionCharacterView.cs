@@ -293,6 +293,7 @@ public class MissionCharacterView : MonoBehaviour
             }                         									          
         }	
 		
+		this.SetCharacterPassiveItem();
 		// Filled only after every max-fuel multiplier so the tank starts full at the final max.
 		this._charaFuel = _charaFuelMax;
 		this.gameObject.GetComponent<Rigidbody2D>().drag = ccData.linear;
@@ -328,7 +329,6 @@ public class MissionCharacterView : MonoBehaviour
 		// キャラ初期化
 
      
-        this.SetCharacterPassiveItem();
     }
     // 座標受け取り（アイテム付きキャラの場合不要かも）
     public void SetCurrentPos(Vector3 xyz)

@@ -668,6 +668,7 @@ public class MissionManageController : CommonController {
 			orderId = 1;
 			if (retryType != 1) {
 				_cpOrder = 1;
+				_cpOrderPosition = new Vector3 (0, 0, 0);
 			}
 		}
 		if (null != missionUI.transform.FindChild ("PopupMissionPause")) {

@@ -10,6 +10,7 @@ public class MissionResultPopupView : MonoBehaviour
         private GameObject stampObj;
         private GameObject starsObj;
         private int getMedal;
+        private bool stampInvoked;
 
         /// <summary>
         /// Slides the popup to the given local position over tim seconds, then reveals stars, then
@@ -43,6 +44,8 @@ public class MissionResultPopupView : MonoBehaviour
         
 		private void CompleteHandler(GameObject obj){
 			Debug.Log("itween complete");
+			// A skip during the slide-in has already shown the stars and set the stamp going.
+			if(stampInvoked) return;
       		StartCoroutine("CoroutineDispStars",0.5f);
 		}
         
@@ -63,6 +66,8 @@ public class MissionResultPopupView : MonoBehaviour
         
         //スキップボタン押下時の処理
 		public void SkipDispResult(){
+			if(stampInvoked) return;
+			stampInvoked = true;
 			StopCoroutine("CoroutineDispStars");
 			// Stars are found by name from Star1 up to the medal count, so each must exist.
 			for(int i=0;i<getMedal;i++){
@@ -84,6 +89,7 @@ public class MissionResultPopupView : MonoBehaviour
 							// one wait and no star is shown.
 							if(getMedal == progStar){
 										StopCoroutine("CoroutineDispStars");
+										stampInvoked = true;
 										Invoke("InvokeDispStamp",0.5f);
 										break;			
 							}

@@ -36,11 +36,13 @@ public class MissionTests
 	[Fact]
 	public void StartBuildsCourseHeroMenuMetersAndThenTheReticle()
 	{
-		ToMission();
+		ToMission(1, d => { d.SetHasCharaData(3, new CommonHasCharacterData { heroId = 3 }); d.SetHasCharaDataActive(3); });
 		Assert.True(Exists(Stage + "/1_1/MissionMedal"));
 		Assert.True(Exists(Hero));
 		Assert.True(Exists(UI + "/MenuObject/BoostButton"));
-		Assert.Equal("mission_chara_icon_01", Sprite(UI + "/CharaStatusMeter/CharaIcon"));
+		Assert.Equal("mission_chara_icon_03", Sprite(UI + "/CharaStatusMeter/CharaIcon"));
+		Assert.Equal(600f * 1.5f, HeroView.charaFuelMax);
+		Assert.Equal(HeroView.charaFuelMax, HeroView.charaFuel);
 		Assert.True(Exists("FixCamera/MissionMainScene/BackLayerCamera/Panel/1_2"));
 		Assert.False(Exists(UI + "/MissionStartScene"));
 		Assert.True(Exists("FixCamera/MissionMainScene/StageContents/CharaView/CannonReticle"));
@@ -201,10 +203,11 @@ public class MissionTests
 		ToMission();
 		Launch();
 		Do("hit " + Hero + " " + Stage + "/1_1/MissionMedal/MedalObject", "hit " + Hero + " " + Stage + "/1_1/OrderSensor",
-			"hit " + Hero + " " + Stage + "/1_2/MissionMedal/MedalObject", "hit " + Hero + " " + Stage + "/1_2/MissionPeople/PeopleObject", "wait 2.2",
-			"tap " + UI + "/MissionClearScene/BlackLayer/ResultBg/SkipBtn", "wait 0.6");
+			"hit " + Hero + " " + Stage + "/1_2/MissionMedal/MedalObject", "hit " + Hero + " " + Stage + "/1_2/MissionPeople/PeopleObject", "wait 1.1",
+			"tap " + UI + "/MissionClearScene/BlackLayer/ResultBg/SkipBtn", "tap " + UI + "/MissionClearScene/BlackLayer/ResultBg/SkipBtn", "wait 3");
 		Assert.True(Find(UI + "/MissionClearScene/BlackLayer/ResultBg/Stamp").activeSelf);
 		Assert.True(Find(UI + "/MissionClearScene/BlackLayer/ResultBg/Stars/Star2").activeSelf);
+		Assert.Single(Find(UI + "/MissionClearScene/GrayLayer").GetComponents<MissionResultLayerView>());
 		Do("tap " + UI + "/MissionClearScene/GrayLayer", "wait 1.2");
 		Assert.True(Data.GetUserMissionData(1).clearFlg);
 		Assert.Equal(2, Data.GetUserMissionData(1).medalCount);

@@ -108,6 +108,8 @@ public class RuleTests
 		Assert.Equal(1, Mission.orderId);
 		Assert.Equal(1, Mission.cpOrder);
 		Assert.True(Exists(Stage + "/1_1/MissionMedal"));
+		Do("send MissionManageController RetryMission 3", "wait 0.1");
+		Assert.Equal(-450f, HeroView.transform.localPosition.x);
 	}
 
 	[Fact]
@@ -155,8 +157,10 @@ public class RuleTests
 		});
 		Do("send MypageManageController ExecGoToMission 1", "wait 2.2");
 		Launch();
-		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/MissionPeople/PeopleObject", "wait 4",
-			"tap " + UI + "/MissionClearScene/GrayLayer", "wait 1.2");
+		Do("hit " + Hero + " " + Stage + "/1_1/OrderSensor", "hit " + Hero + " " + Stage + "/1_2/MissionPeople/PeopleObject", "wait 2.1",
+			"tap " + UI + "/MissionClearScene/BlackLayer/ResultBg/SkipBtn", "wait 2");
+		Assert.Single(Find(UI + "/MissionClearScene/GrayLayer").GetComponents<MissionResultLayerView>());
+		Do("tap " + UI + "/MissionClearScene/GrayLayer", "wait 1.2");
 		Assert.Equal(3, Data.GetUserMissionData(1).medalCount);
 		Assert.True(Data.GetUserMissionData(2).playFlg);
 		Assert.Null(Data.GetUserMissionData(3));
