@@ -52,7 +52,7 @@ public class CommonBtnView : MonoBehaviour {
 			gameObject.GetComponent<TweenScale>().enabled = true;
 			gameObject.GetComponent<TweenScale>().ResetToBeginning();
 		}
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 
 
 	}
@@ -151,7 +151,7 @@ public class CommonBtnView : MonoBehaviour {
 			configPopup.transform.localPosition = new Vector3(0f,0f,0f);
 			GameObject configUp = configPopup.transform.FindChild("Background/Background2/IconList").gameObject;
 			//設定ポップアップ　開く効果音
-			SoundManager.Instance.PlaySE(18);
+			SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 			//ポップアップ表示更新
 			if(SoundManager.Instance.volume.bgmMute){
 				configUp.transform.FindChild("Bgm").gameObject.GetComponent<UISprite>()

@@ -65,7 +65,7 @@ public class CommonBtnWhiteView : MonoBehaviour {
 		//ボタンに設定されたアルファTweeenerの時間調整（CB_NO毎）
 		whiteLayer.GetComponent<TweenAlpha>().duration = _dur;
 		whiteLayer.GetComponent<TweenAlpha>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 
 	}
 

@@ -172,7 +172,7 @@ public class LoginBonusManageController : CommonController
 		getConfirm.transform.localScale = new Vector3(1f, 1f, 1f);
 		getConfirm.transform.localPosition = new Vector3(0f, 0f, 0f);
 		
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 		
 		GameObject dcObj = getConfirm.transform.FindChild("DetailContents").gameObject;
 		

@@ -483,7 +483,7 @@ public class MissionCharacterView : MonoBehaviour
 			if (0 < this._colliAllowCount)
 			{
 				base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(10, 0, 0);
-				SoundManager.Instance.PlaySE(20);
+				SoundManager.Instance.PlaySE(Define.SE_IDX_ITEM_BARRIER);
 				GameObject effRef = this.msf.CreateMissionItemEffect(8);
 				effRef.transform.parent = base.gameObject.transform;
 				effRef.transform.localScale = new Vector3(1f, 1f, 1f);
@@ -529,19 +529,19 @@ public class MissionCharacterView : MonoBehaviour
 				switch (_charaId)
 				{
 					case 2:
-						playSeId = 8;
+						playSeId = Define.SE_IDX_MISS_SILVER;
 						break;
 					case 5:
-						playSeId = 5;
+						playSeId = Define.SE_IDX_MISS_MILLION;
 						break;
 					case 3:
-						playSeId = 4;
+						playSeId = Define.SE_IDX_MISS_IGLOO;
 						break;
 					case 6:
-						playSeId = 7;
+						playSeId = Define.SE_IDX_MISS_PSYCHO;
 						break;
 					default:
-						playSeId = 6;
+						playSeId = Define.SE_IDX_MISS_NORMAL;
 						break;
 				}
 				SoundManager.Instance.PlaySE(playSeId);
@@ -581,7 +581,7 @@ public class MissionCharacterView : MonoBehaviour
             return;
         }
 		
-        SoundManager.Instance.PlaySE(25);
+        SoundManager.Instance.PlaySE(Define.SE_IDX_ITEM_DASH);
         // 反射を防ぐため、タップ防止用オブジェクトを用意する
         pauseObj.transform.FindChild("Guard").gameObject.SetActive(true);
 
@@ -651,7 +651,7 @@ public class MissionCharacterView : MonoBehaviour
         charaScale.Add("y", 0.0001f);
 		charaScale.Add("time", tm);
 		iTween.ScaleTo(this.gameObject, charaScale);		
-		SoundManager.Instance.PlaySE(22);		
+		SoundManager.Instance.PlaySE(Define.SE_IDX_ITEM_WARP_IN);		
 	}
     public void ScaleInCharacter(float tm)
 	{
@@ -662,7 +662,7 @@ public class MissionCharacterView : MonoBehaviour
         charaScale.Add("y", 1);
 		charaScale.Add("time", tm);
 		iTween.ScaleTo(this.gameObject, charaScale);
-		SoundManager.Instance.PlaySE(23);		
+		SoundManager.Instance.PlaySE(Define.SE_IDX_ITEM_WARP_OUT);		
 	}	
     public void DushBoostDown(float spe)
 	{

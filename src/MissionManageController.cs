@@ -126,7 +126,7 @@ public class MissionManageController : CommonController {
 	/// </summary>
 	void StartMissionAnimation(){
 		GameObject startObj = msf.CreateMissionStartAnimation ();
-		SoundManager.Instance.PlaySE (29);
+		SoundManager.Instance.PlaySE (Define.SE_IDX_MISSION_START);
 		startObj.transform.parent = missionUI.gameObject.transform;
 		startObj.transform.FindChild ("StartSsObjectView/StartSsObject").gameObject.AddComponent<MissionSsStartView> ();
 
@@ -339,19 +339,19 @@ public class MissionManageController : CommonController {
 		// playing.
 		switch (stageId) {
 			case 1:
-			SoundManager.Instance.PlayBGM (2);
+			SoundManager.Instance.PlayBGM (Define.BGM_IDX_STAGE_1);
 			break;
 			case 2:
-			SoundManager.Instance.PlayBGM (3);
+			SoundManager.Instance.PlayBGM (Define.BGM_IDX_STAGE_2);
 			break;
 			case 3:
-			SoundManager.Instance.PlayBGM (4);
+			SoundManager.Instance.PlayBGM (Define.BGM_IDX_STAGE_3);
 			break;
 			case 4:
-			SoundManager.Instance.PlayBGM (5);
+			SoundManager.Instance.PlayBGM (Define.BGM_IDX_STAGE_4);
 			break;
 			case 5:
-			SoundManager.Instance.PlayBGM (6);
+			SoundManager.Instance.PlayBGM (Define.BGM_IDX_STAGE_5);
 			break;
 			
 		}
@@ -730,7 +730,7 @@ public class MissionManageController : CommonController {
 		// restart offset.
 		_cpOrder = orderId;
 		_cpOrderPosition = cpPos;
-		SoundManager.Instance.PlaySE (31); 
+		SoundManager.Instance.PlaySE (Define.SE_IDX_MISSION_STAR); 
 	}
 	
 	public void GetMedal(int mIdx){
@@ -802,7 +802,7 @@ public class MissionManageController : CommonController {
 		
 		//sound
 		SoundManager.Instance.StopSE ();
-		SoundManager.Instance.PlaySE (24);
+		SoundManager.Instance.PlaySE (Define.SE_IDX_MISSION_GOAL);
 		SoundManager.Instance.StopBGM ();
 		// The clear jingle plays first, the result sound one second later, and the result BGM four
 		// seconds after that.
@@ -810,12 +810,12 @@ public class MissionManageController : CommonController {
 	}
 	
 	public void InvokePlayResultSound(){
-		SoundManager.Instance.PlaySE (28);
+		SoundManager.Instance.PlaySE (Define.SE_IDX_MISSION_RESULT);
 		Invoke ("InvokePlayResultBGM", 4f);
 	}
 	
 	public void InvokePlayResultBGM(){
-		SoundManager.Instance.PlayBGM (1);
+		SoundManager.Instance.PlayBGM (Define.BGM_IDX_MISSION_CLEAR);
 	}
 	
 	public void FinishClearMission(){
@@ -899,7 +899,7 @@ public class MissionManageController : CommonController {
 		{
 		case 1:
 			rescuerObj.GetComponent<MissionCharacterView>().DushBoostForward(charaActItem[iIdx].effectValue);
-			SoundManager.Instance.PlaySE (25);
+			SoundManager.Instance.PlaySE (Define.SE_IDX_ITEM_DASH);
 			break;
 		case 2:
 			rescuerObj.GetComponent<MissionCharacterView>().PauseCharaMove();
@@ -908,7 +908,7 @@ public class MissionManageController : CommonController {
 			rescuerObj.GetComponent<MissionCharacterView>().actItemStatus = 2;
 			rescuerObj.GetComponent<Rigidbody2D> ().gravityScale = 0;
 			rescuerObj.GetComponent<Rigidbody2D> ().isKinematic = false;
-			SoundManager.Instance.PlaySE (13);
+			SoundManager.Instance.PlaySE (Define.SE_IDX_ROULETTE_END);
 			break;
 		case 3:
 			rescuerObj.GetComponent<MissionCharacterView>().PauseCharaMove();
@@ -928,7 +928,7 @@ public class MissionManageController : CommonController {
 			break;
 		case 4:
 			rescuerObj.GetComponent<MissionCharacterView>().DushBoostDown(charaActItem[iIdx].effectValue);
-			SoundManager.Instance.PlaySE (25);
+			SoundManager.Instance.PlaySE (Define.SE_IDX_ITEM_DASH);
 			break;
 		case 5:
 			itEffect = msf.CreateMissionItemEffect(charaActItem[iIdx].effectId);
@@ -938,7 +938,7 @@ public class MissionManageController : CommonController {
 			itEffect.transform.FindChild(charaActItem[iIdx].effectId.ToString() + "_ItemEffect").gameObject.AddComponent<MissionItemEffectSsView>();
 			itEffect.transform.FindChild(charaActItem[iIdx].effectId.ToString() + "_ItemEffect").gameObject.GetComponent<MissionItemEffectSsView>().Init(charaActItem[iIdx].effectId, charaActItem[iIdx].effectValue, 10, rescuerObj);
 			//タイミングは画面出力時からとする
-			SoundManager.Instance.PlaySE (21);
+			SoundManager.Instance.PlaySE (Define.SE_IDX_ITEM_MAGNET);
 			break;
 		case 6:
 			itEffect = msf.CreateMissionItemEffect(charaActItem[iIdx].effectId);
@@ -949,7 +949,7 @@ public class MissionManageController : CommonController {
 			itEffect.transform.FindChild(charaActItem[iIdx].effectId.ToString() + "_ItemEffect").gameObject.GetComponent<MissionItemEffectSsView>().Init(charaActItem[iIdx].effectId, charaActItem[iIdx].effectValue, 0, rescuerObj);
 			rescuerObj.GetComponent<MissionCharacterView>().invicibleTime = charaActItem[iIdx].effectValue;
 			rescuerObj.GetComponent<MissionCharacterView>().StartInvincibleCountDown();
-			SoundManager.Instance.PlaySELoop(26);
+			SoundManager.Instance.PlaySELoop(Define.SE_IDX_ITEM_INVINCIBLE);
 			break;
 		}
 		// After any effectId, including one with no case, the slot is shown as used and cleared

@@ -80,16 +80,16 @@ public class MissionTouchBoostBtn : MonoBehaviour {
 						//ゲヌムで䜿われるのは1人だからここでだけ泚意する 
 						switch (rescuerObj.GetComponent<MissionCharacterView>().charaId ) {
 						case 2:
-							this._boostSoundIdx = 3;
+							this._boostSoundIdx = Define.SE_IDX_BOOST_SILVER;
 							break;
 						case 3:
-							this._boostSoundIdx = 0;
+							this._boostSoundIdx = Define.SE_IDX_BOOST_IGLOO;
 							break;
 						case 6:
-							this._boostSoundIdx = 2;
+							this._boostSoundIdx = Define.SE_IDX_BOOST_PSYCHO;
 							break;
 						default:
-							this._boostSoundIdx = 1;
+							this._boostSoundIdx = Define.SE_IDX_BOOST_NORMAL;
 							break;
 						}
 						SoundManager.Instance.PlaySELoop (this._boostSoundIdx);

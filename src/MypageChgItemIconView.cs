@@ -98,7 +98,7 @@ void OnClick()
 			if(0 >= _hasCount)
 			{
 				detailTextObj.transform.FindChild("Message").gameObject.GetComponent<UILabel>().text	= "このアイテムは持っていないようだ。\nアイテムショップを見てみよう。";
-				SoundManager.Instance.PlaySE(9);
+				SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_BEEP);
 				return ;
 			}
 
@@ -123,7 +123,7 @@ void OnClick()
 				if(existsSameEffect == false)
 				{
 					detailTextObj.transform.FindChild("Message").gameObject.GetComponent<UILabel>().text	= "同じタイプのアイテムが、既に\n選択されているぞ！";
-					SoundManager.Instance.PlaySE(9);
+					SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_BEEP);
 					return ;
 				}
 
@@ -139,7 +139,7 @@ void OnClick()
 				if(itemData != null && itemData.effectId == _effectId)
 				{
 					detailTextObj.transform.FindChild("Message").gameObject.GetComponent<UILabel>().text	= "このヒーローは同じタイプの\nアイテムを標準装備しているぞ。";
-					SoundManager.Instance.PlaySE(9);
+					SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_BEEP);
 					return ;
 				}
 
@@ -148,7 +148,7 @@ void OnClick()
 				if(num >= 5)
 				{
 					detailTextObj.transform.FindChild("Message").gameObject.GetComponent<UILabel>().text	= "これ以上持ち込めない！\n必要なアイテムを厳選するんだ！";
-					SoundManager.Instance.PlaySE(9);
+					SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_BEEP);
 					return ;
 				}		
 
@@ -167,7 +167,7 @@ void OnClick()
 				if(num >= 2)
 				{
 					detailTextObj.transform.FindChild("Message").gameObject.GetComponent<UILabel>().text	= "これ以上持ち込めない！\n必要なアイテムを厳選するんだ！";
-					SoundManager.Instance.PlaySE(9);
+					SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_BEEP);
 					return ;
 				}
 				_isSet			= true;
@@ -178,7 +178,7 @@ void OnClick()
 				detailTextObj.transform.FindChild("Message").gameObject.GetComponent<UILabel>().text	= _explanation;
 			}
 			// Item types other than 1 or 2 change nothing but still play this sound.
-			SoundManager.Instance.PlaySE(15);
+			SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 		}
 		else
 		{
@@ -191,7 +191,7 @@ void OnClick()
 			countObj.GetComponent<UILabel>().text	= String.Format(num.ToString());
 			detailTextObj.transform.FindChild("Message").gameObject.GetComponent<UILabel>().text	= _explanation;
 	
-			SoundManager.Instance.PlaySE(15);
+			SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 		}
 	}
 }

@@ -33,8 +33,8 @@ public class MypageDetailBackBtnView : MonoBehaviour {
 	//--------------------------------------
 	void OnClick()
 	{
-		SoundManager.Instance.PlaySE(14);
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_NG);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 
 		Hashtable ht		= new Hashtable();
 		ht.Add ("islocal",  true);

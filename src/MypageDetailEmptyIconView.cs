@@ -17,6 +17,6 @@ public class MypageDetailEmptyIconView : MonoBehaviour {
 		// This local lookup is what is used; the public field is never read.
 		MypageManageController mymc			= GameObject.Find("MypageManageController").gameObject.GetComponent<MypageManageController>();
 		mymc.CreateChgItemContents();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 	}
 }

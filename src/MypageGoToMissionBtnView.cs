@@ -24,7 +24,7 @@ public class MypageGoToMissionBtnView : MonoBehaviour {
 		gameObject.GetComponent<TweenScale>().enabled				= true;
 		gameObject.GetComponent<TweenScale>().ResetToBeginning();
 
-		SoundManager.Instance.PlaySE(25);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_ITEM_DASH);
 	}
 
 	/// <summary>

@@ -21,7 +21,7 @@ public class MypageItemSetBtnView : MonoBehaviour
 		// Restarting from the beginning lets repeated clicks replay the tween and fire
 		// FinishedCallback again each time.
 		gameObject.GetComponent<TweenScale>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 	}
 
 	public void FinishedCallback()

@@ -51,8 +51,8 @@ public class MypageLoginCloseView : MonoBehaviour
 		// takes effect on the next click.
 		this.whiteLayer.GetComponent<TweenAlpha>().duration = _dur;
 		this.whiteLayer.GetComponent<TweenAlpha>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 	}
 
 	public void ResizeLayer()

@@ -57,7 +57,7 @@ public class MypageLoginOkBtnView : MonoBehaviour
 		this.whiteLayer.GetComponent<TweenAlpha>().enabled = true;
 		this.whiteLayer.GetComponent<TweenAlpha>().duration = _dur;
 		this.whiteLayer.GetComponent<TweenAlpha>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 	}
 	
 	public void ResizeLayer()
@@ -78,7 +78,7 @@ public class MypageLoginOkBtnView : MonoBehaviour
 			this._rorateObj.GetComponent<TweenRotation>().enabled = true;
 			// Disabling the collider blocks a second press while the spin-up delay runs.
 			this.gameObject.GetComponent<BoxCollider2D>().enabled = false;
-			SoundManager.Instance.PlaySELoop(12);
+			SoundManager.Instance.PlaySELoop(Define.SE_IDX_ROULETTE_LOOP);
 			// After one second the button becomes the STOP button; it is re-enabled only then.
 			base.Invoke("InvokeFirstStep", 1f);
 		}

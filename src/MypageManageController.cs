@@ -43,7 +43,7 @@ public class MypageManageController : CommonController
 
 		rootView = GameObject.Find("MypageScene").gameObject;
 
-		SoundManager.Instance.PlayBGM(0);
+		SoundManager.Instance.PlayBGM(Define.BGM_IDX_MAIN_MENU);
 
 		// 開始時にはすべてを初期化してしまう
 		currentPage = sceneMng.defSelectPage;
@@ -116,7 +116,7 @@ public class MypageManageController : CommonController
 
 		if(!cgdc.etcData.serialFlg)
 		{
-			SoundManager.Instance.PlaySE(18);
+			SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 
 			GameObject go = cpf.CreatePreRegPopupView();
 			go.transform.parent = rootView.transform.FindChild("Mypage/BackGround").gameObject.transform;
@@ -152,7 +152,7 @@ public class MypageManageController : CommonController
 	{
 		if(!cgdc.etcData.loginFlg)
 		{
-			SoundManager.Instance.PlaySE(18);
+			SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 
 			GameObject go = cpf.CreateLoginBonusPopupView();
 			go.transform.parent = rootView.transform.FindChild("Mypage/BackGround").gameObject.transform;
@@ -261,7 +261,7 @@ public class MypageManageController : CommonController
 		GameObject charaWin 	= chgCharaContents.transform.FindChild("GrayLayer/HorizontalLine").gameObject;
 		GameObject titleWin		= chgCharaContents.transform.FindChild("GrayLayer/VerticalLine").gameObject;
 
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 
 		Hashtable hash = new Hashtable();
 		hash.Add("islocal",true);
@@ -295,7 +295,7 @@ public class MypageManageController : CommonController
 
 		InitChgItemList(pasWin,actWin);
 
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 
 		Hashtable hash = new Hashtable();
 		hash.Add("islocal",true);
@@ -320,7 +320,7 @@ public class MypageManageController : CommonController
 			return;
 
 		loading.SetActive(true);
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 
 		detailContents = myf.CreateMypageDetailContents();
 		detailContents.transform.parent = rootView.transform.FindChild("Mypage/BackGround").gameObject.transform;
@@ -401,7 +401,7 @@ public class MypageManageController : CommonController
 
 		topWin.transform.FindChild("CancelBtn").gameObject.AddComponent<MypageShopCloseModel>();
 
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 
 		Hashtable hash2 = new Hashtable();
 		hash2.Add("islocal",true);
@@ -419,7 +419,7 @@ public class MypageManageController : CommonController
 		go.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 		go.transform.localPosition = new Vector3(0.0f,0.0f,0.0f);
 
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 	}
 
 	/////////////////////////////////////////////////////////
@@ -427,7 +427,7 @@ public class MypageManageController : CommonController
 	/////////////////////////////////////////////////////////
 	public void ExecPageMove(int direction)
 	{
-		SoundManager.Instance.PlaySE(16);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_STAGE_NEXT);
 
 		// ページャー用ボタンを無効化
 		pagerLeft.GetComponent<BoxCollider2D>().enabled = false;
@@ -542,7 +542,7 @@ public class MypageManageController : CommonController
 		if(GameObject.Find("ItemIconCursor") != null)
 			Destroy(GameObject.Find("ItemIconCursor").gameObject);
 
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 
 		// 装備を簡易詳細画面に戻す
 		Hashtable hash = new Hashtable();
@@ -646,7 +646,7 @@ public class MypageManageController : CommonController
 			}
 		}
 
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 
 		if(releaseFlg)
 		{
@@ -671,7 +671,7 @@ public class MypageManageController : CommonController
 			go.transform.parent = rootView.transform.FindChild("Mypage/BackGround").gameObject.transform;
 			go.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 			go.transform.localPosition = new Vector3(0.0f,0.0f,0.0f);
-			SoundManager.Instance.PlaySE(18);
+			SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 		}
 	}
 
@@ -1053,7 +1053,7 @@ public class MypageManageController : CommonController
 			offset++;
 		}
 
-		SoundManager.Instance.PlaySE(17);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_STAGE_PREV);
 		Hashtable hash = new Hashtable();
 		hash.Add("islocal",true);
 		hash.Add("x",0);

@@ -51,8 +51,8 @@ public class MypagePopupCloseModel : MonoBehaviour {
 			Invoke("InvokeClosePopup", 0.30f);
 		}
 
-		SoundManager.Instance.PlaySE(14);
-		SoundManager.Instance.PlaySE (19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_NG);
+		SoundManager.Instance.PlaySE (Define.SE_IDX_WINDOW_OUT);
 
 		iTween.MoveTo(ctnt, iTh);
 	}

@@ -51,7 +51,7 @@ public class MypagePreRegWhiteBtnView : MonoBehaviour
 		this.whiteLayer.GetComponent<TweenAlpha>().enabled = true;
 		this.whiteLayer.GetComponent<TweenAlpha>().duration = _dur;
 		this.whiteLayer.GetComponent<TweenAlpha>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 	}
 
 	/// <summary>
@@ -72,7 +72,7 @@ public class MypagePreRegWhiteBtnView : MonoBehaviour
 	{
 		Debug.Log("other_no:" + _targetId);
 		CharacterGameDataController sgdmng = GameObject.Find("CharacterGameDataController").gameObject.GetComponent<CharacterGameDataController>();
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 
 		// Target 3 sets the serial flag directly without asking for a code.
 		if (_targetId == 3) {

@@ -48,8 +48,8 @@ public class MypageShopBuyCharaBtnView : MonoBehaviour
 		this.whiteLayer.GetComponent<TweenAlpha>().enabled = true;
 		this.whiteLayer.GetComponent<TweenAlpha>().duration = _dur;
 		this.whiteLayer.GetComponent<TweenAlpha>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 	}
 	
 	/// <summary>

@@ -52,7 +52,7 @@ public class MypageShopBuyItemBtnView : MonoBehaviour
 		this.whiteLayer.GetComponent<TweenAlpha>().enabled = true;
 		this.whiteLayer.GetComponent<TweenAlpha>().duration = _dur;
 		this.whiteLayer.GetComponent<TweenAlpha>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 	}
 	
 	public void ResizeLayer()

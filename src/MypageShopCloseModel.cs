@@ -25,8 +25,8 @@ public class MypageShopCloseModel : MonoBehaviour {
 		iTh.Add("oncompletetarget", gameObject);
 		iTh.Add("oncompleteparams", ctnt);
 
-		SoundManager.Instance.PlaySE(14);
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_NG);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 
 		//iTweenの実行
 		iTween.MoveTo(ctnt, iTh);

@@ -12,8 +12,8 @@ public class MypageShopDetailCloseModel : MonoBehaviour {
 	{
 		// The controller is looked up on every click, so it must exist at that time.
 		shmc = GameObject.Find("ShopManageController").gameObject.GetComponent<ShopManageController>();
-		SoundManager.Instance.PlaySE(14);
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_NG);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 		shmc.CloseDetailPopup(gameObject.transform.parent.gameObject.transform.parent.gameObject);
 	}
 	

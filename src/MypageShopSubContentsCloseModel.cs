@@ -13,8 +13,8 @@ public class MypageShopSubContentsCloseModel : MonoBehaviour {
 	{
 		shmc = GameObject.Find("ShopManageController").gameObject.GetComponent<ShopManageController>();
 
-		SoundManager.Instance.PlaySE(14);
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_NG);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 
 		GameObject ctnt = gameObject.transform.parent.gameObject;
 		//iTweenを利用したmoveインスタンス

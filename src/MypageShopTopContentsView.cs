@@ -20,7 +20,7 @@ public class MypageShopTopContentsView : MonoBehaviour
 		this._contentsObj = this.gameObject.transform.parent.gameObject.transform.parent.gameObject;
 		this.gameObject.GetComponent<TweenScale>().enabled = true;
 		this.gameObject.GetComponent<TweenScale>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 	}
 
 	public void FinishedCallback()
@@ -36,7 +36,7 @@ public class MypageShopTopContentsView : MonoBehaviour
 		args.Add("oncompletetarget", this.gameObject);
 		args.Add("oncompleteparams", nihGrp);
 		iTween.MoveTo(nihGrp, args);
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 	}
 
 	/// <summary>
@@ -59,6 +59,6 @@ public class MypageShopTopContentsView : MonoBehaviour
 		else if (tgNo == 1) {
 			smcc.CreateShopPowerBall();
 		}
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 	}
 }

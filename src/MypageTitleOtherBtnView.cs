@@ -22,7 +22,7 @@ public class MypageTitleOtherBtnView : MonoBehaviour
 	{
 		gameObject.GetComponent<TweenScale>().enabled = true;
 		gameObject.GetComponent<TweenScale>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 	}
 
 	/// <summary>

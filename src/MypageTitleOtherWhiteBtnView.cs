@@ -38,7 +38,7 @@ public class MypageTitleOtherWhiteBtnView : MonoBehaviour {
 		whiteLayer.GetComponent<TweenAlpha>().enabled = true;
 		whiteLayer.GetComponent<TweenAlpha>().duration = _dur;
 		whiteLayer.GetComponent<TweenAlpha>().ResetToBeginning();
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 	}
 
 	public void FinishedCallback()

@@ -20,7 +20,7 @@ public class MypageTitleStartView : MonoBehaviour {
 			return;
 		}
 		startFlg = true;
-		SoundManager.Instance.PlaySE(15);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_COMMON_OK);
 		titleObj.transform.FindChild("TitleManageController").gameObject.GetComponent<TitleManageController>().CheckAppVersion();
 	}
 }

@@ -166,7 +166,7 @@ public class ShopManageController : CommonController
 		topContents.transform.FindChild("TopContents").gameObject.SetActive(true);
 		
 		//SE
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 		
 		Hashtable ht = new Hashtable();
 		ht.Add("islocal", true);
@@ -633,7 +633,7 @@ public class ShopManageController : CommonController
 		}
 		
 		//SE
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 		
 		//Analytics送信
 		analytics.LogEvent(new EventHitBuilder()

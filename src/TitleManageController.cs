@@ -57,7 +57,7 @@ public class TitleManageController : CommonController {
 		//エラー確認用
 		state = ConnectState.Start;
 
-		SoundManager.Instance.PlayBGM(0);
+		SoundManager.Instance.PlayBGM(Define.BGM_IDX_MAIN_MENU);
 
 		GameObject DebugMuteki = rootView.transform.FindChild("DebugMuteki").gameObject;
 		EventDelegate.Set(DebugMuteki.GetComponent<UIButton>().onClick, new EventDelegate.Callback(DebugCharaMuteki));
@@ -363,7 +363,7 @@ public class TitleManageController : CommonController {
 		detailContents.transform.FindChild ("ContactUs").gameObject.AddComponent<MypageTitleOtherWhiteBtnView> ();
 		detailContents.transform.FindChild ("ContactUs").gameObject.GetComponent<MypageTitleOtherWhiteBtnView> ().targetId = 3;
 		detailContents.transform.FindChild ("ContactUs").gameObject.GetComponent<MypageTitleOtherWhiteBtnView>().dur = 0.2f;
-		SoundManager.Instance.PlaySE(18);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);
 	}
 	
 	// その他ポップアップを閉じる
@@ -379,7 +379,7 @@ public class TitleManageController : CommonController {
 		//iTweenの実行
 		iTween.ScaleTo (ctnt, iTh);
 		Destroy (obj, 0.30f);
-		SoundManager.Instance.PlaySE(19);
+		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 	}
 
 	public void DebugCharaMuteki() {
