@@ -77,7 +77,7 @@ public class CommonBtnView : MonoBehaviour {
 			// picks the sub-action.
 			int obNo = int.Parse(gameObject.tag);
 			Debug.Log("finish:"+obNo);
-			if(obNo == 1){
+			if(obNo == Define.MISSION_MINI_ICON_BGM){
 				// Flips the mute state. The sprite shows the new state, and bgmFlg mirrors the
 				// mute (true means muted).
 				if(SoundManager.Instance.volume.bgmMute){
@@ -91,7 +91,7 @@ public class CommonBtnView : MonoBehaviour {
 						= "config_icon_bgm_cut";
 					cgdc.etcData.bgmFlg = true;
 				}
-			}else if(obNo == 2){
+			}else if(obNo == Define.MISSION_MINI_ICON_SOUND){
 				// Same toggle as the BGM one, for sound effects; seFlg is true when muted.
 				if(SoundManager.Instance.volume.seMute){
 					SoundManager.Instance.volume.seMute = false;
@@ -104,7 +104,7 @@ public class CommonBtnView : MonoBehaviour {
 						= "config_icon_sound_cut";
 					cgdc.etcData.seFlg = true;
 				}
-			}else if(obNo == 3){
+			}else if(obNo == Define.MISSION_MINI_ICON_RETIRE){
 				//リタイア確認Window生成
 				GameObject retryWindow = cpf.CreateRetryView(1);
 				// The window sits under FixCamera with unit scale at the origin, so it is laid out
@@ -124,7 +124,7 @@ public class CommonBtnView : MonoBehaviour {
 				MissionManageController mmc = GameObject.Find("MissionManageController").gameObject.GetComponent<MissionManageController>();
 				retryWindow.transform.FindChild("Background/MissionTitle").gameObject.GetComponent<UILabel>().text 
 					= "Mission" + string.Format ("{0:D3}", mmc.missionId);
-			}else if(obNo == 4){
+			}else if(obNo == Define.MISSION_MINI_ICON_PLAY){
 				// Same hierarchy rule as tagNo 1: rootObj's grandparent is the pause window; its popup goes with it.
 				GameObject pausePopup = rootObj.transform.parent.gameObject.transform.parent.gameObject;
 				pausePopup.GetComponent<CommonPopupView>().Init(pausePopup.transform.localPosition.x,320f,0.3f,true);
@@ -168,7 +168,7 @@ public class CommonBtnView : MonoBehaviour {
 					.spriteName = "config_icon_sound";
 			}
 			// Only handMode 2 shows the plain left-hand icon; any other value shows the cut icon.
-			if(cgdc.etcData.handMode == 2){
+			if(cgdc.etcData.handMode == Define.CONFIG_HANDED_LEFT){
 				configUp.transform.FindChild("Handed").gameObject.GetComponent<UISprite>()
 					.spriteName = "config_icon_bgm_lefthand";
 			}else{

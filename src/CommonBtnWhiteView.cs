@@ -73,23 +73,23 @@ public class CommonBtnWhiteView : MonoBehaviour {
 	/// cbNo 1 and unlisted values keep the prefab's size. Values 5 to 7 share one size.
 	/// </summary>
 	public void ResizeLayer(){
-		if(_cbNo == 2){
+		if(_cbNo == Define.BTN_CB_SELECT_MISSION){
 			Debug.Log("name:"+whiteLayer.name);
 			UIRect rect = whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
 			rect.SetRect(0, 0, 140, 57); 
 			// Only cbNo 2 sits 5 units higher.
 			whiteLayer.transform.localPosition = new Vector3(0f,5f,0f);
-		}else if(_cbNo == 3){
+		}else if(_cbNo == Define.BTN_CB_SELECT_CHARACTER){
 			UIRect rect = whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
 			rect.SetRect(0, 0, 130, 116); 
 			whiteLayer.transform.localPosition = new Vector3(0f,0f,0f);
-		}else if(_cbNo == 4){
+		}else if(_cbNo == Define.BTN_CB_SELECT_EQUIP_ITEM){
 			UIRect rect = whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
 			rect.SetRect(0, 0, 176, 94); 
 			whiteLayer.transform.localPosition = new Vector3(0f,0f,0f);
-		}else if (_cbNo == 5 || 
-		          _cbNo == 6 ||
-		          _cbNo == 7){
+		}else if (_cbNo == Define.BTN_CB_SELECT_SHOP_ITEM || 
+		          _cbNo == Define.BTN_CB_SELECT_SHOP_CHARA ||
+		          _cbNo == Define.BTN_CB_SELECT_SHOP_PB){
 			UIRect rect = whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
 			rect.SetRect(0, 0, 363, 125); 
 			whiteLayer.transform.localPosition = new Vector3(0f,0f,0f);
@@ -103,7 +103,7 @@ public class CommonBtnWhiteView : MonoBehaviour {
 	public void FinishedCallback(){
 		//ボタン押下処理、親に設定したボタン番号で判定する。
 		//ミッション画面　カスタマイズボタン押下
-		if(_cbNo == 1){
+		if(_cbNo == Define.BTN_CB_USE_ITEM){
 			// Removes this component and its layer, so the use button responds only once. Destroy
 			// is deferred, so the code below still runs.
 			Destroy (whiteLayer.transform.parent.gameObject.GetComponent<CommonBtnWhiteView>());
@@ -113,33 +113,33 @@ public class CommonBtnWhiteView : MonoBehaviour {
 			// 使用ボタンを押下したアクティブアイテムIDを引数にキャラとアイテムの画像を変更する
 			mmc.UseActiveItem(int.Parse(gameObject.tag));
 		//マイページ画面　詳細ボタン押下
-		}else if(_cbNo == 2){
+		}else if(_cbNo == Define.BTN_CB_SELECT_MISSION){
 			//マイページマネージャー生成
 			MypageManageController mpmc = GameObject.Find("MypageManageController").gameObject.GetComponent<MypageManageController>();
 			// The detail screen gets mId plus one, e.g. mId 0 gives 1.
 			mpmc.CreateDetailContents(gameObject.GetComponent<MypageSelectMissionIconView>().mId+1);
-		}else if(_cbNo == 3){
+		}else if(_cbNo == Define.BTN_CB_SELECT_CHARACTER){
 			//マイページマネージャー生成
 			MypageManageController mpmc = GameObject.Find("MypageManageController").gameObject.GetComponent<MypageManageController>();
 			mpmc.CreateChgCharaContents();
-		}else if(_cbNo == 4){
+		}else if(_cbNo == Define.BTN_CB_SELECT_EQUIP_ITEM){
 			Debug.Log("finish");
 			//マイページマネージャー生成
 			MypageManageController mpmc = GameObject.Find("MypageManageController").gameObject.GetComponent<MypageManageController>();
 			mpmc.CreateChgItemContents();
-		}else if(_cbNo == 5){
+		}else if(_cbNo == Define.BTN_CB_SELECT_SHOP_ITEM){
 			//ショップマネージャー生成
 			ShopManageController shpmc = GameObject.Find("ShopManageController").gameObject.GetComponent<ShopManageController>();
 			// The button's tag must be a numeric item id.
 			int itemId = int.Parse(gameObject.tag);
 			//アイテムの詳細情報を画面表示し、詳細を見る処理を記載
 			shpmc.CreateShopItemDetail(itemId);
-		}else if(_cbNo == 6){
+		}else if(_cbNo == Define.BTN_CB_SELECT_SHOP_CHARA){
 			//ショップマネージャー生成
 			ShopManageController shpmc = GameObject.Find("ShopManageController").gameObject.GetComponent<ShopManageController>();
 			int charaId = int.Parse(gameObject.tag);
 			shpmc.CreateShopCharaDetail(charaId);
-		}else if(_cbNo == 7){
+		}else if(_cbNo == Define.BTN_CB_SELECT_SHOP_PB){
 			//ショップマネージャー生成
 			ShopManageController shpmc = GameObject.Find("ShopManageController").gameObject.GetComponent<ShopManageController>();
 			//ポインタの商品IDにてIAP対象のデータを取得

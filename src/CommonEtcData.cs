@@ -112,7 +112,7 @@ public class CommonEtcData {
     _serialFlg = false;
     _loginFlg = false;
     _interruptMid = 0;
-    _handMode = 1;
+    _handMode = Define.CONFIG_HANDED_RIGHT;
     _bgmFlg = false;
     _seFlg = false;
   }

@@ -158,9 +158,9 @@ public class MissionManageController : CommonController {
 		rescuerObj.transform.localScale = new Vector3 (1, 1, 1);
 		// The hero starts on the side away from the menu. Hand 1 starts at x -450 and hand 2 at
 		// -250. Any other hand value keeps the prefab position.
-		if (hand == 1) {
+		if (hand == Define.CONFIG_HANDED_RIGHT) {
 			rescuerObj.transform.localPosition = new Vector3 (-450, 0, 0);
-		} else if (hand == 2) {
+		} else if (hand == Define.CONFIG_HANDED_LEFT) {
 			rescuerObj.transform.localPosition = new Vector3 (-250, 0, 0);
 		}
 		//check point restart
@@ -233,7 +233,7 @@ public class MissionManageController : CommonController {
 			iObj.GetComponent<UISprite> ().spriteName = "item_icon_" + charaActItem [i].itemId.ToString ();
 			Debug.Log("item_icon_" + charaActItem [i].itemId.ToString ());
 			iObj.AddComponent<CommonBtnWhiteView> ();
-			iObj.GetComponent<CommonBtnWhiteView> ().cbNo = 1;
+			iObj.GetComponent<CommonBtnWhiteView> ().cbNo = Define.BTN_CB_USE_ITEM;
 			iObj.GetComponent<CommonBtnWhiteView> ().dur = 0.02f;
 			// The icon collider starts disabled, so the item cannot be tapped until something else
 			// enables it.
@@ -280,12 +280,12 @@ public class MissionManageController : CommonController {
 		GameObject menuObj = msf.CreateMissionMenuView ("MenuObject");
 		menuObj.transform.parent = missionUI.transform;
 		menuObj.transform.localScale = new Vector3(1,1,1);
-		if (hand == 1) {
+		if (hand == Define.CONFIG_HANDED_RIGHT) {
 			// The menu sits against the right edge for hand 1 and the left edge for hand 2, where
 			// 568 is half the 1136 wide UI. For example, a 200-wide menu with hand 1 goes to 568 -
 			// 100 + 3 = 471.
 			menuObj.transform.localPosition = new Vector3(568 - menuObj.GetComponent<UISprite>().width / 2 + 3, 0, 0);
-		}else if(hand == 2){
+		}else if(hand == Define.CONFIG_HANDED_LEFT){
 			menuObj.transform.localPosition = new Vector3(-568 + menuObj.GetComponent<UISprite>().width / 2 - 3, 0, 0);
 		}
 		menuObj.AddComponent<MissionMenuView> ();
@@ -300,7 +300,7 @@ public class MissionManageController : CommonController {
 			menuObj.transform.FindChild ("BoostButton/TutoTouch").gameObject.SetActive (true);
 			menuObj.transform.FindChild ("BoostButton/Tuto_2").gameObject.SetActive (true);
 			tutoObj_2 = menuObj.transform.FindChild ("BoostButton/Tuto_2").gameObject;
-			if(hand == 2){
+			if(hand == Define.CONFIG_HANDED_LEFT){
 				Vector3 pos = menuObj.transform.FindChild ("BoostButton/Tuto_2").gameObject.transform.localPosition;
 				menuObj.transform.FindChild ("BoostButton/Tuto_2").gameObject.transform.localPosition = new Vector3(pos.x + 500, pos.y);
 				menuObj.transform.FindChild("TutoGrayOut").gameObject.transform.localPosition = new Vector3(640, 0);
@@ -310,9 +310,9 @@ public class MissionManageController : CommonController {
 		GameObject meterObj = msf.CreateMissionMeterView ("CharaStatusMeter");
 		meterObj.transform.parent = missionUI.transform;
 		meterObj.transform.localScale = new Vector3 (1, 1, 1);
-		if (hand == 1) {
+		if (hand == Define.CONFIG_HANDED_RIGHT) {
 			meterObj.transform.localPosition = new Vector3 (-568 + menuObj.GetComponent<UISprite> ().width, 260, 0);
-		}else if(hand == 2){
+		}else if(hand == Define.CONFIG_HANDED_LEFT){
 			meterObj.transform.localPosition = new Vector3 (-568 + menuObj.GetComponent<UISprite> ().width *2 , 260, 0);
 		}
 		meterObj.transform.FindChild ("CharaIcon").gameObject.GetComponent<UISprite> ().spriteName = "mission_chara_icon_" + string.Format ("{0:D2}", charaId);
@@ -326,9 +326,9 @@ public class MissionManageController : CommonController {
 		GameObject pauseObj = msf.CreateMissionPauseBtnView ("PauseObject");
 		pauseObj.transform.parent = missionUI.transform;
 		pauseObj.transform.localScale = new Vector3 (1, 1, 1);
-		if (hand == 1) {
+		if (hand == Define.CONFIG_HANDED_RIGHT) {
 			pauseObj.transform.localPosition = new Vector3(568 - menuObj.GetComponent<UISprite>().width, 320, 0);
-		}else if(hand == 2){
+		}else if(hand == Define.CONFIG_HANDED_LEFT){
 			pauseObj.transform.localPosition = new Vector3 (568, 320, 0);
 		}
 		pauseObj.transform.FindChild ("Sprite").gameObject.AddComponent<CommonBtnView> ();
@@ -519,9 +519,9 @@ public class MissionManageController : CommonController {
 					warpExitOrder.Add(int.Parse(child.gameObject.transform.FindChild("Warp").gameObject.tag), ch.orderId);
 				}else if("Tuto" == child.gameObject.tag){
 					child.gameObject.SetActive(true);
-					if(handed == 1){
+					if(handed == Define.CONFIG_HANDED_RIGHT){
 						child.gameObject.transform.localPosition = new Vector3(-150, -50);
-					}else if(handed == 2){
+					}else if(handed == Define.CONFIG_HANDED_LEFT){
 						child.gameObject.transform.localPosition = new Vector3(50, -50);
 					}
 					tutoObj_1 = child.gameObject;
@@ -749,9 +749,9 @@ public class MissionManageController : CommonController {
 		pauseObj.transform.localPosition = new Vector3(0,0,0);
 		GameObject bgObj = pauseObj.transform.FindChild ("Background").gameObject;
 		GameObject mButton = (GameObject)boostBtn.transform.parent.gameObject;
-		if (handed == 1) {
+		if (handed == Define.CONFIG_HANDED_RIGHT) {
 			bgObj.transform.localPosition = new Vector3 (568 - mButton.GetComponent<UISprite> ().width, 160, 0);
-		} else if (handed == 2) {
+		} else if (handed == Define.CONFIG_HANDED_LEFT) {
 			bgObj.transform.localPosition = new Vector3 (568, 160, 0);
 		}
 		bgObj.AddComponent<CommonPopupView> ();
@@ -761,13 +761,13 @@ public class MissionManageController : CommonController {
 			// Each icon's tag gives its type: 1 is BGM and 2 is sound effects. The icon shows the
 			// mute state when the popup opens.
 			int icType = int.Parse(confChild.gameObject.tag);
-			if (icType == 1) {
+			if (icType == Define.MISSION_MINI_ICON_BGM) {
 				if(SoundManager.Instance.volume.bgmMute){
 					confChild.gameObject.GetComponent<UISprite>().spriteName = "config_icon_bgm_cut";
 				}else{
 					confChild.gameObject.GetComponent<UISprite>().spriteName = "config_icon_bgm";
 				}
-			}else if(icType == 2){
+			}else if(icType == Define.MISSION_MINI_ICON_SOUND){
 				if(SoundManager.Instance.volume.seMute){
 					confChild.gameObject.GetComponent<UISprite>().spriteName = "config_icon_sound_cut";
 				}else{
@@ -851,7 +851,7 @@ public class MissionManageController : CommonController {
 			umd.medalCount = medalCount;	
 		}
 		cgdc.etcData.interruptMid = 0;
-		sceneMng.BlackFadeOut (1);
+		sceneMng.BlackFadeOut (Define.SCENE_NO_MYPAGE);
 		// Progress is saved after all flags and counts above are set, so each change is stored.
 		slMng.SaveAllData();
 	}

@@ -102,7 +102,7 @@ void OnClick()
 				return ;
 			}
 
-			if(_itemType == 2)
+			if(_itemType == Define.ITEM_TYPE_PASSIVE)
 			{
 				bool existsSameEffect	= true;
 				// Siblings are scanned for another selected item with the same effect.
@@ -159,7 +159,7 @@ void OnClick()
 
 				detailTextObj.transform.FindChild("Message").gameObject.GetComponent<UILabel>().text	= _explanation;
 			}
-			else if(_itemType == 1)
+			else if(_itemType == Define.ITEM_TYPE_ACTIVE)
 			{
 				int num		= int.Parse(countObj.GetComponent<UILabel>().text);
 

@@ -72,14 +72,14 @@ public class MypageConfigBtnView : MonoBehaviour {
 		}
 		else if(_cbNo == 3)
 		{
-			if(cgdc.etcData.handMode == 2)
+			if(cgdc.etcData.handMode == Define.CONFIG_HANDED_LEFT)
 			{
-				cgdc.etcData.handMode						= 1;
+				cgdc.etcData.handMode						= Define.CONFIG_HANDED_RIGHT;
 				gameObject.GetComponent<UISprite>().spriteName	= "config_icon_bgm_lefthand_cut";
 			}
 			else
 			{
-				cgdc.etcData.handMode						= 2;
+				cgdc.etcData.handMode						= Define.CONFIG_HANDED_LEFT;
 				gameObject.GetComponent<UISprite>().spriteName	= "config_icon_bgm_lefthand";
 			}
 			slmng.SaveEtcData();

@@ -50,7 +50,7 @@ public class MypageManageController : CommonController
 		// ヘッダ情報の初期化
 		InitHeader();
 		// ミッション選択部分
-		InitSelectMisisonList(1);
+		InitSelectMisisonList(Define.PAGER_NEXT);
 
 		// 初回起動時のみアナライズ画面へ遷移
 		if(!cgdc.appleFlg)
@@ -208,7 +208,7 @@ public class MypageManageController : CommonController
 		// Completing the survey grants one of every item in common item lists 1 and 2. Owned items
 		// have their count raised, and new ones get an entry with count 1.
 		Client.GetInstance().SetAnswerAnalyze(sex,age);
-		Dictionary<int,CommonItemData> commonItemList = loadXmlObj.GetCommonItemInfoList(1);
+		Dictionary<int,CommonItemData> commonItemList = loadXmlObj.GetCommonItemInfoList(Define.ITEM_TYPE_ACTIVE);
 		foreach(KeyValuePair<int,CommonItemData> kvp in commonItemList)
 		{
 			CommonItemData item = loadXmlObj.GetCommonItemInfo(kvp.Value.itemId);
@@ -226,7 +226,7 @@ public class MypageManageController : CommonController
 			}
 		}
 
-		Dictionary<int,CommonItemData> commonItemList2 = loadXmlObj.GetCommonItemInfoList(2);
+		Dictionary<int,CommonItemData> commonItemList2 = loadXmlObj.GetCommonItemInfoList(Define.ITEM_TYPE_PASSIVE);
 		foreach(KeyValuePair<int,CommonItemData> kvp in commonItemList2)
 		{
 			CommonItemData item = loadXmlObj.GetCommonItemInfo(kvp.Value.itemId);
@@ -439,14 +439,14 @@ public class MypageManageController : CommonController
 		StopCoroutine("MonitoringScrollViewPos");
 		float distance = 0.0f;
 		// 過去へカレントページを移動
-		if(direction == 0)
+		if(direction == Define.PAGER_PREV)
 		{
 			// Direction 0 goes back a page and slides the content right. Direction 1 goes forward
 			// and slides it left. Any other value leaves currentPage as it is and tweens to x = 0.
 			distance = 1136.0f;
 			currentPage--;
 		}
-		else if(direction == 1)
+		else if(direction == Define.PAGER_NEXT)
 		{
 			distance = -1136.0f;
 			currentPage++;
@@ -583,7 +583,7 @@ public class MypageManageController : CommonController
 		cgdc.etcData.interruptMid = mId;
 
 		// 画面処理
-		sceneMng.BlackFadeOut(2);
+		sceneMng.BlackFadeOut(Define.SCENE_NO_MISSION);
 		// データ保存
 		slMng.SaveAllData();
 	}
@@ -593,7 +593,7 @@ public class MypageManageController : CommonController
 		StopCoroutine("DispRecoverEnergyTime");
 
 		sceneMng.mIdPlan = 0;
-		sceneMng.BlackFadeOut(3);
+		sceneMng.BlackFadeOut(Define.SCENE_NO_TITLE);
 		slMng.SaveAllData();
 	}
 
@@ -839,7 +839,7 @@ public class MypageManageController : CommonController
 		if(topWin.transform.FindChild("CharaIcon").gameObject.GetComponent<CommonBtnWhiteView>() == null)
 		{
 			topWin.transform.FindChild("CharaIcon").gameObject.AddComponent<CommonBtnWhiteView>();
-			topWin.transform.FindChild("CharaIcon").gameObject.GetComponent<CommonBtnWhiteView>().cbNo = 3;
+			topWin.transform.FindChild("CharaIcon").gameObject.GetComponent<CommonBtnWhiteView>().cbNo = Define.BTN_CB_SELECT_CHARACTER;
 			topWin.transform.FindChild("CharaIcon").gameObject.GetComponent<CommonBtnWhiteView>().dur = 0.15f;
 		}
 	}
@@ -952,7 +952,7 @@ public class MypageManageController : CommonController
 		if(chgBtn.GetComponent<CommonBtnWhiteView>() == null)
 		{
 			chgBtn.AddComponent<CommonBtnWhiteView>();
-			chgBtn.GetComponent<CommonBtnWhiteView>().cbNo = 4;
+			chgBtn.GetComponent<CommonBtnWhiteView>().cbNo = Define.BTN_CB_SELECT_EQUIP_ITEM;
 			chgBtn.GetComponent<CommonBtnWhiteView>().dur = 0.15f;
 		}
 	}
@@ -1010,7 +1010,7 @@ public class MypageManageController : CommonController
 		selContents.transform.localScale = new Vector3(1.0f,1.0f,1.0f);
 		// The new page enters from the side it scrolls from. 1 puts it one page width (1136) to
 		// the right, and any other value puts it to the left. It then tweens to x = 0.
-		if(dire == 1)
+		if(dire == Define.PAGER_NEXT)
 		{
 			selContents.transform.localPosition = new Vector3(1136.0f,0.0f,0.0f);
 		}
@@ -1047,7 +1047,7 @@ public class MypageManageController : CommonController
 			child.gameObject.AddComponent<MypageSelectMissionIconView>();
 			child.gameObject.GetComponent<MypageSelectMissionIconView>().Init(offset,userMio);
 			child.gameObject.AddComponent<CommonBtnWhiteView>();
-			child.gameObject.GetComponent<CommonBtnWhiteView>().cbNo = 2;
+			child.gameObject.GetComponent<CommonBtnWhiteView>().cbNo = Define.BTN_CB_SELECT_MISSION;
 			child.gameObject.GetComponent<CommonBtnWhiteView>().dur = 0.15f;
 
 			offset++;
@@ -1164,14 +1164,14 @@ public class MypageManageController : CommonController
 					// The monitor is stopped before the move, so one drag cannot fire several page
 					// moves while the tween runs. ExecPageMove also stops it by name.
 					StopCoroutine("MonitoringScrollViewPos");
-					ExecPageMove(1); 
+					ExecPageMove(Define.PAGER_NEXT); 
 				}
 			}
 			else if(scrollObj.transform.localPosition.x > 518.0f && 1 < currentPage)
 			{
 				// 前のページ
 				StopCoroutine("MonitoringScrollViewPos");
-				ExecPageMove(0);
+				ExecPageMove(Define.PAGER_PREV);
 			}
 		}
 	}

@@ -50,13 +50,13 @@ public class MypageShopTopContentsView : MonoBehaviour
 		// The tag must be a number: 3 items, 2 characters, 1 power balls; any other number opens
 		// nothing, and a non-numeric tag throws.
 		int tgNo = int.Parse(this._contentsObj.tag);
-	 	if (tgNo == 3) {
+	 	if (tgNo == Define.SHOP_CONTENTS_ITEM) {
 			smcc.CreateShopItem();
 		}
-		else if (tgNo == 2) {
+		else if (tgNo == Define.SHOP_CONTENTS_CHARA) {
 			smcc.CreateShopCharacter();
 		}
-		else if (tgNo == 1) {
+		else if (tgNo == Define.SHOP_CONTENTS_PB) {
 			smcc.CreateShopPowerBall();
 		}
 		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_IN);

@@ -34,7 +34,7 @@ public class ShopManageController : CommonController
 	{
 		mymc = GameObject.Find("MypageManageController").gameObject.GetComponent<MypageManageController>();
 		rootView = GameObject.Find("MypageScene").gameObject;
-		_currentContents = 0;
+		_currentContents = Define.SHOP_CONTENTS_TOP;
 		
 		topContents = rootView.transform.FindChild("Mypage/BackGround/ShopContents").gameObject;
 		
@@ -162,7 +162,7 @@ public class ShopManageController : CommonController
 	{
 		// Returning to the top page tweens TopContents back to y -30. The panels created for the
 		// sub-shops are not removed here.
-		_currentContents = 0;
+		_currentContents = Define.SHOP_CONTENTS_TOP;
 		topContents.transform.FindChild("TopContents").gameObject.SetActive(true);
 		
 		//SE
@@ -179,7 +179,7 @@ public class ShopManageController : CommonController
 	//パワーボール購入画面を生成
 	public void CreateShopPowerBall()
 	{
-		_currentContents = 1;
+		_currentContents = Define.SHOP_CONTENTS_PB;
 		selPowerContents = myf.CreateShopPbContents();
 		selPowerContents.transform.parent = topContents.transform;
 		selPowerContents.transform.localScale = new Vector3(1, 1, 1);
@@ -212,7 +212,7 @@ public class ShopManageController : CommonController
 			parentObj.transform.FindChild("ItemName").gameObject.GetComponent<UILabel>().text = pbData.powerball.ToString() + " PowerBall";
 			//ボタンイベント設定
 			parentObj.gameObject.AddComponent<CommonBtnWhiteView>();
-			parentObj.gameObject.GetComponent<CommonBtnWhiteView>().cbNo = 7;
+			parentObj.gameObject.GetComponent<CommonBtnWhiteView>().cbNo = Define.BTN_CB_SELECT_SHOP_PB;
 			parentObj.gameObject.GetComponent<CommonBtnWhiteView>().dur = 0.2f;
 			// The store product id travels on the button, and a tap passes it on as the purchase
 			// target.
@@ -231,7 +231,7 @@ public class ShopManageController : CommonController
 	public void CreateShopCharacter()
 	{
 		Debug.Log("contents_item:");
-		_currentContents = 2;
+		_currentContents = Define.SHOP_CONTENTS_CHARA;
 		selCharaContents = myf.CreateShopCharaContents();
 		selCharaContents.transform.parent = topContents.transform;
 		selCharaContents.transform.localScale = new Vector3(1, 1, 1);
@@ -265,7 +265,7 @@ public class ShopManageController : CommonController
 			}
 
 			childTrans.gameObject.AddComponent<CommonBtnWhiteView>();
-			childTrans.gameObject.GetComponent<CommonBtnWhiteView>().cbNo = 6;
+			childTrans.gameObject.GetComponent<CommonBtnWhiteView>().cbNo = Define.BTN_CB_SELECT_SHOP_CHARA;
 			childTrans.gameObject.GetComponent<CommonBtnWhiteView>().dur = 0.2f;
 		}
 		
@@ -281,7 +281,7 @@ public class ShopManageController : CommonController
 	public void CreateShopItem()
 	{
 		Debug.Log("contents_item:");
-		_currentContents = 3;
+		_currentContents = Define.SHOP_CONTENTS_ITEM;
 		selItemContents = myf.CreateShopItemContents();
 		selItemContents.transform.parent = topContents.transform;
 		selItemContents.transform.localScale = new Vector3(1, 1, 1);
@@ -289,7 +289,7 @@ public class ShopManageController : CommonController
 
 		//アクティブスキルアイテム群
 		GameObject activeList = selItemContents.transform.FindChild("ActiveList/IconList").gameObject;
-		Dictionary<int, CommonItemData> cidAllActive = loadXmlObj.GetCommonItemInfoList(1);
+		Dictionary<int, CommonItemData> cidAllActive = loadXmlObj.GetCommonItemInfoList(Define.ITEM_TYPE_ACTIVE);
 		
 		// Rows are stacked downward 130 units apart from y 80. For example, the third item sits at
 		// 80 - 2 × 130 = -180.
@@ -325,7 +325,7 @@ public class ShopManageController : CommonController
 				
 			//ボタンイベント設定
 			itemObj.AddComponent<CommonBtnWhiteView>();
-			itemObj.GetComponent<CommonBtnWhiteView>().cbNo = 5;
+			itemObj.GetComponent<CommonBtnWhiteView>().cbNo = Define.BTN_CB_SELECT_SHOP_ITEM;
 			itemObj.GetComponent<CommonBtnWhiteView>().dur = 0.2f;
 			
 			yPos -= 130f;
@@ -335,7 +335,7 @@ public class ShopManageController : CommonController
 		
 		//パッシブスキルアイテム群
 		GameObject passiveList = selItemContents.transform.FindChild("PassiveList/IconList").gameObject;
-		Dictionary<int, CommonItemData> cidAllPassive = loadXmlObj.GetCommonItemInfoList(2);
+		Dictionary<int, CommonItemData> cidAllPassive = loadXmlObj.GetCommonItemInfoList(Define.ITEM_TYPE_PASSIVE);
 		
 		// The passive list restarts at the top because it has its own parent.
 		yPos 	= 80f;
@@ -367,7 +367,7 @@ public class ShopManageController : CommonController
 				
 			//ボタンイベント設定
 			itemObj.AddComponent<CommonBtnWhiteView>();
-			itemObj.GetComponent<CommonBtnWhiteView>().cbNo = 5;
+			itemObj.GetComponent<CommonBtnWhiteView>().cbNo = Define.BTN_CB_SELECT_SHOP_ITEM;
 			itemObj.GetComponent<CommonBtnWhiteView>().dur = 0.2f;
 			
 			yPos -= 130f;
@@ -608,7 +608,7 @@ public class ShopManageController : CommonController
 		//表示更新
 		GameObject iconList = null;
 		// itemType 1 selects the active list. Every other value falls back to the passive list.
-		if(cid.itemType == 1)//アクティブスキル
+		if(cid.itemType == Define.ITEM_TYPE_ACTIVE)//アクティブスキル
 		{
 			iconList = selItemContents.transform.FindChild("ActiveList/IconList").gameObject;
 		}

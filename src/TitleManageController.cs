@@ -134,7 +134,7 @@ public class TitleManageController : CommonController {
 			// still cause the popup to open.
 			cnt++;
 			//加算計算
-			if (p.preType == 1) {
+			if (p.preType == Define.PRESENT_TYPE_ITEM) {
 				CommonItemData _itemData = loadXmlObj.GetCommonItemInfo (p.preId);
 				if (cgdc.GetHasItemDataByItemId (p.preId) == null) {
 					//新規にアイテムを配置する場合
@@ -151,7 +151,7 @@ public class TitleManageController : CommonController {
 				_itemList = _itemList + _itemData.itemName + p.getCount.ToString () + " 個\n";
 			}
 			//キャラ
-			else if (p.preType == 2) {
+			else if (p.preType == Define.PRESENT_TYPE_CHARA) {
 				if (cgdc.GetHasCharaData (p.preId) == null) {
 					CommonHasCharacterData _scd = new CommonHasCharacterData ();
 					_scd.active = false;
@@ -168,14 +168,14 @@ public class TitleManageController : CommonController {
 				_itemList = _itemList + "キャラクター " + _charaData.heroName + "\n";
 			}
 			//エネルギー
-			else if (p.preType == 3) {
+			else if (p.preType == Define.PRESENT_TYPE_ENERGY) {
 				// Type 3 always adds a fixed 30 energy and ignores getCount.
 				cgdc.userData.PlusEnergy (30);
 				_popupMessage = p.preMsg;
 				_itemList = _itemList + "エネルギー充電 MAX!\n";
 			}
 			//パワーボール
-			else if (p.preType == 4) {
+			else if (p.preType == Define.PRESENT_TYPE_PB) {
 				cgdc.userData.PlusPowerBall ((uint)p.getCount);
 				_popupMessage = p.preMsg;
 				_itemList = _itemList + "パワーボール " + p.getCount.ToString () + " 個\n";
@@ -330,13 +330,12 @@ public class TitleManageController : CommonController {
 	public void ExecGameStart()
 	{
 		Debug.Log ("user_id:"+cgdc.userData.userId);
-		// A non-zero interruptMid resumes that mission with fade mode 2; otherwise fade mode 1 is
-		// used.
+		// A non-zero interruptMid resumes that mission; otherwise the mypage opens.
 		if (0 != cgdc.etcData.interruptMid) {
 			sceneMng.mIdPlan = cgdc.etcData.interruptMid;
-			sceneMng.BlackFadeOut(2);
+			sceneMng.BlackFadeOut(Define.SCENE_NO_MISSION);
 		} else {
-			sceneMng.BlackFadeOut(1);
+			sceneMng.BlackFadeOut(Define.SCENE_NO_MYPAGE);
 		}
 	}
 
