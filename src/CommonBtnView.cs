@@ -65,7 +65,7 @@ public class CommonBtnView : MonoBehaviour {
 		//ボタン押下処理、親に設定したボタン番号で判定する。
 		if(tagNo == 1){
 			MissionManageController mmc = GameObject.Find("MissionManageController").gameObject.GetComponent<MissionManageController>();
-			mmc.RetryMission(0);
+			mmc.RetryMission(Define.MISSION_RETRY_TYPE_NORMAL);
 			// Destroys rootObj's grandparent. This depends on the popup sitting exactly two levels
 			// above the button's parent.
 			DestroyObject (rootObj.transform.parent.gameObject.transform.parent.gameObject);

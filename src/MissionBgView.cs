@@ -29,7 +29,7 @@ public class MissionBgView : MonoBehaviour {
 		//画面に進行方向にセンサーを配置
 		GameObject factorySencorPos = msf.CreateMissionSencorView ();
 		//進行方向によってセンサーの位置を変える
-		if (this.direction == 6) {
+		if (this.direction == Define.MISSION_DIRECT_RIGHT) {
 			factorySencorPos.GetComponent <UISprite>().height = 20;
 			factorySencorPos.GetComponent <UISprite>().width = 640;
 			factorySencorPos.transform.eulerAngles = new Vector3 (0, 0, 90);
@@ -37,11 +37,11 @@ public class MissionBgView : MonoBehaviour {
 			factorySencorPos.transform.localPosition = new Vector3 (640f, 0f, 0f); 			
 
 		//logic8は下から
-		} else if (this.direction == 8) {
+		} else if (this.direction == Define.MISSION_DIRECT_BOTTOM) {
 			factorySencorPos.transform.eulerAngles = new Vector3 (0, 0, 90);
 			factorySencorPos.transform.localPosition = new Vector3 (0f, -320f, 0f); 
 		//logic2は上から
-		} else if (this.direction == 2) {
+		} else if (this.direction == Define.MISSION_DIRECT_TOP) {
 			factorySencorPos.transform.eulerAngles = new Vector3 (0, 0, 90);
 			factorySencorPos.transform.localPosition = new Vector3 (0f, 320f, 0f); 
 		}

@@ -48,12 +48,12 @@ public class MissionCharacterSpriteStudioView : MonoBehaviour {
 	{
 		//overshutオーバーシュート
 		if( this.cbNo == 5 ){
-			ChangeCharaAnimation(6, -1, 0);
+			ChangeCharaAnimation(Define.CHARACTER_ANIMATION_KEEP_DOWN, -1, 0);
 		} else if( this.cbNo == 4 ){
-			ChangeCharaAnimation(4, -1, 0);
+			ChangeCharaAnimation(Define.CHARACTER_ANIMATION_KEEP_UP, -1, 0);
 		} else if( this.cbNo == 6 ){
 		//崖に引っかかってるアニメ
-			ChangeCharaAnimation(6, -1, 0);
+			ChangeCharaAnimation(Define.CHARACTER_ANIMATION_KEEP_DOWN, -1, 0);
 		}
 		return true;
 	}

@@ -189,12 +189,12 @@ public class MissionCharacterView : MonoBehaviour
         {
 			// A character whose passive is 107 gets the same effect with fixed id 11 and value
 			// 200, on top of any 107 item from cidDic.
-			GameObject ui = this.msf.CreateMissionItemEffect(11);
+			GameObject ui = this.msf.CreateMissionItemEffect(Define.ITEM_PAS_EFFECT_GATHER_MEDAL);
             ui.transform.parent = this.gameObject.transform;
             ui.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
             ui.transform.localPosition = new Vector3(0f, 0f, 0f);
             ui.transform.FindChild("11_ItemEffect").gameObject.AddComponent<MissionItemEffectSsView>();
-            ui.transform.FindChild("11_ItemEffect").gameObject.GetComponent<MissionItemEffectSsView>().Init(11, 200f, 0, this.gameObject);
+            ui.transform.FindChild("11_ItemEffect").gameObject.GetComponent<MissionItemEffectSsView>().Init(Define.ITEM_PAS_EFFECT_GATHER_MEDAL, 200f, 0, this.gameObject);
 		}
 
     }	
@@ -247,8 +247,7 @@ public class MissionCharacterView : MonoBehaviour
 	public void InitCharacterSetting(CommonCharacterData ccData, Dictionary<int, CommonItemData> cidDic)
     {
 		this._cannonSpeed = 3f;
-		// Starts in status 1 (guard), so ResumeCharaMove(1) is needed before normal movement.
-		this._charaActStatus = 1;
+		this._charaActStatus = Define.MISSION_CHARACTER_STATUS_LIVE;
 		this.charaUseFuel = 1;
 		this.moveFlg = false;
 		// speed is what Update moves by; _rocketSpeed keeps the base so boosts can restore it.
@@ -352,7 +351,7 @@ public class MissionCharacterView : MonoBehaviour
 	public void ResumeCharaMove(int st)
     {
     	// ガード状態の場合、moveFlgはそのまま
-		if (st == 0)
+		if (st == Define.MISSION_STATUS_TYPE_READY)
 		{
 			this.pauseFlg = false;
 			this.moveFlg = false;
@@ -362,7 +361,7 @@ public class MissionCharacterView : MonoBehaviour
 		else
 		{
 			// 使用不可
-			if (this._actItemStatus == 2 || this._pasItemStatus == 7)
+			if (this._actItemStatus == Define.ITEM_ACT_EFFECT_NO_GRAVITY || this._pasItemStatus == Define.ITEM_PAS_EFFECT_LANDING)
 			{
 				
 			}
@@ -433,7 +432,7 @@ public class MissionCharacterView : MonoBehaviour
     {
 		Debug.Log("Mount");
 		// クラッシュ状態以外
-		if (this._charaActStatus != 2)
+		if (this._charaActStatus != Define.MISSION_CHARACTER_STATUS_DEAD)
 		{
 			// ブロックが消失してるなら何もしない
 			if (!colliObj.GetComponent<MissionBlockWallView>().colliFlg)
@@ -450,8 +449,8 @@ public class MissionCharacterView : MonoBehaviour
 			{
 				this._mountAllowCount--;
 				// Status 7 blocks ResumeCharaMove from restarting movement after this stop.
-				this._pasItemStatus = 7;
-				this.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(7, -1, 0);
+				this._pasItemStatus = Define.ITEM_PAS_EFFECT_LANDING;
+				this.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_STAND, -1, 0);
 				this.PauseCharaMove();
 			}
 		}
@@ -466,7 +465,7 @@ public class MissionCharacterView : MonoBehaviour
         }
 		SoundManager.Instance.StopSE();
 		// クラッシュ状態以外
-		if (this._charaActStatus != 2)
+		if (this._charaActStatus != Define.MISSION_CHARACTER_STATUS_DEAD)
 		{
 			// ブーストボタン無効化
 			GameObject boostObj = this.mmc.missionUI.transform.FindChild("MenuObject/BoostButton").gameObject;
@@ -482,14 +481,14 @@ public class MissionCharacterView : MonoBehaviour
 			// まだぶつかりOKだったらつぶれない
 			if (0 < this._colliAllowCount)
 			{
-				base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(10, 0, 0);
+				base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_SHIELD, 0, 0);
 				SoundManager.Instance.PlaySE(Define.SE_IDX_ITEM_BARRIER);
-				GameObject effRef = this.msf.CreateMissionItemEffect(8);
+				GameObject effRef = this.msf.CreateMissionItemEffect(Define.ITEM_PAS_EFFECT_BOUND);
 				effRef.transform.parent = base.gameObject.transform;
 				effRef.transform.localScale = new Vector3(1f, 1f, 1f);
 				effRef.transform.localPosition = new Vector3(0f, 0f, 0f);
 				effRef.transform.FindChild("8_ItemEffect").gameObject.AddComponent<MissionItemEffectSsView>();
-				effRef.transform.FindChild("8_ItemEffect").gameObject.GetComponent<MissionItemEffectSsView>().Init(8, 1f, 20, base.gameObject);
+				effRef.transform.FindChild("8_ItemEffect").gameObject.GetComponent<MissionItemEffectSsView>().Init(Define.ITEM_PAS_EFFECT_BOUND, 1f, 20, base.gameObject);
 				// 衝突回数を引く
 				this._colliAllowCount--;
 				// The hero is pushed back 1 unit over 1 s only when the obstacle lies to its
@@ -512,9 +511,9 @@ public class MissionCharacterView : MonoBehaviour
 			else
 			{
 				// キャラクタークラッシュ
-				base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(9, 0, 0);
+				base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_CRUSH, 0, 0);
 				
-				this._charaActStatus = 2;
+				this._charaActStatus = Define.MISSION_CHARACTER_STATUS_DEAD;
 				// 無敵状態を取り消し
 				this.StopCoroutine("CoroutineSubInvincibleTimer");
 				// Also true when _invicibleTime is 0, so the Guard overlay is hidden on every
@@ -598,7 +597,7 @@ public class MissionCharacterView : MonoBehaviour
 		Destroy(cc, 2f);
 		
 		// キャラ飛び上がり
-		base.gameObject.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(2, -1, 0);
+		base.gameObject.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_DUSH_START, -1, 0);
 		// 角度を修正
         float ro = this.mmc.cModel.GetRotation(base.transform.localPosition.x, base.transform.localPosition.y, cannonReticle.transform.localPosition.x, cannonReticle.transform.localPosition.y);
         // The launch angle is offset by 60 degrees from the angle to the reticle.
@@ -669,7 +668,7 @@ public class MissionCharacterView : MonoBehaviour
         Debug.Log("down:"+spe);
 		// キャラクターの軌道を一瞬下に下げる
 		this.gameObject.GetComponent<Rigidbody2D>().gravityScale = 3f;
-		base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(2, -1, 0); 
+		base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_DUSH_START, -1, 0); 
 		base.transform.localEulerAngles = new Vector3(0f, 0f, -160f);
 		// 0.2秒下げる
 		this.Invoke ("InvokeBoostDown",0.2f);
@@ -679,7 +678,7 @@ public class MissionCharacterView : MonoBehaviour
 		// キャラクターの軌道を元に戻す
 		this.gameObject.GetComponent<Rigidbody2D>().gravityScale = this._baseGravity;
 		base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-		base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(6, -1, 0);  
+		base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_KEEP_DOWN, -1, 0);  
 	}
     public void DushBoostForward(float spe)
 	{
@@ -693,7 +692,7 @@ public class MissionCharacterView : MonoBehaviour
 		this.gameObject.GetComponent<Rigidbody2D>().drag = 30f;
 		base.gameObject.transform.localEulerAngles = new Vector3(0f, 0f, -60f);
 		// キャラ飛び上がり
-		base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(2, -1, 0);	
+		base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_DUSH_START, -1, 0);	
 		// 0.5秒後キャラクター軌道修正
 		this.Invoke ("InvokeBoostForward",0.5f);
 	}
@@ -705,7 +704,7 @@ public class MissionCharacterView : MonoBehaviour
 		this.gameObject.GetComponent<Rigidbody2D>().mass = 1;
 		this.gameObject.GetComponent<Rigidbody2D>().drag = this._baseLinear;
 		base.gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
-		base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(6, -1, 0);	    
+		base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_KEEP_DOWN, -1, 0);	    
     }
     // 無敵状態を開始する
     public void StartInvincibleCountDown()
@@ -763,7 +762,7 @@ public class MissionCharacterView : MonoBehaviour
 				base.GetComponent<Rigidbody2D>().isKinematic = false;
 				base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 				// キャラ飛び上がり
-				base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(1, 1, 6);									
+				base.GetComponent<MissionCharacterSpriteStudioView>().ChangeCharaAnimation(Define.CHARACTER_ANIMATION_DUSH_END, 1, 6);									
 				
                 GameObject.Find("MainCamera").gameObject.AddComponent<MissionMainCameraView>();
 				this.moveFlg = true;
@@ -785,7 +784,7 @@ public class MissionCharacterView : MonoBehaviour
 				// キャラクターが進めるようになる
 				this.mmc.mapPartsPause = true;	
 				// Mission status 2 marks the stage as in play.
-				this.mmc.missionStatus = 2;
+				this.mmc.missionStatus = Define.MISSION_STATUS_TYPE_NORMAL;
 			}					
         }
     }	

@@ -60,7 +60,7 @@ public class MissionGimmickModel : MonoBehaviour {
 
 		// For wind types, gValue picks the direction: 2, 4, 6 or 8. Any other value leaves the
 		// effect unrotated.
-		if (this._gimmickType == 1 || this._gimmickType == 2 || this._gimmickType == 3) {
+		if (this._gimmickType == Define.GIMMICK_TYPE_WIND || this._gimmickType == Define.GIMMICK_TYPE_WIND_ALWAYS || this._gimmickType == Define.GIMMICK_TYPE_WIND_ALWAYS_RANDOM) {
 			//エフェクト生成
 			GameObject windEffect = cef.CreateMissionWind (gValue.ToString());
 			windEffect.transform.parent = gameObject.transform;
@@ -70,19 +70,19 @@ public class MissionGimmickModel : MonoBehaviour {
 			//風の種類
 			int iconTpye = 0;
 			switch (gValue) {
-			case 2:
+			case Define.MISSION_DIRECT_TOP:
 				windEffect.transform.localEulerAngles = new Vector3 (-90, 0, 0);
 				iconTpye = 2;
 				break;
-			case 4:
+			case Define.MISSION_DIRECT_LEFT:
 				windEffect.transform.localEulerAngles = new Vector3 (0, -90, -90);
 				iconTpye = 6;
 				break;
-			case 6:
+			case Define.MISSION_DIRECT_RIGHT:
 				windEffect.transform.localEulerAngles = new Vector3 (0, 90, 90);
 				iconTpye = 5;
 				break;
-			case 8:
+			case Define.MISSION_DIRECT_BOTTOM:
 				windEffect.transform.localEulerAngles = new Vector3 (90, 0, 0);
 				iconTpye = 3;
 				break;
@@ -102,13 +102,13 @@ public class MissionGimmickModel : MonoBehaviour {
 			// chained animation until something changes _cbNo.
 			this._cbNo = 0;
 
-		} else if (this._gimmickType == 6) {
+		} else if (this._gimmickType == Define.GIMMICK_TYPE_WARP) {
 			ssrootIcon1 = gameObject.transform.FindChild ("Warp/ItemEffect_3").gameObject.GetComponent <Script_SpriteStudio_PartsRoot>();
 			ssrootIcon1.FunctionPlayEnd = new Library_SpriteStudio.FunctionCallBackPlayEnd (FinishAnimationCallBack);
 			// _cbNo 10 matches no branch, so the first end-of-play callback does nothing;
 			// InvokeWarpHole later switches it to 11.
 			this._cbNo = 10; 
-		} else if (this._gimmickType == 8) {
+		} else if (this._gimmickType == Define.GIMMICK_TYPE_WARP_EXIT) {
 			ssrootIcon1 = gameObject.transform.FindChild ("Warp/ItemEffect_3").gameObject.GetComponent <Script_SpriteStudio_PartsRoot>();
 			ssrootIcon1.FunctionPlayEnd = new Library_SpriteStudio.FunctionCallBackPlayEnd (FinishAnimationCallBack);
 			// _cbNo 20 makes the first end of play switch the warp effect to endless looping
@@ -122,18 +122,18 @@ public class MissionGimmickModel : MonoBehaviour {
 	{
 		//キャラクターの場合のみ
 		if ("CharacterSsObj" == c.gameObject.name) {
-			if (this._gimmickType == 1) {
+			if (this._gimmickType == Define.GIMMICK_TYPE_WIND) {
 				gameObject.transform.FindChild ("GimmickAirLight").gameObject.SetActive (true);
 				// Type 1 turns on and off every second, starting right away; the first pass waits
 				// 0 seconds.
 				StartCoroutine ("CoroutineStartIntervalWind", 1.0f);
-			} else if (this._gimmickType == 2) {
+			} else if (this._gimmickType == Define.GIMMICK_TYPE_WIND_ALWAYS) {
 				gameObject.transform.FindChild ("GimmickAirLight").gameObject.SetActive (true);
-			} else if (this._gimmickType == 3) {
+			} else if (this._gimmickType == Define.GIMMICK_TYPE_WIND_ALWAYS_RANDOM) {
 				// Type 3 flips between downward (8) and upward (2) every 2 seconds by rewriting
 				// _gimmickValue.
 				StartCoroutine ("CoroutineStartRandomWind", 2.0f);
-			} else if (this._gimmickType == 6) {
+			} else if (this._gimmickType == Define.GIMMICK_TYPE_WARP) {
 				Debug.Log ("warp enter");
 				// Turning off the collider stops a second entry from starting the warp over while
 				// the character is being pulled in.
@@ -176,7 +176,7 @@ public class MissionGimmickModel : MonoBehaviour {
 				
 				//フレームアウト
 				Invoke("InvokeWarpHole", 1.0f);				
-			} else if (this._gimmickType == 8) {
+			} else if (this._gimmickType == Define.GIMMICK_TYPE_WARP_EXIT) {
 				gameObject.transform.FindChild ("Warp").gameObject.SetActive (true);
 				
 				Transform itemsTmp = c.gameObject.transform;
@@ -207,7 +207,7 @@ public class MissionGimmickModel : MonoBehaviour {
 	private void OnTriggerStay2D(Collider2D c) {
 		//キャラクターの場合のみ
 		if ("CharacterSsObj" == c.gameObject.name) {			//風に当たってる時
-			if (this._gimmickType == 1 || this._gimmickType == 2 || this._gimmickType == 3) {
+			if (this._gimmickType == Define.GIMMICK_TYPE_WIND || this._gimmickType == Define.GIMMICK_TYPE_WIND_ALWAYS || this._gimmickType == Define.GIMMICK_TYPE_WIND_ALWAYS_RANDOM) {
 				//鳥氎使用中は無効
 				if(c.gameObject.GetComponent<MissionCharacterView> ().ignoreWind){
 					return;				
@@ -216,7 +216,7 @@ public class MissionGimmickModel : MonoBehaviour {
 				float baseGra = c.gameObject.GetComponent<MissionCharacterView> ().baseGravity;
 				
 				//鳥氎ボタンが無効の時
-				if (this._isValid == false && this._gimmickType == 1) {
+				if (this._isValid == false && this._gimmickType == Define.GIMMICK_TYPE_WIND) {
 					c.gameObject.GetComponent<MissionCharacterView> ().speed = c.gameObject.GetComponent<MissionCharacterView> ().rocketSpeed;
 					return;
 				}
@@ -224,7 +224,7 @@ public class MissionGimmickModel : MonoBehaviour {
 				//進行方向
 				switch (this._gimmickValue)
 				{
-				case 2:
+				case Define.MISSION_DIRECT_TOP:
 					//初期䞊昇風速
 					if( 0 <= c.gameObject.GetComponent<Rigidbody2D>().gravityScale )
 					{
@@ -238,15 +238,15 @@ public class MissionGimmickModel : MonoBehaviour {
 						c.gameObject.GetComponent<Rigidbody2D> ().gravityScale = baseGra * 1.3f * -1;
 					}
 					break;
-				case 4:
+				case Define.MISSION_DIRECT_LEFT:
 					// Horizontal wind changes speed relative to rocketSpeed: 4 gives half, 6 gives
 					// 1.5x.
 					c.gameObject.GetComponent<MissionCharacterView> ().speed = c.gameObject.GetComponent<MissionCharacterView> ().rocketSpeed * 0.5f;
 					break;
-				case 6:
+				case Define.MISSION_DIRECT_RIGHT:
 					c.gameObject.GetComponent<MissionCharacterView> ().speed = c.gameObject.GetComponent<MissionCharacterView> ().rocketSpeed * 1.5f;
 					break;
-				case 8:
+				case Define.MISSION_DIRECT_BOTTOM:
 					//初期降䞋風速
 					if( 0 <= c.gameObject.GetComponent<Rigidbody2D>().gravityScale )
 					{
@@ -269,12 +269,12 @@ public class MissionGimmickModel : MonoBehaviour {
 		//キャラクターの場合のみ
 		if ("CharacterSsObj" == c.gameObject.name) {			//風に離れた時
 			//元のスピヌドに戻す
-			if (this._gimmickType == 1 || this._gimmickType == 2 || this._gimmickType == 3) {
+			if (this._gimmickType == Define.GIMMICK_TYPE_WIND || this._gimmickType == Define.GIMMICK_TYPE_WIND_ALWAYS || this._gimmickType == Define.GIMMICK_TYPE_WIND_ALWAYS_RANDOM) {
 				c.gameObject.GetComponent<MissionCharacterView> ().speed = c.gameObject.GetComponent<MissionCharacterView> ().rocketSpeed;
 				// Leaving any wind zone destroys it, so each wind acts on the character only once.
 				Destroy (this.gameObject);
 
-			} else if (this._gimmickType == 8) {
+			} else if (this._gimmickType == Define.GIMMICK_TYPE_WARP_EXIT) {
 				ChangeSsAnimation(2,0,21);
 			}
 
@@ -286,14 +286,14 @@ public class MissionGimmickModel : MonoBehaviour {
 	void Update()
 	{	
 		//回転床の時
-		if (this._gimmickType == 4) {	
+		if (this._gimmickType == Define.GIMMICK_TYPE_MOVE_WALL) {	
 			//停止ボタンが押されていないなら移動する
 			if( mmc.mapPartsPause ){
 				gameObject.GetComponent<TweenPosition> ().enabled = true;
 			}else{
 				gameObject.GetComponent<TweenPosition> ().enabled = false;
 			}
-		} else if (this._gimmickType == 9) {
+		} else if (this._gimmickType == Define.GIMMICK_TYPE_ROTATE_WALL) {
 			//停止ボタンが押されていないなら回転する
 			if( mmc.mapPartsPause ){
 				gameObject.GetComponent<TweenRotation> ().enabled = true;
@@ -321,16 +321,16 @@ public class MissionGimmickModel : MonoBehaviour {
 		if (this._cbNo == 1) {
 			GameObject airObj = gameObject.transform.FindChild ("GimmickAirLight").gameObject;
 			switch(this._gimmickValue){
-			case 2:
+			case Define.MISSION_DIRECT_TOP:
 				ChangeSsAnimation(2,0,2);
 				break;
-			case 4:
+			case Define.MISSION_DIRECT_LEFT:
 				ChangeSsAnimation(6,0,2);
 				break;
-			case 6:
+			case Define.MISSION_DIRECT_RIGHT:
 				ChangeSsAnimation(5,0,2);
 				break;
-			case 8:
+			case Define.MISSION_DIRECT_BOTTOM:
 				ChangeSsAnimation(3,0,2);
 				break;
 			}
@@ -392,11 +392,11 @@ public class MissionGimmickModel : MonoBehaviour {
 			yield return new WaitForSeconds (tmpSec);
 			if(upFlg){
 				airObj.transform.localEulerAngles = new Vector3 (90, 0, 0);
-				this._gimmickValue = 8;
+				this._gimmickValue = Define.MISSION_DIRECT_BOTTOM;
 				upFlg = false;
 			}else{
 				airObj.transform.localEulerAngles = new Vector3 (-90, 0, 0);
-				this._gimmickValue = 2;
+				this._gimmickValue = Define.MISSION_DIRECT_TOP;
 				upFlg = true;
 			}
 			tmpSec = t;

@@ -51,7 +51,7 @@ public class MissionItemEffectSsView : MonoBehaviour
 			
 			// Effects 5, 6 and 11 follow their parent's position every frame; other effects stay
 			// where they were placed.
-			if(_effectId == 5 || _effectId == 6 || _effectId == 11){
+			if(_effectId == Define.ITEM_ACT_EFFECT_GATHER_MEDAL || _effectId == Define.ITEM_ACT_EFFECT_INVINCIBLE || _effectId == Define.ITEM_PAS_EFFECT_GATHER_MEDAL){
 					_updateFlg = true;
 			}else{
 					_updateFlg = false;
@@ -71,7 +71,7 @@ public class MissionItemEffectSsView : MonoBehaviour
 		//アニメーション終了処理
 		public bool FinishAnimationCallBack(GameObject objCtl){
 	  		//ホッパー使用時の処理
-	  		if(_effectId == 3){
+	  		if(_effectId == Define.ITEM_ACT_EFFECT_RETURN_POINT){
 				// Shrink sequence for effect 3: callback 0 shrinks, 1 retries and destroys, 2
 				// grows back, 3 destroys.
 				if(_cbNo == 0){
@@ -105,14 +105,14 @@ public class MissionItemEffectSsView : MonoBehaviour
 	  		
 				
 				//双眼鏡使用時の処理
-				if(_effectId == 5){
+				if(_effectId == Define.ITEM_ACT_EFFECT_GATHER_MEDAL){
 			  		if(_cbNo == 10){
 								Destroy(this.gameObject.transform.parent.gameObject);
 			  		}			
 				}
 				
 				//スラスター使用時の処理
-				if(_effectId == 8){
+				if(_effectId == Define.ITEM_PAS_EFFECT_BOUND){
 			  		if(_cbNo == 20){
 			  				//ブースターボタン再タッチ可能状態に
 			  				GameObject boostBtnObj = GameObject.Find("FixCamera").transform.FindChild("MissionUIScene/MenuObject/BoostButton").gameObject;

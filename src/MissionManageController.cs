@@ -23,7 +23,7 @@ public class MissionManageController : CommonController {
 		get{ return _cpOrder;}
 	}
 	private CommonItemData[] charaActItem = new CommonItemData[2];
-	private bool[] medalGetInfo = new bool[3]; 
+	private bool[] medalGetInfo = new bool[Define.MISSION_MEDAL_MAX]; 
 	
 	public Dictionary<int, Vector3> warpInfo;
 	public Dictionary<int, int> warpExitOrder;
@@ -76,7 +76,7 @@ public class MissionManageController : CommonController {
 		Debug.Log ("mission:" + missionId);
 		// The page is 12 missions wide, rounded up: mission 12 gives page 1 and mission 13 gives
 		// page 2.
-		Debug.Log ("return page:" + Mathf.CeilToInt ((float)missionId / 12));
+		Debug.Log ("return page:" + Mathf.CeilToInt ((float)missionId / Define.SELECT_MISSION_DISP_COUNT));
 		//各パラメータ初期化
 		CommonMissionData cmd = loadXmlObj.GetCommonMissionData (missionId);
 		stageId = cmd.stageId;
@@ -85,16 +85,16 @@ public class MissionManageController : CommonController {
 		cgdc.UpdateUserMissionDataPlayFlg (missionId, true);
 		charaId = cgdc.GetHasCharaDataActive ().heroId;
 		handed = cgdc.etcData.handMode;
-		missionStatus = 0; //play	
+		missionStatus = Define.MISSION_STATUS_TYPE_READY; //play	
 		// The checkpoint starts at the first segment with a zero offset, so a checkpoint retry
 		// before any checkpoint has been reached starts from the beginning.
 		_cpOrder = orderId;
 		_cpOrderPosition = new Vector3 (0, 0, 0);
 		//charaview
 		InitSettingItem ();
-		InitCharacterObject (charaId, handed, 0);
+		InitCharacterObject (charaId, handed, Define.MISSION_RETRY_TYPE_NORMAL);
 		InitMissionMenu (handed);
-		InitMissionStage (0);
+		InitMissionStage (Define.MISSION_RETRY_TYPE_NORMAL);
 		//背景初期化
 		InitMissionBackLayer (rescuerObj);
 		//背景音楽初期化
@@ -159,12 +159,12 @@ public class MissionManageController : CommonController {
 		// The hero starts on the side away from the menu. Hand 1 starts at x -450 and hand 2 at
 		// -250. Any other hand value keeps the prefab position.
 		if (hand == Define.CONFIG_HANDED_RIGHT) {
-			rescuerObj.transform.localPosition = new Vector3 (-450, 0, 0);
+			rescuerObj.transform.localPosition = new Vector3 (Define.MISSION_CHARACTER_INIT_X_RIGHT, 0, 0);
 		} else if (hand == Define.CONFIG_HANDED_LEFT) {
-			rescuerObj.transform.localPosition = new Vector3 (-250, 0, 0);
+			rescuerObj.transform.localPosition = new Vector3 (Define.MISSION_CHARACTER_INIT_X_LEFT, 0, 0);
 		}
 		//check point restart
-		if (rType == 2 || rType == 3) {
+		if (rType == Define.MISSION_RETRY_TYPE_RESTART_ITEM_CHECK || rType == Define.MISSION_RETRY_TYPE_CHECK) {
 			Vector3 pos = rescuerObj.transform.localPosition;
 			// The checkpoint offset is added to the hand start position. For example, a hand 1
 			// start of -450 with a checkpoint at x 3000 gives x 2550. Building a new Vector3 from
@@ -183,18 +183,18 @@ public class MissionManageController : CommonController {
 		rescuerObj.GetComponent<Rigidbody2D> ().isKinematic = true;
 
 		rescuerObj.AddComponent<MissionCharacterSpriteStudioView> ();
-		if (rType == 1 || rType == 2) {//genki
+		if (rType == Define.MISSION_RETRY_TYPE_RESTART_ITEM || rType == Define.MISSION_RETRY_TYPE_RESTART_ITEM_CHECK) {//genki
 			Debug.Log ("rtype:" + rType);
 			// Scale 0.01 makes the hero almost invisible so the effect on the next lines can grow
 			// it back in.
 			rescuerObj.transform.localScale = new Vector3 (0.01f, 0.01f, 1);
-			GameObject eView = msf.CreateMissionItemEffect (3);
+			GameObject eView = msf.CreateMissionItemEffect (Define.ITEM_ACT_EFFECT_RETURN_POINT);
 			eView.transform.parent = rescuerObj.transform;
 			eView.transform.localScale = new Vector3 (1, 1, 1);
 			Debug.Log ("obj:" + eView);
 			eView.transform.localPosition = new Vector3 (0, 0, 0);
 			eView.transform.FindChild ("3_ItemEffect").gameObject.AddComponent<MissionItemEffectSsView> ();
-			eView.transform.FindChild ("3_ItemEffect").gameObject.GetComponent<MissionItemEffectSsView> ().Init (3, 1f, 2,rescuerObj);
+			eView.transform.FindChild ("3_ItemEffect").gameObject.GetComponent<MissionItemEffectSsView> ().Init (Define.ITEM_ACT_EFFECT_RETURN_POINT, 1f, 2,rescuerObj);
 		}
 		rescuerObj.GetComponent<MissionCharacterView>().SetPassiveSsCharacter(cgdc.charaSetPasItem);
 	}
@@ -460,8 +460,8 @@ public class MissionManageController : CommonController {
 					medalObj.transform.FindChild ("MedalObject").gameObject.tag = child.transform.FindChild ("Order").gameObject.tag;
 					// On a retry that keeps medals, a medal already taken stays hidden. Its Order
 					// tag is the medal number from 1 to 3, and medalGetInfo is indexed from 0.
-					if(rType == 1 || rType == 2){
-						for(int m = 0; m < 3; m++){
+					if(rType == Define.MISSION_RETRY_TYPE_RESTART_ITEM || rType == Define.MISSION_RETRY_TYPE_RESTART_ITEM_CHECK){
+						for(int m = 0; m < Define.MISSION_MEDAL_MAX; m++){
 							if(medalGetInfo[m] && (m+1) == int.Parse(medalObj.transform.FindChild ("MedalObject").gameObject.tag)){
 								medalObj.SetActive(false);
 							}
@@ -480,13 +480,13 @@ public class MissionManageController : CommonController {
 				} else if("MoveWall" == child.gameObject.tag){
 					child.gameObject.AddComponent<MissionBlockWallView>();
 					child.gameObject.AddComponent<MissionGimmickModel>();
-					child.gameObject.GetComponent<MissionGimmickModel>().gimmickType = 4;
+					child.gameObject.GetComponent<MissionGimmickModel>().gimmickType = Define.GIMMICK_TYPE_MOVE_WALL;
 				} else if("RotateWall" == child.gameObject.tag){
 					foreach (Transform cpChild in child.transform) {
 						cpChild.gameObject.AddComponent<MissionBlockWallView> ();
 					}
 					child.gameObject.AddComponent<MissionGimmickModel>();
-					child.gameObject.GetComponent<MissionGimmickModel>().gimmickType = 9;
+					child.gameObject.GetComponent<MissionGimmickModel>().gimmickType = Define.GIMMICK_TYPE_ROTATE_WALL;
 				} else if("CheckPoint" == child.gameObject.tag){
 					child.gameObject.transform.FindChild("CheckPointObject").gameObject.AddComponent<MissionCheckPointView>();
 					child.gameObject.transform.FindChild("CheckPointObject").gameObject.GetComponent<MissionCheckPointView>().Init(_cpOrder);
@@ -496,23 +496,23 @@ public class MissionManageController : CommonController {
 					int wDirection = int.Parse(child.gameObject.transform.FindChild("GimmickAirDirect").gameObject.tag);
 					child.gameObject.GetComponent<MissionWindModel>().Init();
 					child.gameObject.AddComponent<MissionGimmickModel>();
-					child.gameObject.GetComponent<MissionGimmickModel>().Init(1, wDirection);
+					child.gameObject.GetComponent<MissionGimmickModel>().Init(Define.GIMMICK_TYPE_WIND, wDirection);
 				} else if("WindAlways" == child.gameObject.tag){
 					int wAlwaysDirection = int.Parse(child.gameObject.transform.FindChild("GimmickAirDirect").gameObject.tag);
 					child.gameObject.GetComponent<MissionWindModel>().Init();
 					child.gameObject.AddComponent<MissionGimmickModel>();
-					child.gameObject.GetComponent<MissionGimmickModel>().Init(2, wAlwaysDirection);
+					child.gameObject.GetComponent<MissionGimmickModel>().Init(Define.GIMMICK_TYPE_WIND_ALWAYS, wAlwaysDirection);
 				} else if("WindRandom" == child.gameObject.tag){
 					int wRdDirection = int.Parse(child.gameObject.transform.FindChild("GimmickAirDirect").gameObject.tag);
 					child.gameObject.GetComponent<MissionWindModel>().Init();
 					child.gameObject.AddComponent<MissionGimmickModel>();
-					child.gameObject.GetComponent<MissionGimmickModel>().Init(3, wRdDirection);
+					child.gameObject.GetComponent<MissionGimmickModel>().Init(Define.GIMMICK_TYPE_WIND_ALWAYS_RANDOM, wRdDirection);
 				}else if("Warp" == child.gameObject.tag){
 					child.gameObject.AddComponent<MissionGimmickModel>();
-					child.gameObject.GetComponent<MissionGimmickModel>().Init(6, 1);
+					child.gameObject.GetComponent<MissionGimmickModel>().Init(Define.GIMMICK_TYPE_WARP, 1);
 				}else if("WarpExit" == child.gameObject.tag){
 					child.gameObject.AddComponent<MissionGimmickModel>();
-					child.gameObject.GetComponent<MissionGimmickModel>().Init(8, 1);
+					child.gameObject.GetComponent<MissionGimmickModel>().Init(Define.GIMMICK_TYPE_WARP_EXIT, 1);
 					// The tag of the exit's Warp child is the warp number. The exit's world
 					// position and segment order are stored under that number for WarpMission.
 					warpInfo.Add(int.Parse(child.gameObject.transform.FindChild("Warp").gameObject.tag), child.gameObject.transform.position);
@@ -606,7 +606,7 @@ public class MissionManageController : CommonController {
 			// The ad button appears only when an ad is ready and the roll from
 			// Common.getRandomValue(1, 100) is 15 or lower.
 			int randomv = Common.getRandomValue (1, 100);
-			if (15 >= randomv) {
+			if (Define.MISSION_CONTINUE_ADS_PERCENT >= randomv) {
 				retObj.transform.FindChild ("Background/AdsButton").gameObject.SetActive (true);
 				EventDelegate.Set (retObj.transform.FindChild ("Background/AdsButton").gameObject.GetComponent<UIButton> ().onClick, addsMng.ShowRewardVideo);
 			}
@@ -650,23 +650,23 @@ public class MissionManageController : CommonController {
 	/// and resets medals.
 	/// </summary>
 	public void RetryMission(int retryType){
-		missionStatus = 0;
-		if (retryType == 1 || retryType == 2) {
+		missionStatus = Define.MISSION_STATUS_TYPE_READY;
+		if (retryType == Define.MISSION_RETRY_TYPE_RESTART_ITEM || retryType == Define.MISSION_RETRY_TYPE_RESTART_ITEM_CHECK) {
 			//stage1info
 		} else {
 			medalCount = 0;
-			for (int i = 0; i < 3; i++) {
+			for (int i = 0; i < Define.MISSION_MEDAL_MAX; i++) {
 				medalGetInfo [i] = false;
 			}
 			charaMedalMeter.GetComponent<MissionMedalMeterView> ().InitMedalMeter ();
 		}
-		if (retryType == 3 || retryType == 2) {
+		if (retryType == Define.MISSION_RETRY_TYPE_CHECK || retryType == Define.MISSION_RETRY_TYPE_RESTART_ITEM_CHECK) {
 			// The checkpoint segment becomes the current order, so InitMissionStage builds from
 			// that segment onward.
 			orderId = _cpOrder;
 		} else {
 			orderId = 1;
-			if (retryType != 1) {
+			if (retryType != Define.MISSION_RETRY_TYPE_RESTART_ITEM) {
 				_cpOrder = 1;
 				_cpOrderPosition = new Vector3 (0, 0, 0);
 			}
@@ -735,7 +735,7 @@ public class MissionManageController : CommonController {
 	
 	public void GetMedal(int mIdx){
 		// Each medal restores 0.05 of fuel. mIdx must be 0 to 2, and other values throw.
-		charaView.transform.FindChild ("CharacterSsObj").gameObject.GetComponent<MissionCharacterView> ().RecoveryFuel (0.05f);
+		charaView.transform.FindChild ("CharacterSsObj").gameObject.GetComponent<MissionCharacterView> ().RecoveryFuel (Define.MISSION_MEDAL_RECOVERY_FUEL);
 		medalCount++;
 		medalGetInfo[mIdx] = true;
 		charaMedalMeter.GetComponent<MissionMedalMeterView> ().UpdateMedalMeter ();
@@ -785,9 +785,9 @@ public class MissionManageController : CommonController {
 			
 		}
 		// missionStatus 3 marks the clear. ResumeCharaMove receives this value after the clear.
-		missionStatus = 3;
+		missionStatus = Define.MISSION_STATUS_TYPE_CLEAR;
 		GameObject cObj = charaView.transform.FindChild ("CharacterSsObj").gameObject;
-		cObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (8, -1, 0);
+		cObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (Define.CHARACTER_ANIMATION_GOAL, -1, 0);
 		GameObject resObj = msf.CreateMissionClearSuccess(missionId);
 		resObj.transform.parent = missionUI.transform;
 		resObj.transform.localScale = new Vector3 (1, 1, 1);
@@ -843,7 +843,7 @@ public class MissionManageController : CommonController {
 			}
 		}
 		//mission120clear
-		if (missionId == 120 && !cgdc.userData.mClearFlg) {
+		if (missionId == Define.MISSION_MAX_COUNT && !cgdc.userData.mClearFlg) {
 			cgdc.userData.mClearFlg = true;	
 		}
 		// Only the best medal count is kept.
@@ -892,25 +892,25 @@ public class MissionManageController : CommonController {
 		GameObject itEffect = null;
 		// An item works only when charaActStatus is 1. Otherwise the slot is kept and nothing is
 		// used.
-		if(rescuerObj.GetComponent<MissionCharacterView>().charaActStatus != 1){
+		if(rescuerObj.GetComponent<MissionCharacterView>().charaActStatus != Define.MISSION_CHARACTER_STATUS_LIVE){
 			return;
 		}
 		switch(charaActItem[iIdx].effectId)
 		{
-		case 1:
+		case Define.ITEM_ACT_EFFECT_DUSH_FORWARD:
 			rescuerObj.GetComponent<MissionCharacterView>().DushBoostForward(charaActItem[iIdx].effectValue);
 			SoundManager.Instance.PlaySE (Define.SE_IDX_ITEM_DASH);
 			break;
-		case 2:
+		case Define.ITEM_ACT_EFFECT_NO_GRAVITY:
 			rescuerObj.GetComponent<MissionCharacterView>().PauseCharaMove();
 			
-			rescuerObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (11, -1, 0);
-			rescuerObj.GetComponent<MissionCharacterView>().actItemStatus = 2;
+			rescuerObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (Define.CHARACTER_ANIMATION_AIRKEEP, -1, 0);
+			rescuerObj.GetComponent<MissionCharacterView>().actItemStatus = Define.ITEM_ACT_EFFECT_NO_GRAVITY;
 			rescuerObj.GetComponent<Rigidbody2D> ().gravityScale = 0;
 			rescuerObj.GetComponent<Rigidbody2D> ().isKinematic = false;
 			SoundManager.Instance.PlaySE (Define.SE_IDX_ROULETTE_END);
 			break;
-		case 3:
+		case Define.ITEM_ACT_EFFECT_RETURN_POINT:
 			rescuerObj.GetComponent<MissionCharacterView>().PauseCharaMove();
 			rescuerObj.GetComponent<MissionCharacterSpriteStudioView>().PauseAnimation();
 			itEffect = msf.CreateMissionItemEffect(charaActItem[iIdx].effectId);
@@ -926,11 +926,11 @@ public class MissionManageController : CommonController {
 			// The white block layer is removed after 4.5 seconds.
 			Destroy(wObj,4.5f);
 			break;
-		case 4:
+		case Define.ITEM_ACT_EFFECT_DUSH_DOWN:
 			rescuerObj.GetComponent<MissionCharacterView>().DushBoostDown(charaActItem[iIdx].effectValue);
 			SoundManager.Instance.PlaySE (Define.SE_IDX_ITEM_DASH);
 			break;
-		case 5:
+		case Define.ITEM_ACT_EFFECT_GATHER_MEDAL:
 			itEffect = msf.CreateMissionItemEffect(charaActItem[iIdx].effectId);
 			itEffect.transform.parent = charaView.transform.FindChild("CharacterSsObj").gameObject.transform;
 			itEffect.transform.localScale = new Vector3(1, 1, 1);
@@ -940,7 +940,7 @@ public class MissionManageController : CommonController {
 			//タイミングは画面出力時からとする
 			SoundManager.Instance.PlaySE (Define.SE_IDX_ITEM_MAGNET);
 			break;
-		case 6:
+		case Define.ITEM_ACT_EFFECT_INVINCIBLE:
 			itEffect = msf.CreateMissionItemEffect(charaActItem[iIdx].effectId);
 			itEffect.transform.parent = charaView.transform.FindChild("CharacterSsObj").gameObject.transform;
 			itEffect.transform.localScale = new Vector3(1, 1, 1);

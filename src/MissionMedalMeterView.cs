@@ -11,7 +11,7 @@ public class MissionMedalMeterView : MonoBehaviour
 	    void Awake()
 	    {
 	        mmc = GameObject.Find("MissionManageController").gameObject.GetComponent<MissionManageController>();
-			medalInfo = new bool[3];
+			medalInfo = new bool[Define.MISSION_MEDAL_MAX];
 	    }
 
 	    void Start()
@@ -23,7 +23,7 @@ public class MissionMedalMeterView : MonoBehaviour
 		public void InitMedalMeter(){
 			// Each icon child's tag must parse as an integer slot number 0 to 2; a non-numeric tag
 			// throws.
-			for(int i = 0; i < 3; i++){	
+			for(int i = 0; i < Define.MISSION_MEDAL_MAX; i++){	
 					medalInfo[i] = false;
 					GameObject medalIcon = null;
 					foreach(Transform child in transform)
@@ -43,7 +43,7 @@ public class MissionMedalMeterView : MonoBehaviour
 		public void UpdateMedalMeter(){
 			// Fills the first empty slot only, so each call adds one medal and calls beyond three
 			// do nothing.
-			for(int i = 0; i < 3; i++){	
+			for(int i = 0; i < Define.MISSION_MEDAL_MAX; i++){	
 					if(!medalInfo[i]){
 							medalInfo[i] = true;
 							GameObject medalIcon = null;

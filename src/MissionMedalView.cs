@@ -34,7 +34,7 @@ public class MissionMedalView : MonoBehaviour
 	        if("CharacterSsObj" == c.gameObject.name){
 				Debug.Log("medal collision");
 				ExecGetMedal();
-			}else if(int.Parse (c.gameObject.tag) == 5 || int.Parse (c.gameObject.tag) == 11){
+			}else if(int.Parse (c.gameObject.tag) == Define.ITEM_ACT_EFFECT_GATHER_MEDAL || int.Parse (c.gameObject.tag) == Define.ITEM_PAS_EFFECT_GATHER_MEDAL){
 		    		Debug.Log("medal gather trigger");
 					
 					//アイテムが見つからないように当たり判定オフ

@@ -55,12 +55,12 @@ public class MissionTouchBoostBtn : MonoBehaviour {
 		if (this._validity) {
 			Debug.Log ("press mst:"+mmc.missionStatus);
 			//スタンバイなら打ち䞊げる
-			if (0 == mmc.missionStatus) {
+			if (Define.MISSION_STATUS_TYPE_READY == mmc.missionStatus) {
 				if (isDown) {
 					mcv.CatapultChara ();
 				}
 				//ミッション開始時　由めの風に乗っお飛ぶ
-			} else if (2 == mmc.missionStatus) {
+			} else if (Define.MISSION_STATUS_TYPE_NORMAL == mmc.missionStatus) {
 				if (isDown) {
 					// Clears the item status flags on every press in status 2.
 					mcv.actItemStatus = 0;
@@ -69,12 +69,12 @@ public class MissionTouchBoostBtn : MonoBehaviour {
 					mcv.ResumeCharaMove (mmc.missionStatus);
 					//鳥氎がガス欠の時ぱアニメ
 					if (0 >= mcv.charaFuel) {
-						rescuerObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (12, -1, 0);
+						rescuerObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (Define.CHARACTER_ANIMATION_EMPTY, -1, 0);
 					} else {
 						//重力をマむナス䞊下逆転を生むために重力を上向きにする。MissionStatus == 2時に、bgobjの座暙調敎を行うため、その蚭定
 						rescuerRigid.gravityScale = baseGravity * -1;
 						//鳥氎
-						rescuerObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (3, 0, 4); 
+						rescuerObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (Define.CHARACTER_ANIMATION_UP, 0, 4); 
 						//鳥氎ガス量を消費する  
 						mcv.StartUseFuel ();
 						//ゲヌムで䜿われるのは1人だからここでだけ泚意する 
@@ -99,14 +99,14 @@ public class MissionTouchBoostBtn : MonoBehaviour {
 					//重力をリセット
 					rescuerRigid.gravityScale = baseGravity;
 					//瞄めー
-					rescuerObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (5, 0, 6); 
+					rescuerObj.GetComponent<MissionCharacterSpriteStudioView> ().ChangeCharaAnimation (Define.CHARACTER_ANIMATION_DOWN, 0, 6); 
 					//鳥氎ガス量消費終了
 					mcv.StopUseFuel ();
 					//鳥氎SE止める
 					SoundManager.Instance.StopSETarget (this._boostSoundIdx);
 				}
 				//コンテニュヌ立ち絵移動から
-			} else if (3 == mmc.missionStatus) {
+			} else if (Define.MISSION_STATUS_TYPE_CLEAR == mmc.missionStatus) {
 				mcv.StopUseFuel ();
 			}
 			//鳥氎ボタンが無効でGUI押したら
