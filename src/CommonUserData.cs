@@ -31,9 +31,9 @@ public class CommonUserData {
     {
       this._powerBall = value;
       // Every write path clamps to 99999, so the stored value never exceeds it.
-      if(this._powerBall > 99999u)
+      if(this._powerBall > Define.POWERBALL_MAX)
       {
-        this._powerBall = 99999u;
+        this._powerBall = Define.POWERBALL_MAX;
       }
     }
   }
@@ -43,9 +43,9 @@ public class CommonUserData {
     // The sum can wrap past uint.MaxValue before the clamp runs. Inputs are assumed far below
     // that.
     this._powerBall += ball;
-    if(this._powerBall > 99999u)
+    if(this._powerBall > Define.POWERBALL_MAX)
     {
-      this._powerBall = 99999u;
+      this._powerBall = Define.POWERBALL_MAX;
     }
   }
 
@@ -71,9 +71,9 @@ public class CommonUserData {
     {
       this._energy = value;
       // Energy is capped at 30, the same cap that the recovery loop stops at.
-      if(this._energy > 30u)
+      if(this._energy > Define.ENERGY_MAX)
       {
-        this._energy = 30u;
+        this._energy = Define.ENERGY_MAX;
       }
     }
   }
@@ -81,9 +81,9 @@ public class CommonUserData {
   public void PlusEnergy(uint e)
   {
     this._energy += e;
-    if(this._energy > 30u)
+    if(this._energy > Define.ENERGY_MAX)
     {
-      this._energy = 30u;
+      this._energy = Define.ENERGY_MAX;
     }
   }
 
@@ -114,7 +114,7 @@ public class CommonUserData {
   {
     DateTime baseTime;
     DateTime nowTime = DateTime.Now; //現在時刻の取得
-    TimeSpan span = new TimeSpan(0, 0, 60);
+    TimeSpan span = new TimeSpan(0, 0, Define.ENERGY_RECOVER_SEC);
 
     // A default DateTime (year 1, midnight) means no clock reading is available, so nothing is
     // recovered.
@@ -132,7 +132,7 @@ public class CommonUserData {
       baseTime = _recvTime;
       // At or above the cap the timer restarts from now, so time spent full never counts toward
       // later recovery.
-      if(this._energy >= 30u)
+      if(this._energy >= Define.ENERGY_MAX)
       {
         this._recvTime = nowTime;
         break;
@@ -173,7 +173,7 @@ public class CommonUserData {
   public void InitUserData(int uId)
   {
     this._userId = uId;
-    this._energy = 30;
+    this._energy = Define.ENERGY_MAX;
     this._powerBall = 0;
     this._recvTime = DateTime.Now;
     this._mClearFlg = false;

@@ -31,7 +31,7 @@ public class MissionBackLayerView : MonoBehaviour {
 			
 			// At -1136 the layer jumps back to 0, so the two child layers must tile every 1136
 			// units to loop without a seam.
-			if(-1136 >= gameObject.transform.localPosition.x){
+			if(-Define.SCREEN_WIDTH_PIXEL >= gameObject.transform.localPosition.x){
 				gameObject.transform.localPosition = new Vector3 (0, 0, 0);
 			}
 		} 

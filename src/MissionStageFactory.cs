@@ -79,13 +79,13 @@ public class MissionStageFactory : MonoBehaviour
 			// SetRect moves the widget, so the local position is saved here and restored after
 			// resizing.
 			Vector3 vector1 = rect1.transform.localPosition;
-			rect1.SetRect(0, 0, 1136, sData1.height);
+			rect1.SetRect(0, 0, Define.SCREEN_WIDTH_PIXEL, sData1.height);
 			rect1.transform.localPosition = vector1;
 			
 			UISpriteData sData2 = Object1.transform.FindChild("Layer2").gameObject.GetComponent<UISprite>().GetAtlasSprite();
 			UIRect rect2 = Object1.transform.FindChild("Layer2").gameObject.GetComponent<UIRect>();
 			Vector3 vector2 = rect2.transform.localPosition;
-			rect2.SetRect(0, 0, 1136, sData2.height);
+			rect2.SetRect(0, 0, Define.SCREEN_WIDTH_PIXEL, sData2.height);
 			rect2.transform.localPosition = vector2;
 		} else if (layerId == 1) {
 			// Layer 1 resizes both children to their atlas sprite's native size, again keeping

@@ -205,23 +205,23 @@ public class MypageCharaSelectScrollView : MonoBehaviour
 		case (int)EnumCharaParam.ROCKET_SPEED:	//速さ倍率
 			// Values above the top threshold also get 5 stars, so both of the last two branches
 			// return the maximum.
-			if(250f >= ccData.rocketSpeed)
+			if(Define.CHARACTER_MOVE_SPEED_LV1 >= ccData.rocketSpeed)
 			{
 				returnNum = 1;
 			}
-			else if(260f >= ccData.rocketSpeed)
+			else if(Define.CHARACTER_MOVE_SPEED_LV2 >= ccData.rocketSpeed)
 			{
 				returnNum = 2;
 			}
-			else if(280f >= ccData.rocketSpeed)
+			else if(Define.CHARACTER_MOVE_SPEED_LV3 >= ccData.rocketSpeed)
 			{
 				returnNum = 3;
 			}
-			else if(300f >= ccData.rocketSpeed)
+			else if(Define.CHARACTER_MOVE_SPEED_LV4 >= ccData.rocketSpeed)
 			{
 				returnNum = 4;
 			}
-			else if(350f >= ccData.rocketSpeed)
+			else if(Define.CHARACTER_MOVE_SPEED_LV5 >= ccData.rocketSpeed)
 			{
 				returnNum = 5;
 			}
@@ -232,23 +232,23 @@ public class MypageCharaSelectScrollView : MonoBehaviour
 			break;
 
 		case (int)EnumCharaParam.FUEL_MAX:	//燃料倍率
-			if(500f >= ccData.fuelMax)
+			if(Define.CHARACTER_FUEL_LV1 >= ccData.fuelMax)
 			{
 				returnNum = 1;
 			}
-			else if(550f >= ccData.fuelMax)
+			else if(Define.CHARACTER_FUEL_LV2 >= ccData.fuelMax)
 			{
 				returnNum = 2;
 			}
-			else if(600f >= ccData.fuelMax)
+			else if(Define.CHARACTER_FUEL_LV3 >= ccData.fuelMax)
 			{
 				returnNum = 3;
 			}
-			else if(700f >= ccData.fuelMax)
+			else if(Define.CHARACTER_FUEL_LV4 >= ccData.fuelMax)
 			{
 				returnNum = 4;
 			}
-			else if(900f >= ccData.fuelMax)
+			else if(Define.CHARACTER_FUEL_LV5 >= ccData.fuelMax)
 			{
 				returnNum = 5;
 			}
@@ -259,23 +259,23 @@ public class MypageCharaSelectScrollView : MonoBehaviour
 			break;
 
 		case (int)EnumCharaParam.GRAVITY:	//重さ倍率
-			if(0.4f >= ccData.gravity)
+			if(Define.CHARACTER_GRAVITY_LV1 >= ccData.gravity)
 			{
 				returnNum = 1;
 			}
-			else if(0.5f >= ccData.gravity)
+			else if(Define.CHARACTER_GRAVITY_LV2 >= ccData.gravity)
 			{
 				returnNum = 2;
 			}
-			else if(0.6f >= ccData.gravity)
+			else if(Define.CHARACTER_GRAVITY_LV3 >= ccData.gravity)
 			{
 				returnNum = 3;
 			}
-			else if(0.8f >= ccData.gravity)
+			else if(Define.CHARACTER_GRAVITY_LV4 >= ccData.gravity)
 			{
 				returnNum = 4;
 			}
-			else if(1.0f >= ccData.gravity)
+			else if(Define.CHARACTER_GRAVITY_LV5 >= ccData.gravity)
 			{
 				returnNum = 5;
 			}
@@ -286,23 +286,23 @@ public class MypageCharaSelectScrollView : MonoBehaviour
 			break;
 
 		case (int)EnumCharaParam.R_SPEED:	//カーソル倍率
-			if(95 >= ccData.rSpeed)
+			if(Define.CHARACTER_RETICLE_SPEED_LV1 >= ccData.rSpeed)
 			{
 				returnNum = 1;
 			}
-			else if(120 >= ccData.rSpeed)
+			else if(Define.CHARACTER_RETICLE_SPEED_LV2 >= ccData.rSpeed)
 			{
 				returnNum = 2;
 			}
-			else if(140 >= ccData.rSpeed)
+			else if(Define.CHARACTER_RETICLE_SPEED_LV3 >= ccData.rSpeed)
 			{
 				returnNum = 3;
 			}
-			else if(150 >= ccData.rSpeed)
+			else if(Define.CHARACTER_RETICLE_SPEED_LV4 >= ccData.rSpeed)
 			{
 				returnNum = 4;
 			}
-			else if(180 >= ccData.rSpeed)
+			else if(Define.CHARACTER_RETICLE_SPEED_LV5 >= ccData.rSpeed)
 			{
 				returnNum = 5;
 			}

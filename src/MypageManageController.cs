@@ -443,12 +443,12 @@ public class MypageManageController : CommonController
 		{
 			// Direction 0 goes back a page and slides the content right. Direction 1 goes forward
 			// and slides it left. Any other value leaves currentPage as it is and tweens to x = 0.
-			distance = 1136.0f;
+			distance = Define.SCREEN_WIDTH_PIXEL;
 			currentPage--;
 		}
 		else if(direction == Define.PAGER_NEXT)
 		{
-			distance = -1136.0f;
+			distance = -Define.SCREEN_WIDTH_PIXEL;
 			currentPage++;
 		}
 
@@ -547,12 +547,12 @@ public class MypageManageController : CommonController
 		// 装備を簡易詳細画面に戻す
 		Hashtable hash = new Hashtable();
 		hash.Add("islocal",true);
-		hash.Add("x",-1136);
+		hash.Add("x",-Define.SCREEN_WIDTH_PIXEL);
 		hash.Add("time",0.2f);			
 		hash.Add("easetype",iTween.EaseType.spring);
 		Hashtable hash2 = new Hashtable();
 		hash2.Add("islocal",true);
-		hash2.Add("x",1136);
+		hash2.Add("x",Define.SCREEN_WIDTH_PIXEL);
 		hash2.Add("time",0.2f);
 		hash2.Add("easetype",iTween.EaseType.spring);
 		iTween.MoveTo(pasWin,hash);
@@ -612,12 +612,12 @@ public class MypageManageController : CommonController
 		GameObject titleWin		= chgCharaContents.transform.FindChild("GrayLayer/VerticalLine").gameObject;
 		Hashtable hash = new Hashtable();
 		hash.Add("islocal",true);
-		hash.Add("x",-1136);
+		hash.Add("x",-Define.SCREEN_WIDTH_PIXEL);
 		hash.Add("time",0.3f);			
 		hash.Add("easetype",iTween.EaseType.spring);
 		Hashtable hash2 = new Hashtable();
 		hash2.Add("islocal",true);
-		hash2.Add("y",640);
+		hash2.Add("y",Define.SCREEN_HEIGHT_PIXEL);
 		hash2.Add("time",0.3f);			
 		hash2.Add("easetype",iTween.EaseType.spring);
 		iTween.MoveTo(charaWin,hash);
@@ -799,7 +799,7 @@ public class MypageManageController : CommonController
 		Vector3 pos = rect.transform.localPosition;
 		// Bg2 is tiled across the full 1136 width at the sprite's own height. The position is
 		// saved and restored because SetRect moves the transform.
-		rect.SetRect(0.0f,0.0f,1136.0f,sd.height);
+		rect.SetRect(0.0f,0.0f,Define.SCREEN_WIDTH_PIXEL,sd.height);
 		rect.transform.localPosition = pos;
 
 		topWin.transform.FindChild("Bg3").gameObject.GetComponent<UISprite> ().atlas = atlasObj.GetComponent<UIAtlas>();		
@@ -964,7 +964,7 @@ public class MypageManageController : CommonController
 		pagerRight	= rootView.transform.FindChild("Mypage/BackGround/MainContents/RailContents/RightBtn").gameObject;
 		// This gives the same 10-page maximum as MonitoringScrollViewPos. currentPage is taken as
 		// 1-based, and page 1 hides the left pager.
-		int max = Mathf.CeilToInt(120 / 12.0f);
+		int max = Mathf.CeilToInt((float)Define.MISSION_MAX_COUNT / Define.SELECT_MISSION_DISP_COUNT);
 		
 		Debug.Log("max:" + max + " currenct:" + currentPage);
 		
@@ -1012,23 +1012,23 @@ public class MypageManageController : CommonController
 		// the right, and any other value puts it to the left. It then tweens to x = 0.
 		if(dire == Define.PAGER_NEXT)
 		{
-			selContents.transform.localPosition = new Vector3(1136.0f,0.0f,0.0f);
+			selContents.transform.localPosition = new Vector3(Define.SCREEN_WIDTH_PIXEL,0.0f,0.0f);
 		}
 		else
 		{
-			selContents.transform.localPosition = new Vector3(-1136.0f,0.0f,0.0f);
+			selContents.transform.localPosition = new Vector3(-Define.SCREEN_WIDTH_PIXEL,0.0f,0.0f);
 		}
 
 		// The first mission index on the page is zero-based. For example, page 3 gives offset 24,
 		// so it shows missions 25 to 36.
-		int offset = (currentPage - 1) * 12;
+		int offset = (currentPage - 1) * Define.SELECT_MISSION_DISP_COUNT;
 		Debug.Log("currentPage:" + currentPage);
 		Debug.Log("offset:" + offset);
 		// 使用アイコン生成
 		foreach (Transform child in selContents.transform)
 		{
 			// ミッション数の上限に達したら終了
-			if(offset >= 120)
+			if(offset >= Define.MISSION_MAX_COUNT)
 				break;
 
 			child.gameObject.SetActive(true);
@@ -1150,7 +1150,7 @@ public class MypageManageController : CommonController
 		GameObject scrollObj 	= selContents.transform.parent.gameObject;
 		// 120 missions at 12 per page gives 10 pages. This must match the limits in
 		// InitMissionPager and InitSelectMisisonList.
-		int max = Mathf.CeilToInt(120 / 12.0f);
+		int max = Mathf.CeilToInt((float)Define.MISSION_MAX_COUNT / Define.SELECT_MISSION_DISP_COUNT);
 
 		while(true)
 		{
@@ -1182,11 +1182,11 @@ public class MypageManageController : CommonController
 		GameObject eneTimeObj 	= headerContents.transform.FindChild("EneTimeLabel").gameObject;
 
 		// StopCoroutine does not end this run when called from inside it, so yield break does.
-		if(cgdc.userData.energy >= 30)
+		if(cgdc.userData.energy >= Define.ENERGY_MAX)
 		{
 			StopCoroutine("DispRecoverEnergyTime");
 			eneTimeObj.GetComponent<UILabel>().text 	= "00:00:000";
-			eneCountObj.GetComponent<UILabel>().text 	= 30.ToString();
+			eneCountObj.GetComponent<UILabel>().text 	= Define.ENERGY_MAX.ToString();
 			yield break;
 		}
 
@@ -1202,8 +1202,8 @@ public class MypageManageController : CommonController
 
 			// Energy refills at one point per 60 seconds toward a cap of 30, timed from recvTime.
 			// For example, at energy 27 the full time is recvTime plus 180 seconds.
-			int leftOverEne			= 30 - (int)cgdc.userData.energy;
-			TimeSpan tmpSec 		= new TimeSpan(0,0,0,60 * leftOverEne,0);
+			int leftOverEne			= Define.ENERGY_MAX - (int)cgdc.userData.energy;
+			TimeSpan tmpSec 		= new TimeSpan(0,0,0,Define.ENERGY_RECOVER_SEC * leftOverEne,0);
 			DateTime nextFullRecTime= rdt + tmpSec;
 			TimeSpan ts 			= nextFullRecTime.Subtract(ndt);
 
@@ -1215,12 +1215,12 @@ public class MypageManageController : CommonController
 			{
 				eneCountObj.GetComponent<UILabel>().text 	= cgdc.userData.energy.ToString();
 				orgEnergy = cgdc.userData.energy;
-				if(cgdc.userData.energy >= 30)
+				if(cgdc.userData.energy >= Define.ENERGY_MAX)
 				{
 					// As at startup, yield break ends the run that this stop call does not.
 					StopCoroutine("DispRecoverEnergyTime");
 					eneTimeObj.GetComponent<UILabel>().text 	= "00:00:000";
-					eneCountObj.GetComponent<UILabel>().text 	= 30.ToString();
+					eneCountObj.GetComponent<UILabel>().text 	= Define.ENERGY_MAX.ToString();
 					yield break;
 				}
 			}

@@ -60,10 +60,10 @@ public class ShopManageController : CommonController
 		GameObject reticles		= paramObj.transform.FindChild("Reticles/Stars").gameObject;
 		
 		//現在のキャラクターの各ステータスに合わせた星の数を取得
-		int starF = CalculateParamStar(1, ccData);
-		int starL = CalculateParamStar(2, ccData);
-		int starU = CalculateParamStar(3, ccData);
-		int starR = CalculateParamStar(4, ccData);
+		int starF = CalculateParamStar((int)EnumCharaParam.ROCKET_SPEED, ccData);
+		int starL = CalculateParamStar((int)EnumCharaParam.FUEL_MAX, ccData);
+		int starU = CalculateParamStar((int)EnumCharaParam.GRAVITY, ccData);
+		int starR = CalculateParamStar((int)EnumCharaParam.R_SPEED, ccData);
 		
 		//初期化
 		foreach(Transform child in forwards.transform)
@@ -121,36 +121,36 @@ public class ShopManageController : CommonController
 		
 		switch(kind)
 		{
-			case 1: //加速力
-				if(ccData.rocketSpeed <= 250f) 		star = 1;
-				else if(ccData.rocketSpeed <= 260f) star = 2;
-				else if(ccData.rocketSpeed <= 280f) star = 3;
-				else if(ccData.rocketSpeed <= 300f) star = 4;
-				else if(ccData.rocketSpeed <= 350f) star = 5;
+			case (int)EnumCharaParam.ROCKET_SPEED: //加速力
+				if(ccData.rocketSpeed <= Define.CHARACTER_MOVE_SPEED_LV1) 		star = 1;
+				else if(ccData.rocketSpeed <= Define.CHARACTER_MOVE_SPEED_LV2) star = 2;
+				else if(ccData.rocketSpeed <= Define.CHARACTER_MOVE_SPEED_LV3) star = 3;
+				else if(ccData.rocketSpeed <= Define.CHARACTER_MOVE_SPEED_LV4) star = 4;
+				else if(ccData.rocketSpeed <= Define.CHARACTER_MOVE_SPEED_LV5) star = 5;
 				else star = 5;
 				break;
-			case 2: //浮遊力
-				if(ccData.fuelMax <= 500f) 			star = 1;
-				else if(ccData.fuelMax <= 550f) 		star = 2;
-				else if(ccData.fuelMax <= 600f) 		star = 3;
-				else if(ccData.fuelMax <= 700f) 		star = 4;
-				else if(ccData.fuelMax <= 900f) 		star = 5;
+			case (int)EnumCharaParam.FUEL_MAX: //浮遊力
+				if(ccData.fuelMax <= Define.CHARACTER_FUEL_LV1) 			star = 1;
+				else if(ccData.fuelMax <= Define.CHARACTER_FUEL_LV2) 		star = 2;
+				else if(ccData.fuelMax <= Define.CHARACTER_FUEL_LV3) 		star = 3;
+				else if(ccData.fuelMax <= Define.CHARACTER_FUEL_LV4) 		star = 4;
+				else if(ccData.fuelMax <= Define.CHARACTER_FUEL_LV5) 		star = 5;
 				else star = 5;
 				break;
-			case 3: //上昇力
-				if(ccData.gravity <= 0.4f) 			star = 1;
-				else if(ccData.gravity <= 0.5f) 		star = 2;
-				else if(ccData.gravity <= 0.6f) 		star = 3;
-				else if(ccData.gravity <= 0.8f) 		star = 4;
-				else if(ccData.gravity <= 1.0f) 		star = 5;
+			case (int)EnumCharaParam.GRAVITY: //上昇力
+				if(ccData.gravity <= Define.CHARACTER_GRAVITY_LV1) 			star = 1;
+				else if(ccData.gravity <= Define.CHARACTER_GRAVITY_LV2) 		star = 2;
+				else if(ccData.gravity <= Define.CHARACTER_GRAVITY_LV3) 		star = 3;
+				else if(ccData.gravity <= Define.CHARACTER_GRAVITY_LV4) 		star = 4;
+				else if(ccData.gravity <= Define.CHARACTER_GRAVITY_LV5) 		star = 5;
 				else star = 5;
 				break;
-			case 4: //照準力
-				if(ccData.rSpeed <= 95)	 			star = 1;
-				else if(ccData.rSpeed <= 120) 		star = 2;
-				else if(ccData.rSpeed <= 140) 		star = 3;
-				else if(ccData.rSpeed <= 150) 		star = 4;
-				else if(ccData.rSpeed <= 180) 		star = 5;
+			case (int)EnumCharaParam.R_SPEED: //照準力
+				if(ccData.rSpeed <= Define.CHARACTER_RETICLE_SPEED_LV1)	 			star = 1;
+				else if(ccData.rSpeed <= Define.CHARACTER_RETICLE_SPEED_LV2) 		star = 2;
+				else if(ccData.rSpeed <= Define.CHARACTER_RETICLE_SPEED_LV3) 		star = 3;
+				else if(ccData.rSpeed <= Define.CHARACTER_RETICLE_SPEED_LV4) 		star = 4;
+				else if(ccData.rSpeed <= Define.CHARACTER_RETICLE_SPEED_LV5) 		star = 5;
 				else star = 5;
 				break;
 		}

@@ -170,7 +170,7 @@ public class TitleManageController : CommonController {
 			//エネルギー
 			else if (p.preType == Define.PRESENT_TYPE_ENERGY) {
 				// Type 3 always adds a fixed 30 energy and ignores getCount.
-				cgdc.userData.PlusEnergy (30);
+				cgdc.userData.PlusEnergy (Define.ENERGY_MAX);
 				_popupMessage = p.preMsg;
 				_itemList = _itemList + "エネルギー充電 MAX!\n";
 			}
@@ -394,7 +394,7 @@ public class TitleManageController : CommonController {
 	}
 	
 	public void DebugRecorverEnergy() {
-		cgdc.userData.energy = 30;
+		cgdc.userData.energy = Define.ENERGY_MAX;
 	}
 	
 	public void DebugPlusPb() {
