@@ -106,7 +106,7 @@ public class MypageConfigBtnView : MonoBehaviour {
 			messageString += "#レスキューロケット\n";
 			messageString += "http://game.example/hp/store.php";
 			
-			Application.OpenURL("http://twitter.com/intent/tweet?text=" + WWW.EscapeURL(messageString, System.Text.Encoding.UTF8));
+			Application.OpenURL(Define.TWITTER_URL + WWW.EscapeURL(messageString, System.Text.Encoding.UTF8));
 #endif
 		}
 		else if(_cbNo == 5)

@@ -319,7 +319,7 @@ public class TitleManageController : CommonController {
 
 		// The message is URL-escaped as UTF-8 so the Japanese text and newlines survive in the
 		// query string.
-		string escape_uri = "http://line.me/R/msg/text/?" + WWW.EscapeURL(message, Encoding.UTF8);
+		string escape_uri = Define.LINE_URL + WWW.EscapeURL(message, Encoding.UTF8);
 		Application.OpenURL(escape_uri);
 	}
 
