@@ -497,7 +497,6 @@ public class MissionCharacterView : MonoBehaviour
 				// キャラが手前か奥か調べて後退させるか決める
 				if (animeCharaPos.x > base.gameObject.transform.position.x)
 				{
-						Vector3 currentCharaPos = base.gameObject.transform.localPosition;
 						Hashtable charaPos = new Hashtable();
 						charaPos.Add("x", -1);
 						charaPos.Add("time", 1f);

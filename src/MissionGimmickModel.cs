@@ -16,7 +16,7 @@ public class MissionGimmickModel : MonoBehaviour {
 	private int _gimmickValue;
 	private bool _isValid = false;
 	private int _cbNo = 0;
-	private GameObject _tmpObj;
+	private GameObject _charaObj;
 	//鳥氎エフェクト
 	Script_SpriteStudio_PartsRoot ssrootIcon1;
 	Script_SpriteStudio_PartsRoot ssrootIcon2;
@@ -67,24 +67,18 @@ public class MissionGimmickModel : MonoBehaviour {
 			windEffect.transform.localScale = new Vector3 (5, 1, 1);
 			windEffect.transform.localPosition = new Vector3 (0, 0, 0);
 			
-			//風の種類
-			int iconTpye = 0;
 			switch (gValue) {
 			case Define.MISSION_DIRECT_TOP:
 				windEffect.transform.localEulerAngles = new Vector3 (-90, 0, 0);
-				iconTpye = 2;
 				break;
 			case Define.MISSION_DIRECT_LEFT:
 				windEffect.transform.localEulerAngles = new Vector3 (0, -90, -90);
-				iconTpye = 6;
 				break;
 			case Define.MISSION_DIRECT_RIGHT:
 				windEffect.transform.localEulerAngles = new Vector3 (0, 90, 90);
-				iconTpye = 5;
 				break;
 			case Define.MISSION_DIRECT_BOTTOM:
 				windEffect.transform.localEulerAngles = new Vector3 (90, 0, 0);
-				iconTpye = 3;
 				break;
 			}
 			
@@ -172,7 +166,7 @@ public class MissionGimmickModel : MonoBehaviour {
 				args.Add("y", this.transform.position.y - c.transform.position.y );
 				args.Add ("time", 1.0f);
 				iTween.MoveBy (c.gameObject, args);
-				_tmpObj = c.gameObject;
+				_charaObj = c.gameObject;
 				
 				//フレームアウト
 				Invoke("InvokeWarpHole", 1.0f);				
@@ -198,7 +192,7 @@ public class MissionGimmickModel : MonoBehaviour {
 	}
 	
 	private void InvokeWarpHole() {
-		_tmpObj.GetComponent<MissionCharacterView> ().ScaleOutCharacter (0.5f);
+		_charaObj.GetComponent<MissionCharacterView> ().ScaleOutCharacter (0.5f);
 
 		// Callback 11 makes the end of this animation call WarpMission and destroy the gimmick.
 		ChangeSsAnimation (2, 0, 11); 

@@ -216,7 +216,6 @@ public class MissionManageController : CommonController {
 			if(charaActItem[i] == null){
 				continue;
 			}
-			Transform btnOrg = menuObj.transform.FindChild ("ItemButton_0" + (i+1).ToString ()).gameObject.transform;
 			// Each filled slot swaps its placeholder button for an icon at the same height. Empty
 			// slots keep the placeholder.
 			Destroy (menuObj.transform.FindChild ("ItemButton_0" + (i+1).ToString ()).gameObject);
@@ -748,7 +747,7 @@ public class MissionManageController : CommonController {
 		pauseObj.transform.localScale = new Vector3(1,1,1);
 		pauseObj.transform.localPosition = new Vector3(0,0,0);
 		GameObject bgObj = pauseObj.transform.FindChild ("Background").gameObject;
-		GameObject mButton = (GameObject)boostBtn.transform.parent.gameObject;
+		GameObject mButton = boostBtn.transform.parent.gameObject;
 		if (handed == Define.CONFIG_HANDED_RIGHT) {
 			bgObj.transform.localPosition = new Vector3 (568 - mButton.GetComponent<UISprite> ().width, 160, 0);
 		} else if (handed == Define.CONFIG_HANDED_LEFT) {

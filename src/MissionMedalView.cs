@@ -42,8 +42,6 @@ public class MissionMedalView : MonoBehaviour
 					//オブジェクトのペアレント変更
 					this.transform.parent.gameObject.transform.SetParent(mmc.charaView.transform.FindChild("CharacterSsObj").gameObject.transform);
 					
-					//targetobjを取得する
-					Vector3 target = mmc.charaView.transform.FindChild("CharacterSsObj").gameObject.transform.localPosition;
 					//tweenで移動開始
 					TweenPosition tp = gameObject.transform.parent.gameObject.AddComponent<TweenPosition>();
 			      	tp.from = gameObject.transform.parent.gameObject.transform.localPosition;

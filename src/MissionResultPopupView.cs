@@ -61,7 +61,7 @@ public class MissionResultPopupView : MonoBehaviour
 	      // stamp ends the mission.
 	      GameObject grayLayer = gameObject.transform.parent.gameObject.transform.parent.gameObject.transform.FindChild("GrayLayer").gameObject;
 	      
-	      MissionResultLayerView mrlv = grayLayer.AddComponent<MissionResultLayerView>();
+	      grayLayer.AddComponent<MissionResultLayerView>();
         }
         
         //スキップボタン押下時の処理

@@ -70,7 +70,6 @@ public class MypageAnalyzeConfBtnView : MonoBehaviour {
 	public void ResizeLayer() {
 		// 中が白いボタンを、ヘッダ選択肢用のサイズに合わせる
 		UIRect ptgUIRect	= whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
-		Vector3 serPos			= ptgUIRect.transform.localPosition;
 
 		// Fixed 236 x 60 size, matching the confirm button graphic.
 		ptgUIRect.SetRect( 0, 0, 236, 60 );

@@ -64,7 +64,6 @@ public class MypageAnalyzeWhiteBtnView : MonoBehaviour
 	public void ResizeLayer()
 	{
 		var graphics = whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
-		Vector3 pos = graphics.transform.localPosition;
 		// The layer is always 938 x 68, whatever size the button has.
 		graphics.SetRect(0, 0, 938, 68);
 		whiteLayer.transform.localPosition = new Vector3(0f, -44f, 0f);

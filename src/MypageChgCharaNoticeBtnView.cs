@@ -55,7 +55,6 @@ public class MypageChgCharaNoticeBtnView : MonoBehaviour {
 	public void ResizeLayer()
 	{
 		UIRect backRect		= whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
-		Vector3 backPos		= backRect.transform.localPosition;
 
 		// The white layer is forced to a fixed 230 by 56 rect centred on the button, whatever its
 		// prior size.

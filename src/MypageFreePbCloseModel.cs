@@ -13,7 +13,7 @@ public class MypageFreePbCloseModel : MonoBehaviour {
 		Destroy(gameObject.transform.parent.gameObject.transform.parent.gameObject);
 
 		//DebugHeader内に配置した子パーツと連携
-		GameObject DebugButtonRoot = GameObject.Find("FixCamera/MypageScene/Mypage/BackGround/Header/BackGround").gameObject;
-		DebugButtonRoot.transform.FindChild("GetPbFree").gameObject.SetActive(true);
+		GameObject header = GameObject.Find("FixCamera/MypageScene/Mypage/BackGround/Header/BackGround").gameObject;
+		header.transform.FindChild("GetPbFree").gameObject.SetActive(true);
 	}
 }

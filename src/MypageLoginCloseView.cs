@@ -58,7 +58,6 @@ public class MypageLoginCloseView : MonoBehaviour
 	public void ResizeLayer()
 	{
 		UIRect rect = whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
-		Vector3 prp = rect.transform.localPosition;
 		// The white layer is forced to 230 by 56 and re-centred on every click, since the factory
 		// size does not match this button.
 		rect.SetRect(0.0f, 0.0f, 230.0f, 56.0f);

@@ -1093,9 +1093,6 @@ public class MypageManageController : CommonController
 				pasCnt++;
 			}
 			
-			CommonHasCharacterData 	hasCharData = cgdc.GetHasCharaDataActive();
-			CommonCharacterData charaData		= loadXmlObj.GetCommonCharacterDataFromHeroId(hasCharData.heroId);
-			CommonItemData charaItemData		= loadXmlObj.GetCommonItemInfo(charaData.passive);
 		
 			child.gameObject.AddComponent<MypageChgItemIconView>();
 			child.gameObject.GetComponent<MypageChgItemIconView>().Init(item,hasItem,setItem,pas);

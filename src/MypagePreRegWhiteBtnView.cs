@@ -60,7 +60,6 @@ public class MypagePreRegWhiteBtnView : MonoBehaviour
 	public void ResizeLayer()
 	{
 		UIRect rect = whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
-		Vector3 prp = rect.transform.localPosition;
 		rect.SetRect(0.0f, 0.0f, 938.0f, 68.0f);
 		whiteLayer.transform.localPosition = new Vector3(0.0f, -44.0f, 0.0f);
 	}

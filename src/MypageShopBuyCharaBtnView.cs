@@ -59,7 +59,6 @@ public class MypageShopBuyCharaBtnView : MonoBehaviour
 	public void ResizeLayer()
 	{
 		UIRect rect = whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
-		Vector3 prp = rect.transform.localPosition;
 		rect.SetRect(0.0f, 0.0f, 230.0f, 56.0f);
 		whiteLayer.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
 	}

@@ -25,7 +25,7 @@ public class MypageShopTopContentsView : MonoBehaviour
 
 	public void FinishedCallback()
 	{
-		GameObject nihGrp = this._contentsObj.transform.parent.gameObject;
+		GameObject topGrp = this._contentsObj.transform.parent.gameObject;
 
 		Hashtable args = new Hashtable();
 		args.Add("islocal", true);
@@ -34,8 +34,8 @@ public class MypageShopTopContentsView : MonoBehaviour
 		args.Add("easetype", iTween.EaseType.easeInQuad);
 		args.Add("oncomplete", "CompleteMoveOutCallBack");
 		args.Add("oncompletetarget", this.gameObject);
-		args.Add("oncompleteparams", nihGrp);
-		iTween.MoveTo(nihGrp, args);
+		args.Add("oncompleteparams", topGrp);
+		iTween.MoveTo(topGrp, args);
 		SoundManager.Instance.PlaySE(Define.SE_IDX_WINDOW_OUT);
 	}
 
@@ -44,8 +44,8 @@ public class MypageShopTopContentsView : MonoBehaviour
 	/// </summary>
 	public void CompleteMoveOutCallBack(GameObject tObj)
 	{
-		GameObject nihGrp = this._contentsObj.transform.parent.gameObject;
-		nihGrp.SetActive(false);
+		GameObject topGrp = this._contentsObj.transform.parent.gameObject;
+		topGrp.SetActive(false);
 		ShopManageController smcc = GameObject.Find("ShopManageController").gameObject.GetComponent<ShopManageController>();
 		// The tag must be a number: 3 items, 2 characters, 1 power balls; any other number opens
 		// nothing, and a non-numeric tag throws.
