@@ -3,7 +3,7 @@ using Xunit;
 using static MissionTests;
 using static Play;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that the screens rest on.</summary>
 public class RuleTests
 {
 	const string BG = "FixCamera/MypageScene/Mypage/BackGround";
