@@ -69,10 +69,10 @@ public class MypageAnalyzeConfBtnView : MonoBehaviour {
 	/// </summary>
 	public void ResizeLayer() {
 		// 中が白いボタンを、ヘッダ選択肢用のサイズに合わせる
-		UIRect ptgUIRect	= whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
+		UIRect rect	= whiteLayer.GetComponent<UISprite>().GetComponent<UIRect>();
 
 		// Fixed 236 x 60 size, matching the confirm button graphic.
-		ptgUIRect.SetRect( 0, 0, 236, 60 );
+		rect.SetRect( 0, 0, 236, 60 );
 		//実体も合わせておく
 		whiteLayer.transform.localPosition = new Vector3(0.0f,0.0f,0.0f);
 	}
